@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// Each loader keeps its last result in a field, so a later call on the same instance returns the

@@ -1,0 +1,12 @@
+// Stand-in for Unity's Debug: every message goes to standard output.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message) => Console.WriteLine(message);
+        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
+        public static void LogError(object message) => Console.WriteLine("Error: " + message);
+    }
+}
