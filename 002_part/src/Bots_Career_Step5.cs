@@ -2,33 +2,22 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PathCreation;
-using DG.Tweening;
 using UnityEngine.UI;
 using System;
 
 using UnityEngine.Networking;
-using UnityEngine.Rendering;
-using Dummiesman;
 using System.IO;
-using RuntimeHandle;
 
 using EasyRoads3Dv3;
 
 using Random = UnityEngine.Random;
-using Cinemachine;
 
-using HybridWebSocket;
 using System.IO.Compression;
-using UMP;
-using UMP.Wrappers.v491;
-using CodeMonkey.Utils;
 
 using TMPro;
-using Ookii.Dialogs;
 
 using Newtonsoft.Json;
 using static Detail_Career_Step5;
-using UnityEngine.Windows;
 using Debug = UnityEngine.Debug;
 
 /// <summary>

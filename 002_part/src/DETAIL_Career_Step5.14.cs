@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
-using DG.Tweening;
 using System;
 using System.Globalization;
 using UnityEngine.SceneManagement;

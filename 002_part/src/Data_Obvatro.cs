@@ -67,6 +67,10 @@ public class Data_Obvatro : MonoBehaviour
     /// Folder URL for route downloads; file names are appended to it.
     /// </summary>
     public static string parcours = "https://game-server.example/php/Download/Races_MT/";
+    /// <summary>
+    /// Base URL of the Strava API for the uploads sent through HttpClient.
+    /// </summary>
+    public static string StravaApi = "https://www.strava.com/api/v3/";
 
     public static string url_register = "https://game-server.example/register";
     public static string url_account = "https://game-server.example/login";

@@ -9,7 +9,6 @@ using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
-using Ookii.Dialogs;
 using UnityEngine.Networking;
 
 #region

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using PathCreation;
-using DG.Tweening;
 using System.Linq;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
@@ -13,8 +12,6 @@ using UnityEngine.Networking;
 using Debug = UnityEngine.Debug;
 using System.Net.Http;
 using EasyRoads3Dv3;
-using UnityEngine.Animations;
-using UnityEngine.Animations.Rigging;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

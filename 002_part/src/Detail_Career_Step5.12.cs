@@ -1,13 +1,10 @@
-using DG.Tweening;
 using Newtonsoft.Json;
-using Ookii.Dialogs;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 public partial class Detail_Career_Step5 : MonoBehaviour

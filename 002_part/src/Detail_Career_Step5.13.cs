@@ -1,5 +1,4 @@
 using System;
-using PathCreation.Utility;
 using TMPro;
 using UnityEngine;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Linq;
-using Assets.Scripts.Racing;
 using System;
 using TMPro;
-using Ookii.Dialogs;
-using AnyPortrait;
 
 public partial class Detail_Career_Step5 : MonoBehaviour
 {

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using TMPro;
 using UnityEngine.UI;
-using RVP;
 
 //script utilisé pour les bots sur la route
 public partial class Detail_Career_Step5 : MonoBehaviour

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
-using PathCreation.Examples;
 using UnityEngine.UI;
 using TMPro;
 using System.Linq;
-using Ookii.Dialogs;
 
 public partial class Detail_Career_Step5 : MonoBehaviour
 {

@@ -9,7 +9,6 @@ using System.IO;
 using System.Net.Http;
 using System.Xml.XPath;
 using PathCreation;
-using DG.Tweening;
 using UnityEngine.Networking;
 
 

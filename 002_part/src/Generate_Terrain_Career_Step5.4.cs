@@ -3,13 +3,8 @@ using System;
 using UnityEngine.SceneManagement;
 using EasyRoads3Dv3;
 using UnityEngine.UI;
-using Ookii.Dialogs;
-using System.Windows.Forms;
-using UnityStandardAssets.Vehicles.Car;
 using UnityEngine.Networking;
 using TMPro;
-using DG.Tweening;
-using static System.Windows.Forms.VisualStyles.VisualStyleElement;
 
 public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 {

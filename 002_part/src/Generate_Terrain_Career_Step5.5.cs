@@ -1,6 +1,5 @@
 using UnityEngine;
 using PathCreation;
-using PathCreation.Examples;
 
 
 public partial class Generate_Terrain_Career_Step5 : MonoBehaviour

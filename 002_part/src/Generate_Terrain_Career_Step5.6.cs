@@ -1,7 +1,6 @@
 using System.IO.Compression;
 using UnityEngine.UI;
 using UnityEngine;
-using DG.Tweening;
 
 public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 {

@@ -1,21 +1,12 @@
-using SimpleFileBrowser;
-using SimpleFileBrowser.Demos;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using PathCreation;
-using PathCreation.Examples;
 using TMPro;
-using Pao;
-using UnityEngine.Animations.Rigging;
-using Colors;
 #if UNITY_EDITOR
 using UnityEditor;
 #endif
-using Unity.Mathematics;
-using UnityEngine.UIElements;
 using Image = UnityEngine.UI.Image;
-using DG.Tweening;
 
 public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using EasyRoads3Dv3;
 using UnityEngine.Networking;
-using Ookii.Dialogs;
 using System.Net.Http;
 using System.Collections.Concurrent;
 using System.Security.Cryptography;

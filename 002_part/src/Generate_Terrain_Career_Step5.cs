@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.AI;
 using PathCreation;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -10,7 +8,6 @@ using UnityEngine.EventSystems;
 using System;
 using UnityEngine.Networking;
 using TMPro;
-using DefaultNamespace.CircleStyle;
 using EasyRoads3Dv3;
 using System.IO.Compression;
 using Newtonsoft.Json.Linq;

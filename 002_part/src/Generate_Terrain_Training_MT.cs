@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PathCreation;
-using DG.Tweening;
 using Debug=UnityEngine.Debug;
 using System.Linq;
 using UnityEngine.SceneManagement;

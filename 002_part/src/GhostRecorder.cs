@@ -6,7 +6,6 @@ using UnityEngine.UI;
 using System.Xml.Serialization;
 using System;
 using System.Text.RegularExpressions;
-using UnityEngine.Rendering;
 
 [System.Serializable]
 public class GhostInfo

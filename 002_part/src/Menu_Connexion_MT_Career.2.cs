@@ -7,7 +7,6 @@ using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static RacerManager;
 
 public partial class Menu_Connexion_MT_Career : MonoBehaviour
 {

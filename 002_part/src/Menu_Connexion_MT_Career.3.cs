@@ -1,22 +1,17 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
 using System.Text;
-using DG.Tweening;
 using EasyRoads3Dv3;
-using Ookii.Dialogs;
 using System;
 using UnityEngine.Networking;
 using System.IO.Compression;
 using Newtonsoft.Json;
 using System.Linq;
-using Radishmouse;
-using UnityEngine.UI.Extensions;
 using CareerModeStrategy;
 
 public partial class Menu_Connexion_MT_Career : MonoBehaviour

@@ -5,7 +5,6 @@ using TMPro;
 using UnityEngine.Networking;
 using System;
 using Newtonsoft.Json;
-using PathCreation.Examples;
 using CareerModeStrategy;
 
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class Menu_Entrainement_MT : MonoBehaviour
 {

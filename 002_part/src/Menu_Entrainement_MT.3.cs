@@ -1,5 +1,4 @@
 using Compte;
-using DG.Tweening;
 using System.Xml;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Rendering;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
 using System.Linq;

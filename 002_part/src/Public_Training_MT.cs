@@ -1,4 +1,3 @@
-using Unity.Collections;
 using UnityEngine;
 using EasyRoads3Dv3;
 using TMPro;

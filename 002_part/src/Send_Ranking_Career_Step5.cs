@@ -848,7 +848,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
 
         try
         {
-            string url = $"https://www.strava.com/api/v3/uploads?name={activityName}&description={description}&data_type={dataType}&activity_type={activityType}&commute={commute}";
+            string url = $"{Data_Obvatro.StravaApi}uploads?name={activityName}&description={description}&data_type={dataType}&activity_type={activityType}&commute={commute}";
             var response = await httpClient.PostAsync(url, form);
             string responseContent = await response.Content.ReadAsStringAsync();
 

@@ -402,7 +402,7 @@ public class Send_Ranking_Training_MT : MonoBehaviour
 
         try
         {
-            HttpResponseMessage response = await client.PostAsync("https://www.strava.com/api/v3/uploads" +
+            HttpResponseMessage response = await client.PostAsync(Data_Obvatro.StravaApi + "uploads" +
                  "?name=" + activityName + "&description=" + description + "&data_type=" + dataType + "&activity_type=" + activityType + "&commute=" + commute, form);
 
             string result = await response.Content.ReadAsStringAsync();

@@ -82,7 +82,7 @@ public class Strava_class : MonoBehaviour
         multiContent.Add(new ByteArrayContent(File.ReadAllBytes(fileInfo.FullName)), "file", fileInfo.Name);
 
         // Ajout d'autres paramètres dans l'URL (si la commande nécessite type de fichier / data_type)
-        var url = $"https://www.strava.com/api/v3/uploads?name={data.ACTIVITY_NAME}&description={data.DESCRIPTION}&data_type={data.DATA_TYPE}&activity_type={data.ACTIVITY_TYPE}&commute={data.COMMUTE}";
+        var url = $"{Data_Obvatro.StravaApi}uploads?name={data.ACTIVITY_NAME}&description={data.DESCRIPTION}&data_type={data.DATA_TYPE}&activity_type={data.ACTIVITY_TYPE}&commute={data.COMMUTE}";
 
         try
         {
