@@ -162,7 +162,7 @@ public class Bots_Career_Step5 : MonoBehaviour
         this.speed = Detail_Career_Step5.List_Data_Bots_Peloton[ID_BOT].speed;
         // The slope percentage comes from the segment the rider is on, so num_segment must stay a
         // valid index into Detail_Career_Step5.pourcent.
-        this.pourcent = Detail_Career_Step5.pourcent[Detail_Career_Step5.List_Data_Bots_Peloton[ID_BOT].num_segment];
+        this.pourcent = (float)Detail_Career_Step5.pourcent[Detail_Career_Step5.List_Data_Bots_Peloton[ID_BOT].num_segment];
         this.distance = Detail_Career_Step5.List_Data_Bots_Peloton[ID_BOT].distance;
         this.Z_Bots = Detail_Career_Step5.List_Data_Bots_Peloton[ID_BOT].Z_Bots;
 

@@ -386,6 +386,29 @@ public class CareerModeStrategy : MonoBehaviour
         }
     }
 
+    // Sauter l'étape de la partie en cours (currentGameId) du joueur
+    public bool SkipStage(string userId)
+    {
+        CareerGame game = LoadCentralFile().Games.FirstOrDefault(g => g.Login == userId && g.Id == Menu_Connexion_MT_Career.currentGameId);
+        CareerGameData gameData = game != null ? LoadGame(game.GameFileName) : null;
+        if (gameData == null)
+        {
+            Debug.LogError($"Aucune partie en cours trouvée pour {userId}");
+            return false;
+        }
+        // A skipped stage costs the player (index 94, id 95) 180 s and 30 sprint and mountain
+        // points, in the save and in the menu's tables; the race is over once NumEtape passes NbStep.
+        gameData.GeneralClassification[94].Time += 180f;
+        gameData.SprintClassification[94].Points -= 30;
+        gameData.MountainClassification[94].Points -= 30;
+        Menu_Connexion_MT_Career.T_Coureur[94] += 180f;
+        Menu_Connexion_MT_Career.G_Coureur[94] -= 30;
+        Menu_Connexion_MT_Career.PD_Coureur[94] -= 30;
+        game.NumEtape += 1;
+        UpdateGame(game.Id, game, gameData, game.NumEtape > game.NbStep, game.GameFileName);
+        return true;
+    }
+
     // Mettre à jour les classements
     private void UpdateClassifications(CareerGame game, CareerGameData gameData)
     {

@@ -6,24 +6,23 @@ using UnityEngine;
 public class Chargement_races : MonoBehaviour
 {
     /// <summary>
-    /// Loads every saved course into the shared list; statut_dossier becomes 1 only if at least one
-    /// file gives a course.
+    /// Loads every saved course into the shared list, emptied first; statut_dossier becomes 1 only
+    /// if at least one file gives a course.
     /// </summary>
     public IEnumerator Charger_Parcours()
     {
         Connexion_Database.statut_dossier = 0;
+        Connexion_Database.listeRacesChargees.Clear();
         string path = Application.dataPath;
         LoadAndSave loadAndSave = new LoadAndSave();
 
-        // This check uses a path relative to the working directory, while the files are listed
-        // under Application.dataPath.
-        if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+        if (Directory.Exists(Application.dataPath + "\\Parcours"))
         {
             path += "\\Parcours";
         }
         else
         {
-            Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+            Directory.CreateDirectory(Application.dataPath + "\\Parcours");
             path += "\\Parcours";
         }
 

@@ -39,10 +39,10 @@ public class CountDownStart : MonoBehaviour
             start_game = 1;
         }
 
-        // Any pedalling resets the countdown to Tps_attente_depart each frame, so it only runs out
-        // while speed stays at zero.
+        // Any pedalling resets the countdown to Tps_attente_depart (20 when zero) each frame, so it
+        // only runs out while speed stays at zero.
         if(ANTConnectionManager.Instance.fec.speed > 0){
-            time = Compte.MCompte.Tps_attente_depart;
+            time = Compte.MCompte.Tps_attente_depart != 0 ? Compte.MCompte.Tps_attente_depart : 20;
             Text.text = "STOP PEDALING TO START THE GAME";
         }
 

@@ -11,7 +11,7 @@ using TMPro;
 public partial class Detail_Career_Step5 : MonoBehaviour
 {
     // Chargement des équipes, des bots et des segments de la course
-    private IEnumerator ChargementDataBots()
+    public static IEnumerator ChargementDataBots()
     {
         Debug.Log("Début de ChargementDataBots");
         // Both lists are cleared first so that running the load again replaces the data instead of

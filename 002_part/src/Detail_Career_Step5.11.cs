@@ -13,9 +13,7 @@ using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
-using DistanceMode = PathCreation.DistanceMode;
 using Random = UnityEngine.Random;
-using StyleDataType = EasyRoads3Dv3.StyleDataType;
 
 public partial class Detail_Career_Step5 : MonoBehaviour
 {
@@ -235,6 +233,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
         mats_Manche_bot[1] =Material_Yellow;
         mats_Jambe_bot[0]=Material_Yellow;
+        bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
         Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
         Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
         Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Yellow;
@@ -251,6 +250,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
             mats_Manche_bot[1] =Material_Yellow;
             mats_Jambe_bot[0]=Material_Yellow;
+            bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
             Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
             Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
             Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Yellow;
@@ -296,6 +296,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
         mats_Manche_bot[1] =Material_PD;
         mats_Jambe_bot[0]=Material_PD;
+        bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
         Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
         Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_PD;
         Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
@@ -311,6 +312,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
             mats_Manche_bot[1] =Material_PD;
             mats_Jambe_bot[0]=Material_PD;
+            bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
             Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
             Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_PD;
             Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
@@ -364,6 +366,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
         mats_Manche_bot[1] =Material_Green;
         mats_Jambe_bot[0]=Material_Green;
+        bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
         Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Green;
         Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Green;
         Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Green;
@@ -379,6 +382,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
             mats_Manche_bot[1] =Material_Green;
             mats_Jambe_bot[0]=Material_Green;
+            bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
             Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Green;
             Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Green;
             Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Green;

@@ -506,11 +506,6 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         }
     }
 
-    public static IEnumerator ChargementDataBots()
-    {
-        yield return null;
-    }
-
     /// <summary>
     /// Clears the daily buffers. The lengths are 60 times the number in each name: 2, 5, 10 and 20.
     /// </summary>
@@ -634,5 +629,161 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             // Mise à jour de la prochaine position du passage
             lkm -= 3;
         }
+    }
+
+    /// <summary>
+    /// The bot leading the general classification: the lowest saved time above 0 among bots 0 to
+    /// 93 (times of 0 are not ranked, as in Init_Data_Bots; the first bot on a tie, bot 0 when no
+    /// time is saved yet).
+    /// </summary>
+    private int Quel_Num_Est_Leader()
+    {
+        int leader = 0;
+        for (int i = 0; i < 94; i++)
+        {
+            float temps = Menu_Connexion_MT_Career.T_Coureur[i];
+            if (temps > 0 && (Menu_Connexion_MT_Career.T_Coureur[leader] <= 0 || temps < Menu_Connexion_MT_Career.T_Coureur[leader]))
+            {
+                leader = i;
+            }
+        }
+        return leader;
+    }
+
+    /// <summary>
+    /// Each second before the finish: the rider's power goes into the averages (Pmoy, WKgmoy) and
+    /// into his last 2, 5, 10 and 20 minutes (CP*_Day), and the account's best powers of the day and
+    /// of all time (1 s, 5 s, 15 s, 30 s, 1, 2, 5, 10, 30 and 60 min) are raised when this ride's
+    /// latest average over that time beats them.
+    /// </summary>
+    private void CP()
+    {
+        int watts = (int)ANTConnectionManager.Instance.fec.instantaneousPower;
+        Pmoy.Add(watts);
+        WKgmoy.Add((float)watts / (float)Compte.MCompte.Poids_Cycliste);
+        CP2_Day[cpt_cp2++ % CP2_Day.Length] = watts;
+        CP5_Day[cpt_cp5++ % CP5_Day.Length] = watts;
+        CP10_Day[cpt_cp10++ % CP10_Day.Length] = watts;
+        CP20_Day[cpt_cp20++ % CP20_Day.Length] = watts;
+        PlayerData compte = Compte.MCompte;
+        Record_CP(ref compte.CP1S_Day, ref compte.CP1S_Max, watts);
+        Record_CP(ref compte.CP5S_Day, ref compte.CP5S_Max, Moyenne_Fin(5));
+        Record_CP(ref compte.CP15S_Day, ref compte.CP15S_Max, Moyenne_Fin(15));
+        Record_CP(ref compte.CP30S_Day, ref compte.CP30S_Max, Moyenne_Fin(30));
+        Record_CP(ref compte.CP1_Day, ref compte.CP1_Max, Moyenne_Fin(60));
+        Record_CP(ref compte.CP2_Day, ref compte.CP2_Max, (cpt_cp2 >= CP2_Day.Length) ? (int)CP2_Day.Average() : 0);
+        Record_CP(ref compte.CP5_Day, ref compte.CP5_Max, (cpt_cp5 >= CP5_Day.Length) ? (int)CP5_Day.Average() : 0);
+        Record_CP(ref compte.CP10_Day, ref compte.CP10_Max, (cpt_cp10 >= CP10_Day.Length) ? (int)CP10_Day.Average() : 0);
+        Record_CP(ref compte.CP30_Day, ref compte.CP30_Max, Moyenne_Fin(1800));
+        Record_CP(ref compte.CP60_Day, ref compte.CP60_Max, Moyenne_Fin(3600));
+    }
+
+    // Average of the last n seconds of power, 0 until the ride has lasted that long.
+    private int Moyenne_Fin(int n)
+    {
+        return (Pmoy.Count < n) ? 0 : (int)Pmoy.Skip(Pmoy.Count - n).Average();
+    }
+
+    private static void Record_CP(ref int jour, ref int max, int valeur)
+    {
+        if (valeur > jour) { jour = valeur; }
+        if (valeur > max) { max = valeur; }
+    }
+
+    /// <summary>
+    /// The rider's sprint and climb points of the stage (place k of a line, from 0, is worth its
+    /// points minus 2k, as announced): Points_gagnes, and "+N" in PointScore for 5 seconds after
+    /// each gain.
+    /// </summary>
+    private void Addpoints()
+    {
+        Data_Race_Ballons lignes = Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0];
+        int total = Points_Ligne(Classement_G1, lignes.pts_G1) + Points_Ligne(Classement_G2, lignes.pts_G2) + Points_Ligne(Classement_G3, lignes.pts_G3)
+            + Points_Ligne(Classement_PD1, lignes.pts_PD1) + Points_Ligne(Classement_PD2, lignes.pts_PD2) + Points_Ligne(Classement_PD3, lignes.pts_PD3);
+        if (total > points_temp)
+        {
+            PointScore.text = "+" + (total - points_temp).ToString();
+            Time_PointScore = 5;
+        }
+        else if (Time_PointScore > 0)
+        {
+            Time_PointScore--;
+            if (Time_PointScore == 0)
+            {
+                PointScore.text = "";
+            }
+        }
+        points_temp = total;
+        Points_gagnes = total;
+    }
+
+    private static int Points_Ligne(int[] classement, int points)
+    {
+        int place = Array.IndexOf(classement, 94);
+        return (place < 0) ? 0 : points - 2 * place;
+    }
+
+    /// <summary>
+    /// Every 5 race seconds before the finish, the rider's last position (XYtoUTM) with his power,
+    /// heart rate and cadence becomes a GPX sample in strava, which Send_Ranking_Career_Step5 writes.
+    /// </summary>
+    private void Save_Strava_File()
+    {
+        if (Ligne_F_Passee_Climb_Cyclist == 0 && cp_strava_Cyclist.Count > 0)
+        {
+            Strava_Upload point = cp_strava_Cyclist[cp_strava_Cyclist.Count - 1];
+            point.power = (int)ANTConnectionManager.Instance.fec.instantaneousPower;
+            point.hr = (int)ANTConnectionManager.Instance.hr.heartRate;
+            point.cad = ANTConnectionManager.Instance.cad.cadence;
+            strava.Add(point);
+        }
+    }
+
+    // WGS84 and UTM constants: semi-major axis, eccentricity squared, scale on the central meridian.
+    const double UTM_a = 6378137.0, UTM_e2 = 0.00669437999014, UTM_k0 = 0.9996;
+
+    /// <summary>
+    /// The rider's scene position as latitude, longitude and altitude, kept in cp_strava_Cyclist
+    /// with its race time. The scene is in metres, x east and z north, and the route's first
+    /// waypoint (waypt_x, waypt_z) lies at (lat, lon), in UTM zone utm_zone, at altitude ALTI: the
+    /// position is moved in UTM from that point, then turned back to latitude and longitude
+    /// (transverse Mercator series; the southern false northing cancels out).
+    /// </summary>
+    private void XYtoUTM(double x, double y, double z)
+    {
+        double ep2 = UTM_e2 / (1 - UTM_e2);
+        double lon0 = (utm_zone * 6 - 183) * Math.PI / 180;
+        double M1 = 1 - UTM_e2 / 4 - 3 * UTM_e2 * UTM_e2 / 64 - 5 * Math.Pow(UTM_e2, 3) / 256;
+        double M2 = 3 * UTM_e2 / 8 + 3 * UTM_e2 * UTM_e2 / 32 + 45 * Math.Pow(UTM_e2, 3) / 1024;
+        double M3 = 15 * UTM_e2 * UTM_e2 / 256 + 45 * Math.Pow(UTM_e2, 3) / 1024, M4 = 35 * Math.Pow(UTM_e2, 3) / 3072;
+
+        // Reference point to UTM easting/northing.
+        double phi = lat * Math.PI / 180;
+        double n = UTM_a / Math.Sqrt(1 - UTM_e2 * Math.Sin(phi) * Math.Sin(phi));
+        double t = Math.Tan(phi) * Math.Tan(phi), c = ep2 * Math.Cos(phi) * Math.Cos(phi), A = Math.Cos(phi) * (lon * Math.PI / 180 - lon0);
+        double m = UTM_a * (M1 * phi - M2 * Math.Sin(2 * phi) + M3 * Math.Sin(4 * phi) - M4 * Math.Sin(6 * phi));
+        double est = 500000 + UTM_k0 * n * (A + (1 - t + c) * Math.Pow(A, 3) / 6 + (5 - 18 * t + t * t + 72 * c - 58 * ep2) * Math.Pow(A, 5) / 120) + (x - waypt_x);
+        double nord = UTM_k0 * (m + n * Math.Tan(phi) * (A * A / 2 + (5 - t + 9 * c + 4 * c * c) * Math.Pow(A, 4) / 24 + (61 - 58 * t + t * t + 600 * c - 330 * ep2) * Math.Pow(A, 6) / 720)) + (z - waypt_z);
+
+        // UTM back to latitude/longitude, from the footpoint latitude.
+        double mu = nord / UTM_k0 / (UTM_a * M1);
+        double e1 = (1 - Math.Sqrt(1 - UTM_e2)) / (1 + Math.Sqrt(1 - UTM_e2));
+        double phi1 = mu + (3 * e1 / 2 - 27 * Math.Pow(e1, 3) / 32) * Math.Sin(2 * mu) + (21 * e1 * e1 / 16 - 55 * Math.Pow(e1, 4) / 32) * Math.Sin(4 * mu)
+            + 151 * Math.Pow(e1, 3) / 96 * Math.Sin(6 * mu) + 1097 * Math.Pow(e1, 4) / 512 * Math.Sin(8 * mu);
+        double s = Math.Sin(phi1) * Math.Sin(phi1);
+        double n1 = UTM_a / Math.Sqrt(1 - UTM_e2 * s), r1 = UTM_a * (1 - UTM_e2) / Math.Pow(1 - UTM_e2 * s, 1.5);
+        double t1 = Math.Tan(phi1) * Math.Tan(phi1), c1 = ep2 * Math.Cos(phi1) * Math.Cos(phi1);
+        double d = (est - 500000) / (n1 * UTM_k0);
+        double latitude = phi1 - n1 * Math.Tan(phi1) / r1 * (d * d / 2 - (5 + 3 * t1 + 10 * c1 - 4 * c1 * c1 - 9 * ep2) * Math.Pow(d, 4) / 24
+            + (61 + 90 * t1 + 298 * c1 + 45 * t1 * t1 - 252 * ep2 - 3 * c1 * c1) * Math.Pow(d, 6) / 720);
+        double longitude = lon0 + (d - (1 + 2 * t1 + c1) * Math.Pow(d, 3) / 6 + (5 - 2 * c1 + 28 * t1 - 3 * c1 * c1 + 8 * ep2 + 24 * t1 * t1) * Math.Pow(d, 5) / 120) / Math.Cos(phi1);
+
+        cp_strava_Cyclist.Add(new Strava_Upload
+        {
+            lattitude = latitude * 180 / Math.PI,
+            longitude = longitude * 180 / Math.PI,
+            altitude = ALTI + y - Parcours.waypoint_y[0],
+            time = debut_course.AddSeconds(Timer_Game.timer_game).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", System.Globalization.CultureInfo.InvariantCulture)
+        });
     }
 }

@@ -5,41 +5,25 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.SceneManagement;
 
-public class Detail_Career_Step5 : MonoBehaviour
+public partial class Detail_Career_Step5 : MonoBehaviour
 {
-   
-
-    /// <summary>
-    /// Route points. The rider's waypoint and every stored position are indices into this array.
-    /// </summary>
-    public static Vector3[] points_Vect3;
-    public static int waypoinIndex_Cyclist;
-    public Transform GO_supporters;
-    public GameObject go_supporters;
-    public Transform GO_bushes;
-    public GameObject go_bushes;
-    public Transform GO_voituresS;
-    public GameObject go_voituresS;
-    public Transform GO_panneaux;
-    public GameObject go_panneaux;
-    public Transform GO_panneauxS;
-
-    private List<Transform> supporters;
-    private List<Transform> bushes;
-    private List<Transform> voituresS;
-    private List<Transform> panneaux;
-    private List<Transform> panneauxS;
-    private List<Transform> panneaux_infos_sprint;
-    private List<Transform> panneaux_infos_montagne;
-    public static List<Data_Race_Complement> List_Data_Race_Complement;
+    private List<Transform> supporters = new List<Transform>();
+    private List<Transform> bushes = new List<Transform>();
+    private List<Transform> voituresS = new List<Transform>();
+    private List<Transform> panneaux = new List<Transform>();
+    private List<Transform> panneauxS = new List<Transform>();
+    private List<Transform> panneaux_infos_sprint = new List<Transform>();
+    private List<Transform> panneaux_infos_montagne = new List<Transform>();
+    public static List<Data_Race_Complement> List_Data_Race_Complement = new List<Data_Race_Complement>();
     /// <summary>
     /// These lists hold the point index where each object was last placed, one entry per slot. They
     /// are compared with waypoinIndex_Cyclist to decide when to move an object.
     /// </summary>
-    public static List<int> supporterPositions;
-    public static List<int> bushesPositions;
-    public static List<int> voituresSPositions;
-    public static List<int> panneauxPositions;
+    public static List<int> supporterPositions = new List<int>();
+    public static List<int> bushesPositions = new List<int>();
+    public static List<int> voituresSPositions = new List<int>();
+    public static List<int> panneauxPositions = new List<int>();
+    public static List<int> panneauxSPositions = new List<int>();
     
 
 
@@ -708,6 +692,37 @@ public class Detail_Career_Step5 : MonoBehaviour
                     // the old index, so the slot is retried on the next frame.
                     panneauxPositions[i] = choice;
                 }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The 5 signs of panneauxS (placed by Generate_Terrain_Career_Step5.PlacementPanneauxS, 4 from
+    /// the road, raised 0.25 and flipped, on either side) are recycled as the other roadside objects:
+    /// once the rider is 50 points past one, it moves 151 to 159 points ahead of him.
+    /// </summary>
+    private void DeplacerPanneauxS()
+    {
+        for (int i = 0; i < panneauxSPositions.Count && i < panneauxS.Count; i++)
+        {
+            int choice = waypoinIndex_Cyclist + 150 + UnityEngine.Random.Range(1, 10);
+            if (waypoinIndex_Cyclist > panneauxSPositions[i] + 50 && choice < points_Vect3.Length)
+            {
+                Vector3 avant = points_Vect3[choice - 1], apres = points_Vect3[choice];
+                float dx = apres.x - avant.x, dz = apres.z - avant.z;
+                // Shares of |dx| and |dz| in |dx|+|dz|, as the sibling movers use them: the sign
+                // stands 4 away across the road from the previous point, or from this point on the
+                // other side.
+                float Lmin = Mathf.Abs(dx) / (Mathf.Abs(dx) + Mathf.Abs(dz)) * 100, rmin = Mathf.Abs(dz) / (Mathf.Abs(dx) + Mathf.Abs(dz)) * 100;
+                float sx = (dz >= 0) ? 1 : -1, sz = (dx >= 0) ? 1 : -1;
+                Vector3 position = (UnityEngine.Random.Range(0, 2) == 0)
+                    ? new Vector3(avant.x + sx * 4 * rmin / 100, apres.y + 0.25f, avant.z - sz * 4 * Lmin / 100)
+                    : new Vector3(apres.x - sx * 4 * rmin / 100, apres.y + 0.25f, apres.z + sz * 4 * Lmin / 100);
+                Vector3 direction = (apres - avant).normalized;
+                Vector3 bitangent = Vector3.Cross(Vector3.Cross(Vector3.up, direction), direction).normalized;
+                panneauxS[i].position = position;
+                panneauxS[i].rotation = Quaternion.LookRotation(direction, bitangent) * Quaternion.Euler(-180f, 0f, 0f);
+                panneauxSPositions[i] = choice;
             }
         }
     }

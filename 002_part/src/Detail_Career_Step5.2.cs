@@ -582,4 +582,167 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			this.img_ftp.SetActive(false);
 		}
 	}
+
+	/// <summary>
+	/// Queues an announcement; Affichage_Annonces shows it for 5 seconds once its turn comes.
+	/// </summary>
+	public static void Add_Annonce(string annonce)
+	{
+		List_Annonces.Add(annonce);
+		Timer_Annonces.Add(5f);
+	}
+
+	/// <summary>
+	/// Once a second: the first three queued announcements are on screen, each for 5 seconds, then
+	/// the next ones move up. The container is hidden while the queue is empty.
+	/// </summary>
+	private void Affichage_Annonces()
+	{
+		for (int i = Math.Min(3, List_Annonces.Count) - 1; i >= 0; i--)
+		{
+			if (Timer_Annonces[i] <= 0f)
+			{
+				List_Annonces.RemoveAt(i);
+				Timer_Annonces.RemoveAt(i);
+			}
+		}
+		TMPro.TextMeshProUGUI[] lignes = { this.Annonce1, this.Annonce2, this.Annonce3 };
+		for (int i = 0; i < 3; i++)
+		{
+			lignes[i].text = (i < List_Annonces.Count) ? List_Annonces[i] : "";
+			if (i < List_Annonces.Count)
+			{
+				Timer_Annonces[i] -= 1f;
+			}
+		}
+		this.Container_Annonce.SetActive(List_Annonces.Count > 0);
+	}
+
+	/// <summary>
+	/// Seconds as HH:MM:SS, as the race timer shows them. For example, 3725 gives 01:02:05.
+	/// </summary>
+	private static string Conversion_Time_String(float secondes)
+	{
+		TimeSpan temps = TimeSpan.FromSeconds((double)secondes);
+		return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)temps.TotalHours, temps.Minutes, temps.Seconds);
+	}
+
+	private static string Nom_Coureur(int id)
+	{
+		return (id == 94) ? Compte.MCompte.Pseudo : Detail_Career_Step5.List_Data_Bots_Peloton[id].Name;
+	}
+
+	/// <summary>
+	/// HUD of the rider's four team-mates, bots 90 to 93: name, form (out of the 400 a bot starts
+	/// with at most), W' left, and an icon while one rides in front of the rider, attacks, or rides at
+	/// the front of the peloton.
+	/// </summary>
+	private void MAJ_Info_Bots_HT()
+	{
+		TMPro.TextMeshProUGUI[] noms = { this.bot1_name, this.bot2_name, this.bot3_name, this.bot4_name };
+		Slider[] formes = { this.slider_bot1_forme, this.slider_bot2_forme, this.slider_bot3_forme, this.slider_bot4_forme };
+		Slider[] lactiques = { this.slider_bot1_lactique, this.slider_bot2_lactique, this.slider_bot3_lactique, this.slider_bot4_lactique };
+		GameObject[] images = { this.img_bot1, this.img_bot2, this.img_bot3, this.img_bot4 };
+		for (int k = 0; k < 4; k++)
+		{
+			Data_Bots bot = Detail_Career_Step5.List_Data_Bots_Peloton[90 + k];
+			noms[k].text = bot.Name;
+			formes[k].value = bot.Forme_Jour / 400f;
+			lactiques[k].value = bot.Niveau_Lactique / 100f;
+			Sprite icone = null;
+			if (bot.Doit_Prendre_Relais_Peloton == 1)
+			{
+				icone = this.peloton_sprite;
+			}
+			if (bot.Statut >= 1 && bot.Statut <= 3)
+			{
+				icone = this.attack_sprite;
+			}
+			if (bot.Statut == 5)
+			{
+				icone = this.relaiht_sprite;
+			}
+			images[k].SetActive(icone != null);
+			if (icone != null)
+			{
+				images[k].GetComponent<Image>().sprite = icone;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A sprint (G) or climb (PD) line's standings are shown once a rider has scored there.
+	/// </summary>
+	private void Check_Afficher_Classement_Mountain_Sprint()
+	{
+		this.affichage_g1 = (Detail_Career_Step5.index_g1 > 0) ? 1 : 0;
+		this.affichage_g2 = (Detail_Career_Step5.index_g2 > 0) ? 1 : 0;
+		this.affichage_g3 = (Detail_Career_Step5.index_g3 > 0) ? 1 : 0;
+		this.affichage_pd1 = (Detail_Career_Step5.index_pd1 > 0) ? 1 : 0;
+		this.affichage_pd2 = (Detail_Career_Step5.index_pd2 > 0) ? 1 : 0;
+		this.affichage_pd3 = (Detail_Career_Step5.index_pd3 > 0) ? 1 : 0;
+	}
+
+	/// <summary>
+	/// The sprint and climb panel: for each line shown, its first three riders and their points
+	/// (the line's points minus 2 per place). A one-stage race has no jerseys and no panel.
+	/// </summary>
+	private void Affichage_Green_Pd_Info()
+	{
+		Data_Race_Ballons lignes = Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0];
+		this.Green1_Info.text = (this.affichage_g1 == 1) ? Podium_Ligne(Detail_Career_Step5.Classement_G1, lignes.pts_G1) : "";
+		this.Green2_Info.text = (this.affichage_g2 == 1) ? Podium_Ligne(Detail_Career_Step5.Classement_G2, lignes.pts_G2) : "";
+		this.Green3_Info.text = (this.affichage_g3 == 1) ? Podium_Ligne(Detail_Career_Step5.Classement_G3, lignes.pts_G3) : "";
+		this.PD1_Info.text = (this.affichage_pd1 == 1) ? Podium_Ligne(Detail_Career_Step5.Classement_PD1, lignes.pts_PD1) : "";
+		this.PD2_Info.text = (this.affichage_pd2 == 1) ? Podium_Ligne(Detail_Career_Step5.Classement_PD2, lignes.pts_PD2) : "";
+		this.PD3_Info.text = (this.affichage_pd3 == 1) ? Podium_Ligne(Detail_Career_Step5.Classement_PD3, lignes.pts_PD3) : "";
+		this.Container_Info_PD_Green_Jersey.SetActive(Menu_Connexion_MT_Career.NB_STEP != 1 && this.affichage_g1 + this.affichage_g2 + this.affichage_g3 + this.affichage_pd1 + this.affichage_pd2 + this.affichage_pd3 > 0);
+	}
+
+	private static string Podium_Ligne(int[] classement, int points)
+	{
+		string texte = "";
+		for (int k = 0; k < 3 && classement[k] >= 0; k++)
+		{
+			texte += string.Format("{0}. {1} +{2}  ", k + 1, Nom_Coureur(classement[k]), points - 2 * k);
+		}
+		return texte.TrimEnd();
+	}
+
+	/// <summary>
+	/// The groups on the road, head of the race first: each breakaway group (by its front rider),
+	/// the peloton (by its relay rider) and the rider when he is more than 20 waypoints from the
+	/// peloton, with their size and the time each is behind the head (Ecart_Temps). Shown while
+	/// there is more than one group.
+	/// </summary>
+	private void Affichage_Ecarts_Peloton()
+	{
+		List<Class_Affichage_Ecart> groupes = new List<Class_Affichage_Ecart>();
+		foreach (IGrouping<int, Group_Echap> groupe in this.List_Group_Echapes.GroupBy((Group_Echap x) => x.ID_GROUP))
+		{
+			int devant = groupe.OrderByDescending((Group_Echap x) => Detail_Career_Step5.List_Data_Bots_Peloton[x.ID_BOT].waypoinIndex).First().ID_BOT;
+			groupes.Add(new Class_Affichage_Ecart { ID = devant, Name = Nom_Coureur(devant), NB_bots = groupe.Count().ToString(), Distance_Parcourue = Detail_Career_Step5.List_Data_Bots_Peloton[devant].waypoinIndex, Vitesse = Detail_Career_Step5.List_Data_Bots_Peloton[devant].speed });
+		}
+		Data_Bots relais = Detail_Career_Step5.List_Data_Bots_Peloton[Detail_Career_Step5.num_bot_relai];
+		groupes.Add(new Class_Affichage_Ecart { ID = Detail_Career_Step5.num_bot_relai, Name = "Peloton", peloton = 1, NB_bots = Detail_Career_Step5.List_Data_Bots_Peloton.Take(this.nb_bots_peloton).Count((Data_Bots x) => x.Est_DS_Peloton == 1).ToString(), Distance_Parcourue = relais.waypoinIndex, Vitesse = relais.speed });
+		if (Math.Abs(Detail_Career_Step5.waypoinIndex_Cyclist - relais.waypoinIndex) > 20)
+		{
+			groupes.Add(new Class_Affichage_Ecart { ID = 94, Name = Compte.MCompte.Pseudo, NB_bots = "1", Distance_Parcourue = Detail_Career_Step5.waypoinIndex_Cyclist, Vitesse = Detail_Career_Step5.Vitesse_Cyclist / 3.6f });
+		}
+		groupes = groupes.OrderByDescending((Class_Affichage_Ecart x) => x.Distance_Parcourue).ToList();
+		TMPro.TextMeshProUGUI[] lignes = { this.Ecart1, this.Ecart2, this.Ecart3, this.Ecart4, this.Ecart5, this.Ecart6, this.Ecart7, this.Ecart8, this.Ecart9, this.Ecart10 };
+		for (int i = 0; i < lignes.Length; i++)
+		{
+			if (i < groupes.Count)
+			{
+				groupes[i].Ecart = Ecart_Temps((int)groupes[0].Distance_Parcourue, (int)groupes[i].Distance_Parcourue, (float)groupes[i].Vitesse);
+				lignes[i].text = groupes[i].Name + " (" + groupes[i].NB_bots + ")" + ((i == 0) ? "" : " +" + Conversion_Time_String((float)groupes[i].Ecart));
+			}
+			else
+			{
+				lignes[i].text = "";
+			}
+		}
+		this.Container_Ecarts.SetActive(groupes.Count > 1);
+	}
 }

@@ -484,4 +484,117 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// The rider's status, read as the bots' Statut: 3 while he is more than 20 waypoints ahead of
+    /// the peloton's relay rider (a breakaway, the threshold of Attaque_des_bots), else 0.
+    /// </summary>
+    private void Detection_HT_Statut()
+    {
+        Statut_Cyclist_HT = (waypoinIndex_Cyclist - List_Data_Bots_Peloton[num_bot_relai].waypoinIndex > 20) ? 3 : 0;
+    }
+
+    /// <summary>
+    /// While the rider is away from the peloton (more than 20 waypoints from its relay rider), a
+    /// team-mate (bots 90 to 93) riding with him (within 5 waypoints) rides in front of him (Statut
+    /// 5, Rouler_Devant_HT) for as long as its W' and form stay above 25, as for the relays. Then, or
+    /// once the rider is back in the peloton, it goes back to the peloton (Statut 4).
+    /// Team_Roule_Cyclist is 1 while one of them rides for the rider.
+    /// </summary>
+    private void Test_Team_Roule_Cyclist()
+    {
+        bool seul = Math.Abs(waypoinIndex_Cyclist - List_Data_Bots_Peloton[num_bot_relai].waypoinIndex) > 20;
+        for (int j = 90; j < 94; j++)
+        {
+            Data_Bots bot = List_Data_Bots_Peloton[j];
+            bool peut_rouler = seul && bot.Ligne_F_Passee == 0 && bot.Niveau_Lactique > 25f && bot.Forme_Jour > 25f;
+            if (bot.Statut == 5 && !peut_rouler)
+            {
+                bot.Statut = 4;
+                bot.Est_DS_Peloton = 1;
+                int id = j;
+                List_Aide_Relai_HT.RemoveAll(x => x.ID_BOT == id);
+                Recupere_Place_Peloton(j);
+            }
+            else if (bot.Statut == 0 && peut_rouler && bot.Doit_Prendre_Relais_Peloton == 0 && Math.Abs(bot.waypoinIndex - waypoinIndex_Cyclist) <= 5)
+            {
+                bot.Statut = 5;
+                bot.Est_DS_Peloton = 0;
+                List_Aide_Relai_HT.Add(new Aide_Relai_HT { ID_BOT = j });
+                libere_Place_Peloton(j);
+                Add_Annonce(bot.Name + " rides in front of " + Compte.MCompte.Pseudo + " - Team: " + bot.Team_Name);
+            }
+        }
+        Team_Roule_Cyclist = (List_Aide_Relai_HT.Count > 0) ? 1 : 0;
+    }
+
+    /// <summary>
+    /// A team-mate riding for the rider keeps 2 to 3 waypoints in front of him at his speed, so the
+    /// rider is in its wheel (Test_Aspiration): too close it speeds up by 0.3, too far it eases by
+    /// 0.2.
+    /// </summary>
+    private void Rouler_Devant_HT(int j)
+    {
+        int ecart = List_Data_Bots_Peloton[j].waypoinIndex - waypoinIndex_Cyclist;
+        if (ecart < 2)
+        {
+            List_Data_Bots_Peloton[j].speed = List_Data_Bots_Peloton[j].speed + 0.3f;
+        }
+        if (ecart > 3)
+        {
+            List_Data_Bots_Peloton[j].speed = Math.Max(0f, List_Data_Bots_Peloton[j].speed - 0.2f);
+        }
+        if (ecart >= 2 && ecart <= 3)
+        {
+            List_Data_Bots_Peloton[j].speed = Vitesse_Cyclist / 3.6f;
+        }
+    }
+
+    /// <summary>
+    /// The rider drafts when a bot rides 1 to 5 waypoints ahead of him, the window of
+    /// Gestion_Aspiration; id_bot_aspi is that bot.
+    /// </summary>
+    private void Test_Aspiration()
+    {
+        Aspiration = 0;
+        for (int i = 0; i < nb_bots_peloton; i++)
+        {
+            int ecart = List_Data_Bots_Peloton[i].waypoinIndex - waypoinIndex_Cyclist;
+            if (ecart > 0 && ecart <= 5)
+            {
+                Aspiration = 1;
+                id_bot_aspi = i;
+                break;
+            }
+        }
+    }
+
+    /// <summary>
+    /// The speed the rider gains while drafting: the power the draft spares him (the share of
+    /// Get_Gain_Aspiration for the slope, of Power.Get_Power_Aspiration) turned into km/h at his
+    /// power and weight. 0 when he does not draft. Aspi_Text shows it.
+    /// </summary>
+    private void Get_Vitesse_Aspiration_HT()
+    {
+        valeur_a_atteindre_aspiration = 0f;
+        if (Aspiration == 1)
+        {
+            double pente = pourcent[num_segment_Cyclist];
+            float part = (pente >= 0d) ? 0.20f : (pente >= -1d) ? 0.35f : (pente >= -2d) ? 0.25f : (pente >= -3d) ? 0.15f : (pente >= -4d) ? 0.1f : (pente >= -5d) ? 0.05f : 0.015f;
+            float economie = Power.Get_Power_Aspiration(Math.Max(pente, -5d), Vitesse_Cyclist) * part;
+            float watts = (float)ANTConnectionManager.Instance.fec.instantaneousPower;
+            float masse = (float)Power.Masse();
+            valeur_a_atteindre_aspiration = Power.Estimer_Vitesse_Puissance((float)pente, watts + economie, masse) - Power.Estimer_Vitesse_Puissance((float)pente, watts, masse);
+        }
+        Aspi_Text.text = (valeur_a_atteindre_aspiration > 0f) ? "+" + valeur_a_atteindre_aspiration.ToString("F1") : "";
+    }
+
+    /// <summary>
+    /// Each pass the drafting help moves toward its target by at most 0.1 km/h, so the rider's speed
+    /// does not jump when he enters or leaves a wheel.
+    /// </summary>
+    private void Ajustement_valeur_aspiration()
+    {
+        aide_aspiration += Mathf.Clamp(valeur_a_atteindre_aspiration - aide_aspiration, -0.1f, 0.1f);
+    }
 }

@@ -602,8 +602,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                     if (c <= 0)
                     {
                         List_Group_Relai_Peloton.Find(x => x.ID_BOT == item.ID_BOT).ID_RELAI = List_Group_Relai_Peloton.Find(x => x.ID_BOT == item.ID_BOT).NB_BOTS;
-                        // These offset and placement changes act on bot i, the one whose timer ran
-                        // out, not on the item being renumbered.
+                        // Only bot i, the one whose timer ran out, held relay 1: it moves aside
+                        // to the second place.
                         List_Data_Bots_Peloton[i].newoffset = 0.4f;
                         List_Data_Bots_Peloton[i].placement_peloton = 2;
                     }
@@ -611,9 +611,10 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                     {
                         List_Group_Relai_Peloton.Find(x => x.ID_BOT == item.ID_BOT).ID_RELAI = List_Group_Relai_Peloton.Find(x => x.ID_BOT == item.ID_BOT).ID_RELAI - 1;
                     }
+                    // The bot that was second takes the front.
                     if (c == 1)
                     {
-                        List_Data_Bots_Peloton[i].placement_peloton = 1;
+                        List_Data_Bots_Peloton[item.ID_BOT].placement_peloton = 1;
                     }
                 }
             }
@@ -622,5 +623,31 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             // entry has ID_RELAI 1.
             num_bot_relai = List_Group_Relai_Peloton.Find(x => x.ID_RELAI == 1).ID_BOT;
         }
+    }
+
+    /// <summary>
+    /// Seconds by which bot k is ahead of bot leader on the road (negative when behind).
+    /// </summary>
+    float Comparaison_Timing_Entre_2_Cyclistes(int k, int leader)
+    {
+        return Ecart_Temps(List_Data_Bots_Peloton[k].waypoinIndex, List_Data_Bots_Peloton[leader].waypoinIndex, List_Data_Bots_Peloton[leader].speed);
+    }
+
+    /// <summary>
+    /// Seconds by which the rider is ahead of bot leader on the road (negative when behind).
+    /// </summary>
+    float Comparaison_Timing_Entre_Bot_HT(int leader)
+    {
+        return Ecart_Temps(waypoinIndex_Cyclist, List_Data_Bots_Peloton[leader].waypoinIndex, List_Data_Bots_Peloton[leader].speed);
+    }
+
+    /// <summary>
+    /// Time gap between two riders: the waypoints (metres) between them over the speed (m/s) of the
+    /// one behind, i.e. the time it needs to reach the other's spot. Below 1 m/s (start, finish) the
+    /// speed counts as 1 m/s. For example, 150 waypoints at 10 m/s give 15 s.
+    /// </summary>
+    static float Ecart_Temps(int waypoint_devant, int waypoint_derriere, float vitesse_derriere)
+    {
+        return (waypoint_devant - waypoint_derriere) / Mathf.Max(vitesse_derriere, 1f);
     }
 }

@@ -421,4 +421,26 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			Aff_voit = 1;
 		}
 	}
+
+	/// <summary>
+	/// Once Affichage_Voitures has shown them, the DS car and the team cars follow the peloton. While
+	/// the rider is behind the DS car, the first of them, they are hidden so he does not ride
+	/// through them; they are shown again once he is back in front of it.
+	/// </summary>
+	private void Afficher_cacher_Voitures()
+	{
+		if (Aff_voit == 1)
+		{
+			int cacher = (waypoinIndex_Cyclist < Vehicule_DS_1.waypoinIndex) ? 1 : 0;
+			if (cacher != cacher_voiture)
+			{
+				cacher_voiture = cacher;
+				GameObject[] voitures = { Voiture_DS_1, Car_Team_1, Car_Team_2, Car_Team_3, Car_Team_4, Car_Team_5, Car_Team_6, Car_Team_7, Car_Team_8, Car_Team_9, Car_Team_10, Car_Team_11, Car_Team_12, Car_Team_13, Car_Team_14, Car_Team_15, Car_Team_16, Car_Team_17, Car_Team_18 };
+				foreach (GameObject voiture in voitures)
+				{
+					voiture.SetActive(cacher == 0);
+				}
+			}
+		}
+	}
 }

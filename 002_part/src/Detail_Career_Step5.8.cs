@@ -609,11 +609,10 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                                 tree.transform.localScale += Scale;
                                 tree.transform.SetParent(Tree_child.transform);
                             }
-
-                            if ((Object)sphere)
-                            {
-                                Destroy(sphere);
-                            }
+                        }
+                        if ((Object)sphere)
+                        {
+                            Destroy(sphere);
                         }
                     }
                 }
@@ -650,6 +649,22 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             }
         }
     }
+    /// <summary>
+    /// Called each race second once the rider and every bot have finished: after Timing_Fin more
+    /// seconds, time goes back to normal speed (SetTimeScaleAfterDelay sped it up for the bots).
+    /// </summary>
+    void Decompte_Timing_Fin()
+    {
+        if (Timing_Fin > 0)
+        {
+            Timing_Fin--;
+        }
+        if (Timing_Fin == 0)
+        {
+            TimeScale = 1;
+        }
+    }
+
     /// <summary>
     /// Creates at most 50 waypoints per call, so a long route is spread over many frames.
     /// fin_creation_waypoints is set to 1 when the counter reaches points_Vect3.Length.

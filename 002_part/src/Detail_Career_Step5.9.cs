@@ -1,23 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-public class Detail_Career_Step5 : MonoBehaviour
+public partial class Detail_Career_Step5 : MonoBehaviour
 {
-    public static Transform[] points;
-    public static Vector3[] points_Vect3;
-    public static int waypoinIndex_Cyclist;
-    public static int min_waypoint;
-    public static int max_waypoint;
-    public static int destruction_waypoint; 
-    public static int old_max_waypoint;
-    public static float speed_bot_max_waypoint;
-    int compteur_waypoints;
-    int fin_creation_waypoints;  
-    public GameObject Waypoints;
-    int nb_bots_peloton;
-    public GameObject Ballon;
-    public static List<Data_Bots> List_Data_Bots_Peloton;
-    public static List<Analyse_Stage> List_Analyse_Stage;
-    public static int[] List_WPT_CARS;
+    public static List<Data_Bots> List_Data_Bots_Peloton = new List<Data_Bots>();
+    public static List<Analyse_Stage> List_Analyse_Stage = new List<Analyse_Stage>();
+    public static int[] List_WPT_CARS = new int[18];
 
     void Creation_Waypoint() {
         Vector3 scaleChange = new Vector3(5, 0, 0);

@@ -31,11 +31,21 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	private int position_graphe_race_PELOTON;
 	private float min1;
 	private float min2;
+	// The stage profile (altitudes shifted to start at 0), its drawn segments, and the rider's (HT)
+	// and the peloton's points on it. List_Graph holds the rider's power, one value a second.
+	List<float> List_Graph1 = new List<float>();
+	List<GameObject> List_Connection = new List<GameObject>();
+	List<GameObject> List_Circle_HT = new List<GameObject>();
+	List<GameObject> List_Circle_PELOTON = new List<GameObject>();
+	public static List<float> List_Graph = new List<float>();
 
 	public GameObject Container_Annonce;
 	public TextMeshProUGUI Annonce1;
 	public TextMeshProUGUI Annonce2;
 	public TextMeshProUGUI Annonce3;
+	// Announcements waiting or on screen, and the seconds each has left once shown.
+	static List<string> List_Annonces = new List<string>();
+	static List<float> Timer_Annonces = new List<float>();
 
 	public GameObject Container_Info_PD_Green_Jersey;
 	public TextMeshProUGUI PD1_Info;
@@ -62,6 +72,15 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 
 	private float Old_Timer_game = 0;
 	private float Timer_save_Strava_file;
+	// GPX samples of the rider, and the positions XYtoUTM converts each second.
+	public static List<Strava_Upload> strava = new List<Strava_Upload>();
+	List<Strava_Upload> cp_strava_Cyclist = new List<Strava_Upload>();
+	DateTime debut_course = DateTime.UtcNow;
+	// The rider's power, W/kg, heart rate and cadence, one sample a second.
+	public static List<int> Pmoy = new List<int>();
+	public static List<int> HRmoy = new List<int>();
+	public static List<int> CADmoy = new List<int>();
+	public static List<float> WKgmoy = new List<float>();
 
 	public static Serialize_Parcours Parcours;
 
@@ -71,8 +90,11 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	public static int num_segment_Strava_Cyclist, save_num_segment_Cyclist, Course_Terminee_Cyclist, Statut_Cyclist_HT, Team_Roule_Cyclist;
 	private int cpt_cp5S, cpt_cp15S, cpt_cp30S, cpt_cp1, cpt_cp2, cpt_cp5, cpt_cp10, cpt_cp20, cpt_cp30, cpt_cp60;
 	private int CP1S_Day, consigne_team_ht, demande_rouler_team_ht;
+	// The rider's last 2, 5, 10 and 20 minutes of power, one value a second (cpt_cp* count them).
+	int[] CP2_Day = new int[120], CP5_Day = new int[300], CP10_Day = new int[600], CP20_Day = new int[1200];
 	public static int ftp_partie;
 	private int Timing_Fin;
+	int TimeScale = 1;
 	public static double Distance_Parcourue_Cyclist;
 	public static EndOfPathInstruction endOfPathInstruction;
 	public static int Points_gagnes;
@@ -102,6 +124,11 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	public static double Distance_Totale, D_Plus, Distance_Off;
 
 	public static int index_g1, index_g2, index_g3, index_pd1, index_pd2, index_pd3;
+	// Finish times (0 = not finished; 0..93 bots, 94 the rider) and the ten first riders over each
+	// sprint (G) and climb (PD) line (-1 = empty place).
+	public static float[] Classement_Etape = new float[95];
+	public static int[] Classement_G1 = new int[10], Classement_G2 = new int[10], Classement_G3 = new int[10];
+	public static int[] Classement_PD1 = new int[10], Classement_PD2 = new int[10], Classement_PD3 = new int[10];
 	int affichage_pd1, affichage_pd2, affichage_pd3, affichage_g1, affichage_g2, affichage_g3;
 
 	public GameObject Ter;
@@ -115,6 +142,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	public TerrainLayer t7;
 	public GameObject Trees, Arbres_1, Arbres_2, Arbres_3;
 
+	// Tile name held by each of the 12 terrain templates ("" = free), and the tiles built.
+	public static string[] Copy_Terrain = new string[12];
+	public static List<Gen_Terrain> List_Gen_Terrain = new List<Gen_Terrain>();
 	public Terrain ExampleTerrain, Copy_T1, Copy_T2, Copy_T3, Copy_T4, Copy_T5, Copy_T6, Copy_T7, Copy_T8, Copy_T9, Copy_T10, Copy_T11, Copy_T12;
 
 	int compteur_route = 1, compteur_waypoints = 990, fin_creation_waypoints = 0, decompte_Timing_Arret_Pedalage_HT, arret_creation_route;
@@ -199,6 +229,16 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	List<GameObject> List_Cubes = new List<GameObject>();
 	int NB_GROUP = 0;
 	public static int Chargement_data, num_bot_relai, Nb_tour_Relayeur;
+	public static string[] Nom_Coureurs = new string[95];
+	public static List<Data_Teams> List_Data_TEAMS = new List<Data_Teams>();
+	// The peloton's relay riders, the breakaway groups, the bots out of the peloton, the free
+	// places in the peloton and the team-mates riding in front of the rider.
+	public static List<Relai_Peloton> List_Group_Relai_Peloton = new List<Relai_Peloton>();
+	List<Group_Echap> List_Group_Echapes = new List<Group_Echap>();
+	List<int> Listing_hors_grp = new List<int>();
+	List<Place_Dispo_Peloton> List_PDP = new List<Place_Dispo_Peloton>();
+	List<Aide_Relai_HT> List_Aide_Relai_HT = new List<Aide_Relai_HT>();
+	int Peloton_Z;
 	private float Distance_Parcourue_Preums;
 	public static float Preums;
 
@@ -206,6 +246,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	public static int Vainqueur_sprint;
 
 	private int numeroLeader;
+	// Sorted copies of the general times (ascending) and sprint and climb points (descending).
+	float[] floatab = new float[95];
+	int[] floatab_G = new int[95], floatab_PD = new int[95];
 	public GameObject Bot0, Bot1, Bot2, Bot3, Bot4, Bot5, Bot6, Bot7, Bot8, Bot9, Bot10;
 	public GameObject Bot11, Bot12, Bot13, Bot14, Bot15, Bot16, Bot17, Bot18, Bot19, Bot20;
 	public GameObject Bot21, Bot22, Bot23, Bot24, Bot25, Bot26, Bot27, Bot28, Bot29, Bot30;
@@ -244,6 +287,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	public Text Dothesprint;
 	public TextMeshPro[] messagePool;  // Tableau d'objets TextMeshPro
 	private int prochainEncouragementIndex = 0;  // Index pour tracker l'objet TextMeshPro actuel
+	// Waypoints ahead of a spot at which its encouragements are painted: the 40 messages span 120
+	// points back from the spot, so they are laid out before the rider sees them.
+	private float anticipation_encouragement = 300f;
 
 	public Transform GO_supporters;
 	private int init_supporters;
@@ -690,5 +736,47 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 				fpsText.text = "";
 			}
 		}
+	}
+
+	/// <summary>
+	/// Draws the stage profile in graphContainer: one segment from each altitude to the next, the
+	/// first at the left edge, the last at the right, the highest at the top.
+	/// </summary>
+	private void ShowGraph(List<float> valeurs)
+	{
+		float max = Mathf.Max(valeurs.Max(), 1f);
+		for (int i = 1; i < valeurs.Count; i++)
+		{
+			Vector2 a = Point_Graphe(i - 1, valeurs[i - 1], valeurs.Count, max), b = Point_Graphe(i, valeurs[i], valeurs.Count, max);
+			GameObject trait = new GameObject("dotConnection", typeof(Image));
+			trait.transform.SetParent(graphContainer, false);
+			RectTransform rt = trait.GetComponent<RectTransform>();
+			rt.anchorMin = rt.anchorMax = Vector2.zero;
+			rt.sizeDelta = new Vector2(Vector2.Distance(a, b), 2f);
+			rt.anchoredPosition = (a + b) / 2f;
+			rt.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(b.y - a.y, b.x - a.x) * Mathf.Rad2Deg);
+			List_Connection.Add(trait);
+		}
+	}
+
+	/// <summary>
+	/// Marks segment segIndex of the profile at that altitude: series 1 is the rider, series 2 the
+	/// peloton. The altitude is truncated and shifted as the profile was (min1, min2).
+	/// </summary>
+	private void ShowPoint(int segIndex, float altitude, int series)
+	{
+		GameObject point = new GameObject("circle", typeof(Image));
+		point.transform.SetParent(graphContainer, false);
+		point.GetComponent<Image>().sprite = series == 1 ? circleSprite : circleSprite_Peloton;
+		RectTransform rt = point.GetComponent<RectTransform>();
+		rt.anchorMin = rt.anchorMax = Vector2.zero;
+		rt.sizeDelta = new Vector2(8f, 8f);
+		rt.anchoredPosition = Point_Graphe(segIndex, (int)altitude - min1 + min2, List_Graph1.Count, Mathf.Max(List_Graph1.Max(), 1f));
+		(series == 1 ? List_Circle_HT : List_Circle_PELOTON).Add(point);
+	}
+
+	Vector2 Point_Graphe(int i, float valeur, int nombre, float max)
+	{
+		return new Vector2(graphContainer.sizeDelta.x * i / Mathf.Max(nombre - 1, 1), graphContainer.sizeDelta.y * valeur / max);
 	}
 }

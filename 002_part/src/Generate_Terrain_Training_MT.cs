@@ -152,6 +152,7 @@ public class Generate_Terrain_Training_MT : MonoBehaviour
         Serialize_Data_Races foundPlayer = Connexion_Database.Ser_Data_Races.Find(x => x.ID_RACE == Menu_Connexion_MT_Career.parcours_training);
         NewlistWaypoint.Clear();
         list_WPT_Follow.Clear();
+        list_CG.Clear();
     // Must run first: every placement step below reads the arrays copied here.
     Lancer_Chargement(); 
     string pathname = Application.dataPath;
@@ -480,6 +481,8 @@ public class Generate_Terrain_Training_MT : MonoBehaviour
 
         bezierpath = new BezierPath(list_WPT, false, PathSpace.xyz);
         path = new VertexPath(bezierpath, T, 0.3f, 0);
+        // The riders follow this curve: it is the path of the scene's "Path" object.
+        GameObject.Find("Path").GetComponent<PathCreator>().bezierPath = bezierpath;
 
         List<Vector3> a = new List<Vector3>();
 

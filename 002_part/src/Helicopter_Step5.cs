@@ -40,6 +40,7 @@ public class Helicopter_Step5 : MonoBehaviour
 
         // The helicopter starts at hauteur above the first course point.
         transform.position = new Vector3((float)Detail_Career_Step5.points[0].position.x, (float)Detail_Career_Step5.points[0].position.y + hauteur, (float)Detail_Career_Step5.points[0].position.z);
+        target = Detail_Career_Step5.points[1];
 
     }
 

@@ -12,7 +12,7 @@ using UnityEngine.Networking;
 using System.IO.Compression;
 using Newtonsoft.Json;
 using System.Linq;
-using CareerModeStrategy;
+using static CareerModeStrategy;
 
 public partial class Menu_Connexion_MT_Career : MonoBehaviour
 {
@@ -213,176 +213,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Fetches the stage info and the elevation profile for the selection, builds the route object,
-    /// clears cached route XML files and starts altitude serialisation. The two requests run one
-    /// after the other. A failed info request still moves on to the elevation request, using
-    /// whatever stage values are already stored.
-    /// </summary>
-    private IEnumerator LoadRaceInfoForSelection(int idCrace)
-    {
-        Debug.Log($"Début de LoadRaceInfo pour ID_CRACE={idCrace}");
-
-        using (UnityWebRequest www = UnityWebRequest.Get(RELEASE_API_URL + "/get_infos.php?idrace=" + idCrace))
-        {
-            yield return www.SendWebRequest();
-
-            if (www.result == UnityWebRequest.Result.Success)
-            {
-                string jsonResult = www.downloadHandler.text;
-                Debug.Log($"Réponse de la BDD : {jsonResult}");
-
-                if (string.IsNullOrEmpty(jsonResult))
-                {
-                    Debug.LogError("Réponse de la BDD vide pour ID_CRACE=" + idCrace);
-                    yield break;
-                }
-
-                Infos = JsonUtility.FromJson<Infos>(jsonResult);
-                if (Infos == null || Infos.data == null)
-                {
-                    Debug.LogError($"Échec du parsing JSON pour ID_CRACE={idCrace}.");
-                    yield break;
-                }
-
-                Detail_Career_Step5.Num_Etape_C = Infos.data.num_etape;
-                Detail_Career_Step5.Nb_Step_C = Infos.data.nb_step;
-                // The service sends distance in metres as text, and it is stored in kilometres
-                // with one decimal. For example, "152340" becomes "152.3". float.Parse throws on
-                // text it cannot read, and that ends the coroutine.
-                Detail_Career_Step5.Distance_Off_C = (float.Parse(Infos.data.distance) / 1000f).ToString("0.0");
-                Detail_Career_Step5.D_Plus_C = Infos.data.D_plus;
-                Detail_Career_Step5.Nom_Etape_C = Infos.data.nom_etape;
-                Detail_Career_Step5.ID_PARCOURS = Infos.data.id_parcours;
-                // The maximum slope arrives scaled by 100. For example, "1250" becomes "12.5".
-                Detail_Career_Step5.Pourcentage_Max_C = (float.Parse(Infos.data.Pourcentage_Max?.Trim()) / 100).ToString("0.0");
-                // Integer division turns the time from seconds into whole minutes. For example,
-                // 7290 becomes 121.
-                Detail_Career_Step5.Time_C = (int.Parse(Infos.data.Temps) / 60);
-                Detail_Career_Step5.VAM_C = Infos.data.VAM;
-                Detail_Career_Step5.VAM_P_C = Infos.data.VAM_P;
-                Detail_Career_Step5.VAM_S_C = Infos.data.VAM_D;
-                Detail_Career_Step5.V_Max_C = Infos.data.Vitesse_Max;
-                Detail_Career_Step5.vitesse_max_plat_C = Infos.data.Plat_Vitesse;
-                Detail_Career_Step5.V_Moyen_C = Infos.data.Vitessemoy;
-                Detail_Career_Step5.vitesse_moy_plat_C = Infos.data.Vitessemoy_Plat;
-                // An unreadable stage type is stored as 0, which no case below or in the type
-                // labels matches.
-                Detail_Career_Step5.Type_Etape_C = int.TryParse(Infos.data.type_etape, out int type) ? type : 0;
-
-                Debug.Log($"Informations chargées : Num_Etape={Detail_Career_Step5.Num_Etape_C}, Nb_Step={Detail_Career_Step5.Nb_Step_C}, Distance_Off={Detail_Career_Step5.Distance_Off_C}, D_Plus={Detail_Career_Step5.D_Plus_C}, Nom_Etape={Detail_Career_Step5.Nom_Etape_C}, ID_PARCOURS={Detail_Career_Step5.ID_PARCOURS}, Pourcentage_Max={Detail_Career_Step5.Pourcentage_Max_C}, Time_C={Detail_Career_Step5.Time_C}, VAM_C={Detail_Career_Step5.VAM_C}, VAM_P_C={Detail_Career_Step5.VAM_P_C}, VAM_S_C={Detail_Career_Step5.VAM_S_C}, V_Max_C={Detail_Career_Step5.V_Max_C}, vitesse_max_plat_C={Detail_Career_Step5.vitesse_max_plat_C}, V_Moyen_C={Detail_Career_Step5.V_Moyen_C}, vitesse_moy_plat_C={Detail_Career_Step5.vitesse_moy_plat_C}, Type_Etape_C={Detail_Career_Step5.Type_Etape_C}");
-            }
-            else
-            {
-                Debug.LogError($"Erreur API get_infos.php: {www.error}, Response: {www.downloadHandler.text}");
-            }
-        }
-
-        using (UnityWebRequest www = UnityWebRequest.Get($"{API_Download.RELEASE_API_URL}/get_elevations.php?idrace=" + idCrace))
-        {
-            yield return www.SendWebRequest();
-
-            if (www.result == UnityWebRequest.Result.Success)
-            {
-                string jsonElevations = www.downloadHandler.text;
-                Debug.Log($"Réponse get_elevations.php : {jsonElevations}");
-
-                if (string.IsNullOrEmpty(jsonElevations))
-                {
-                    Debug.LogError("Réponse vide de get_elevations.php pour ID_CRACE=" + idCrace);
-                    // Leaving here skips MainLoop, so an empty elevation reply stops the whole
-                    // load.
-                    yield break;
-                }
-                Debug.Log($"get_elevations.php : {jsonElevations}");
-                ElevationsResponse response = Newtonsoft.Json.JsonConvert.DeserializeObject<ElevationsResponse>(jsonElevations);
-                if (response != null && response.data != null)
-                {
-                    Serialize_Parcours monparcours = new Serialize_Parcours
-                    {
-                        Num_Etape = Detail_Career_Step5.Num_Etape_C,
-                        Nb_etape = Detail_Career_Step5.Nb_Step_C,
-                        Distance_Off = Detail_Career_Step5.Distance_Off_C,
-                        D_Plus = Detail_Career_Step5.D_Plus_C,
-                        Name_Etape = Detail_Career_Step5.Nom_Etape_C,
-                        ID_Race = Detail_Career_Step5.ID_PARCOURS,
-                        Pourcent_Max = Detail_Career_Step5.Pourcentage_Max_C,
-                        Time = Detail_Career_Step5.Time_C,
-                        VAM = Detail_Career_Step5.VAM_C,
-                        VAM_P = Detail_Career_Step5.VAM_P_C,
-                        VAM_S = Detail_Career_Step5.VAM_S_C,
-                        Vitesse_Max = uint.TryParse(Detail_Career_Step5.V_Max_C, out uint vmax) ? vmax : 0,
-                        Vitesse_Max_Route_Plat = Detail_Career_Step5.vitesse_max_plat_C,
-                        Vitesse_Moyenne = uint.TryParse(Detail_Career_Step5.V_Moyen_C, out uint vmoy) ? vmoy : 0,
-                        Vitesse_Moyenne_Plat = int.TryParse(Detail_Career_Step5.vitesse_moy_plat_C, out int vmoyplat) ? vmoyplat : 0,
-                        Type_Etape = Detail_Career_Step5.Type_Etape_C
-                    };
-                    DirectoryInfo di = new DirectoryInfo($"Obvatro Cycling_Data\\Parcours");
-                    try
-                    {
-                        foreach (FileInfo file in di.GetFiles($"Parcours_{monparcours.ID_Race}_{monparcours.Name_Etape}*.xml"))
-                        {
-                            // Destroy is passed a path here, so this call goes to the class's own
-                            // Destroy overload and not to Object.Destroy.
-                            Destroy(file.FullName);
-                        }
-                        // All Parcours_ XML files under Get_Parcours are cleared as well, not only
-                        // those for this race. The exception is swallowed, so a missing folder
-                        // does not stop the load.
-                        di = new DirectoryInfo($"{Get_Parcours}\\Parcours");
-                        foreach (FileInfo file in di.GetFiles($"Parcours_*.xml"))
-                        {
-                            Destroy(file.FullName);
-                        }
-                    }
-                    catch (System.Exception ex)
-                    {
-                        Debug.Log($"Error deleting file: {ex.Message}");
-                    }
-
-                    message_conect.text += " Charging Ride Information";
-
-                    byte[] altitude = new byte[response.data.Length];
-                    for (var i = 0; i < response.data.Length; i++)
-                    {
-                        // Each elevation is cast to a byte, so only the low 8 bits are kept. For
-                        // example, 300 becomes 44.
-                        altitude[i] = (byte)(int)response.data[i];
-                    }
-
-                    // Générer pente et pourcentage
-                    StartCoroutine(Serialiser_Altitude(altitude, Detail_Career_Step5.Distance_Off_C, monparcours));
-                }
-                else
-                {
-                    Debug.LogError($"Réponse vide: {jsonElevations}, racecourse non disponible");
-                    yield break;
-                }
-            }
-            else
-            {
-                Debug.LogError($"Erreur API get_elevations.php: {www.error}, Response: {www.downloadHandler.text}");
-            }
-        }
-
-        // TYPE_ETAPE changes only for types 2 to 4. Any other value keeps the previous stage's
-        // type.
-        switch (Detail_Career_Step5.Type_Etape_C)
-        {
-            case 2:
-                TYPE_ETAPE = 2;
-                break;
-            case 3:
-                TYPE_ETAPE = 3;
-                break;
-            case 4:
-                TYPE_ETAPE = 4;
-                break;
-        }
-        MainLoop();
-        Debug.Log("MainLoop terminé");
-    }
-
     private void HandleDeleteClick(string gameId)
     {
         var game = careerStrategy.LoadCentralFile().Games.FirstOrDefault(g => g.Id == gameId);
@@ -397,6 +227,93 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         {
             choix_DeleteGame_parcours_career.text = "Unknown game";
             Debug.LogWarning($"Aucune partie trouvée pour GameId: {gameId}");
+        }
+    }
+
+    /// <summary>
+    /// A new-game card was clicked: its race (ID_CRACE) is the one ConfirmCreateGame creates, and
+    /// its details and profile are loaded into the new-game panel.
+    /// </summary>
+    private void HandleCarteClick(string idCrace)
+    {
+        selectedIdCrace = int.Parse(idCrace);
+        btnNewGame.SetActive(true);
+        StartCoroutine(LoadRaceInfoForSelection(selectedIdCrace));
+    }
+
+    /// <summary>
+    /// Builds the new-game cards under contentParentNewGame, once, from the career races the server
+    /// lists: one race per line, tab fields in ChargementCareerRace's order (ID_CRACE, ID_PARCOURS,
+    /// Num_Course, Num_Etape, NAME_RACE, ...).
+    /// </summary>
+    private IEnumerator Charger_Cartes_NewGame()
+    {
+        isRacesLoaded = true;
+        using (UnityWebRequest www = UnityWebRequest.Post(Data_Obvatro.Serveur + Data_Obvatro.PHP_ChargementAllRaces, new WWWForm()))
+        {
+            www.timeout = 10;
+            yield return www.SendWebRequest();
+            if (www.result != UnityWebRequest.Result.Success)
+            {
+                Debug.LogError($"Erreur : ChargementAllRaces - {www.error}");
+                isRacesLoaded = false;
+                yield break;
+            }
+            foreach (string ligne in www.downloadHandler.text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] race = ligne.Trim().Split('\t');
+                if (race.Length > 4)
+                {
+                    AjouterCarte(contentParentNewGame, race[0], race[4], race[2], HandleCarteClick);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// One card per unfinished game of the player in career_central.xml, under contentParentLoadGame.
+    /// </summary>
+    private void DisplayAvailableGames()
+    {
+        ViderCartes(contentParentLoadGame, HandleLoadClick);
+        foreach (CareerGame game in careerStrategy.GetAvailableGames(Compte.login))
+        {
+            AjouterCarte(contentParentLoadGame, game.Id, $"{game.RaceName} - {game.StageName}", game.NumCourse.ToString(), HandleLoadClick);
+        }
+    }
+
+    /// <summary>
+    /// One card per game of the player in career_central.xml, under contentParentDeleteGame.
+    /// </summary>
+    private void DisplayAvailableDeleteGames()
+    {
+        ViderCartes(contentParentDeleteGame, HandleDeleteClick);
+        foreach (CareerGame game in careerStrategy.LoadCentralFile().Games.Where(g => g.Login == Compte.login))
+        {
+            AjouterCarte(contentParentDeleteGame, game.Id, $"{game.RaceName} - {game.StageName}", game.NumCourse.ToString(), HandleDeleteClick);
+        }
+    }
+
+    // Une carte (prefabCarteParcours) sous parent : titre, image de la course num_Course, id rendu à handler au clic
+    private void AjouterCarte(Transform parent, string id, string titre, string num_Course, Action<string> handler)
+    {
+        GameObject carte = Instantiate(prefabCarteParcours);
+        carte.transform.SetParent(parent, false);
+        CarteParcoursUI carteUI = carte.GetComponent<CarteParcoursUI>();
+        carteUI.Initialiser(Application.dataPath + "/Data/Career/Img/" + num_Course + ".png", titre, num_Course, id);
+        carteUI.OnCarteClicked += handler;
+    }
+
+    private void ViderCartes(Transform parent, Action<string> handler)
+    {
+        foreach (Transform child in parent)
+        {
+            var carte = child.GetComponent<CarteParcoursUI>();
+            if (carte != null)
+            {
+                carte.OnCarteClicked -= handler;
+            }
+            Destroy(child.gameObject);
         }
     }
 
@@ -640,155 +557,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         DisplayAvailableDeleteGames();
     }
 
-    /// <summary>
-    /// Identical to LoadRaceInfoForSelection except for the null-conditional on Pourcentage_Max, so
-    /// here a missing value throws on Trim.
-    /// </summary>
-    private IEnumerator LoadRaceInfo(int idCrace)
-    {
-        Debug.Log($"Début de LoadRaceInfo pour ID_CRACE={idCrace}");
-
-        using (UnityWebRequest www = UnityWebRequest.Get(RELEASE_API_URL + "/get_infos.php?idrace=" + idCrace))
-        {
-            yield return www.SendWebRequest();
-
-            if (www.result == UnityWebRequest.Result.Success)
-            {
-                string jsonResult = www.downloadHandler.text;
-                Debug.Log($"Réponse de la BDD : {jsonResult}");
-
-                if (string.IsNullOrEmpty(jsonResult))
-                {
-                    Debug.LogError("Réponse de la BDD vide pour ID_CRACE=" + idCrace);
-                    yield break;
-                }
-
-                Infos = JsonUtility.FromJson<Infos>(jsonResult);
-                if (Infos == null || Infos.data == null)
-                {
-                    Debug.LogError($"Échec du parsing JSON pour ID_CRACE={idCrace}.");
-                    yield break;
-                }
-
-                Detail_Career_Step5.Num_Etape_C = Infos.data.num_etape;
-                Detail_Career_Step5.Nb_Step_C = Infos.data.nb_step;
-                Detail_Career_Step5.Distance_Off_C = (float.Parse(Infos.data.distance) / 1000f).ToString("0.0");
-                Detail_Career_Step5.D_Plus_C = Infos.data.D_plus;
-                Detail_Career_Step5.Nom_Etape_C = Infos.data.nom_etape;
-                Detail_Career_Step5.ID_PARCOURS = Infos.data.id_parcours;
-                Detail_Career_Step5.Pourcentage_Max_C = (float.Parse(Infos.data.Pourcentage_Max.Trim()) / 100).ToString("0.0");
-                Detail_Career_Step5.Time_C = Int32.Parse(Infos.data.Temps) / 60;
-                Detail_Career_Step5.VAM_C = Infos.data.VAM;
-                Detail_Career_Step5.VAM_P_C = Infos.data.VAM_P;
-                Detail_Career_Step5.VAM_S_C = Infos.data.VAM_D;
-                Detail_Career_Step5.V_Max_C = Infos.data.Vitesse_Max;
-                Detail_Career_Step5.vitesse_max_plat_C = Infos.data.Plat_Vitesse;
-                Detail_Career_Step5.V_Moyen_C = Infos.data.Vitessemoy;
-                Detail_Career_Step5.vitesse_moy_plat_C = Infos.data.Vitessemoy_Plat;
-                Detail_Career_Step5.Type_Etape_C = int.TryParse(Infos.data.type_etape, out int type) ? type : 0;
-
-                Debug.Log($"Informations chargées : Num_Etape={Detail_Career_Step5.Num_Etape_C}, Nb_Step={Detail_Career_Step5.Nb_Step_C}, Distance_Off={Detail_Career_Step5.Distance_Off_C}, D_Plus={Detail_Career_Step5.D_Plus_C}, Nom_Etape={Detail_Career_Step5.Nom_Etape_C}, ID_PARCOURS={Detail_Career_Step5.ID_PARCOURS}, Pourcentage_Max={Detail_Career_Step5.Pourcentage_Max_C}, Time_C={Detail_Career_Step5.Time_C}, VAM_C={Detail_Career_Step5.VAM_C}, VAM_P_C={Detail_Career_Step5.VAM_P_C}, VAM_S_C={Detail_Career_Step5.VAM_S_C}, V_Max_C={Detail_Career_Step5.V_Max_C}, vitesse_max_plat_C={Detail_Career_Step5.vitesse_max_plat_C}, V_Moyen_C={Detail_Career_Step5.V_Moyen_C}, vitesse_moy_plat_C={Detail_Career_Step5.vitesse_moy_plat_C}, Type_Etape_C={Detail_Career_Step5.Type_Etape_C}");
-            }
-            else
-            {
-                Debug.LogError($"Erreur API get_infos.php: {www.error}, Response: {www.downloadHandler.text}");
-            }
-        }
-
-        using (UnityWebRequest www = UnityWebRequest.Get($"{API_Download.RELEASE_API_URL}/get_elevations.php?idrace=" + idCrace))
-        {
-            yield return www.SendWebRequest();
-
-            if (www.result == UnityWebRequest.Result.Success)
-            {
-                string jsonElevations = www.downloadHandler.text;
-                Debug.Log($"Réponse get_elevations.php : {jsonElevations}");
-
-                if (string.IsNullOrEmpty(jsonElevations))
-                {
-                    Debug.LogError("Réponse vide de get_elevations.php pour ID_CRACE=" + idCrace);
-                    yield break;
-                }
-                Debug.Log($"get_elevations.php : {jsonElevations}");
-                ElevationsResponse response = Newtonsoft.Json.JsonConvert.DeserializeObject<ElevationsResponse>(jsonElevations);
-                if (response != null && response.data != null)
-                {
-                    Serialize_Parcours monparcours = new Serialize_Parcours
-                    {
-                        Num_Etape = Detail_Career_Step5.Num_Etape_C,
-                        Nb_etape = Detail_Career_Step5.Nb_Step_C,
-                        Distance_Off = Detail_Career_Step5.Distance_Off_C,
-                        D_Plus = Detail_Career_Step5.D_Plus_C,
-                        Name_Etape = Detail_Career_Step5.Nom_Etape_C,
-                        ID_Race = Detail_Career_Step5.ID_PARCOURS,
-                        Pourcent_Max = Detail_Career_Step5.Pourcentage_Max_C,
-                        Time = Detail_Career_Step5.Time_C,
-                        VAM = Detail_Career_Step5.VAM_C,
-                        VAM_P = Detail_Career_Step5.VAM_P_C,
-                        VAM_S = Detail_Career_Step5.VAM_S_C,
-                        Vitesse_Max = uint.TryParse(Detail_Career_Step5.V_Max_C, out uint vmax) ? vmax : 0,
-                        Vitesse_Max_Route_Plat = Detail_Career_Step5.vitesse_max_plat_C,
-                        Vitesse_Moyenne = uint.TryParse(Detail_Career_Step5.V_Moyen_C, out uint vmoy) ? vmoy : 0,
-                        Vitesse_Moyenne_Plat = int.TryParse(Detail_Career_Step5.vitesse_moy_plat_C, out int vmoyplat) ? vmoyplat : 0,
-                        Type_Etape = Detail_Career_Step5.Type_Etape_C
-                    };
-                    DirectoryInfo di = new DirectoryInfo($"Obvatro Cycling_Data\\Parcours");
-                    try
-                    {
-                        foreach (FileInfo file in di.GetFiles($"Parcours_{monparcours.ID_Race}_{monparcours.Name_Etape}*.xml"))
-                        {
-                            Destroy(file.FullName);
-                        }
-                        di = new DirectoryInfo($"{Get_Parcours}\\Parcours");
-                        foreach (FileInfo file in di.GetFiles($"Parcours_*.xml"))
-                        {
-                            Destroy(file.FullName);
-                        }
-                    }
-                    catch (System.Exception ex)
-                    {
-                        Debug.Log($"Error deleting file: {ex.Message}");
-                    }
-
-                    message_conect.text += " Charging Ride Information";
-
-                    byte[] altitude = new byte[response.data.Length];
-                    for (var i = 0; i < response.data.Length; i++)
-                    {
-                        altitude[i] = (byte)(int)response.data[i];
-                    }
-
-                    // Générer pente et pourcentage
-                    StartCoroutine(Serialiser_Altitude(altitude, Detail_Career_Step5.Distance_Off_C, monparcours));
-                }
-                else
-                {
-                    Debug.LogError($"Réponse vide: {jsonElevations}, racecourse non disponible");
-                    yield break;
-                }
-            }
-            else
-            {
-                Debug.LogError($"Erreur API get_elevations.php: {www.error}, Response: {www.downloadHandler.text}");
-            }
-        }
-
-        switch (Detail_Career_Step5.Type_Etape_C)
-        {
-            case 2:
-                TYPE_ETAPE = 2;
-                break;
-            case 3:
-                TYPE_ETAPE = 3;
-                break;
-            case 4:
-                TYPE_ETAPE = 4;
-                break;
-        }
-        MainLoop();
-        Debug.Log("MainLoop terminé");
-    }
-
     private string GetGameFileName(string gameId)
     {
         // First throws when the id is not in the central file. Callers on this page have already
@@ -810,8 +578,8 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
     /// <summary>
     /// Advances the current game of the logged-in user by one stage, reloads the route and opens
-    /// the solo scene. The game is found again through IsCurrent after the skip, so the UI shows
-    /// the new stage.
+    /// the solo scene. The game is found again by login and currentGameId after the skip, so the UI
+    /// shows the new stage.
     /// </summary>
     private IEnumerator SkipStage()
     {
@@ -824,7 +592,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         }
 
         // Mettre à jour les informations sur la course
-        var game = careerStrategy.LoadCentralFile().Games.FirstOrDefault(g => g.UserId == userId && g.IsCurrent);
+        var game = careerStrategy.LoadCentralFile().Games.FirstOrDefault(g => g.Login == userId && g.Id == currentGameId);
         if (game != null)
         {
             // Charger le fichier XML et déclencher le mode solo
@@ -869,238 +637,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         }
     }
     /// <summary>
-    /// Reloads the stage for the global ID_CRACE. The downloaded info JSON is not parsed here; it
-    /// reads the Infos object left by an earlier parse. The argument only decides an extra log
-    /// line.
-    /// </summary>
-    private IEnumerator Charger_Informations_Parcours_Career(int newgameorloadgame)
-    {
-        message_conect.text += " Charging Ride Information";
-
-        using (UnityWebRequest www = UnityWebRequest.Get(RELEASE_API_URL + "/get_infos.php?idrace=" + ID_CRACE))
-        {
-            yield return www.SendWebRequest();
-
-            if (www.result == UnityWebRequest.Result.Success)
-            {
-                string jsonResult = www.downloadHandler.text;
-                Debug.Log("Réponse de la BDD : " + jsonResult);
-
-                if (Infos == null)
-                {
-                    Debug.LogError("Échec du parsing JSON : objet nul.");
-                    yield break;
-                }
-
-                // Logs de diagnostic
-                Debug.Log("Num_Etape: " + Infos.data.num_etape);
-                Debug.Log("Nb_Step: " + Infos.data.nb_step);
-                Debug.Log("Distance: " + Infos.data.distance);
-                Debug.Log("D_Plus: " + Infos.data.D_plus);
-                Debug.Log("Nom_Etape: " + Infos.data.nom_etape);
-                Debug.Log("ID_PARCOURS: " + Infos.data.id_parcours);
-
-                // Mise à jour des variables avec des vérifications
-                Detail_Career_Step5.Num_Etape_C = Infos.data.num_etape;
-                Detail_Career_Step5.Nb_Step_C = Infos.data.nb_step;
-                Detail_Career_Step5.Distance_Off_C = (float.Parse(Infos.data.distance) / 1000).ToString("0.0");
-                Detail_Career_Step5.D_Plus_C = Infos.data.D_plus;
-                Detail_Career_Step5.Nom_Etape_C = Infos.data.nom_etape;
-                Detail_Career_Step5.ID_PARCOURS = Infos.data.id_parcours;
-                Debug.Log("Pourcentage Max: " + Infos.data.Pourcentage_Max);
-                Debug.Log("Temps: " + Infos.data.Temps);
-                Debug.Log("VAM: " + Infos.data.VAM);
-                Debug.Log("VAM_P: " + Infos.data.VAM_P);
-                Debug.Log("VAM_D: " + Infos.data.VAM_D);
-                Debug.Log("Vitesse_Max: " + Infos.data.Vitesse_Max);
-                Debug.Log("Plat_Vitesse: " + Infos.data.Plat_Vitesse);
-                Debug.Log("Vitessemoy: " + Infos.data.Vitessemoy);
-                Debug.Log("Vitessemoy_Plat: " + Infos.data.Vitessemoy_Plat);
-                Debug.Log("Type_Etape: " + Infos.data.type_etape);
-
-                Detail_Career_Step5.Pourcentage_Max_C = (float.Parse(Infos.data.Pourcentage_Max.Trim()) / 100).ToString("0.0");
-                Detail_Career_Step5.Time_C = Int32.Parse(Infos.data.Temps) / 60;
-                Detail_Career_Step5.VAM_C = Infos.data.VAM;
-                Detail_Career_Step5.VAM_P_C = Infos.data.VAM_P;
-                Detail_Career_Step5.VAM_S_C = Infos.data.VAM_D;
-                Detail_Career_Step5.V_Max_C = Infos.data.Vitesse_Max;
-                Detail_Career_Step5.vitesse_max_plat_C = Infos.data.Plat_Vitesse;
-                Detail_Career_Step5.V_Moyen_C = Infos.data.Vitessemoy;
-                Detail_Career_Step5.vitesse_moy_plat_C = Infos.data.Vitessemoy_Plat;
-                Detail_Career_Step5.Type_Etape_C = int.TryParse(Infos.data.type_etape, out int type) ? type : 0;
-
-                Debug.Log("UI Updates:");
-                Debug.Log("Num_Etape UI: " + name_race_step1.text);
-                Debug.Log("Nb_Step UI: " + name_race_step2.text);
-                Debug.Log("Distance UI: " + name_race_distance.text);
-                Debug.Log("D_Plus UI: " + name_race_elevation.text);
-                Debug.Log("Nom_Etape UI: " + name_race_stage.text);
-                Debug.Log("Pourcentage Max UI: " + name_race_max_slope.text);
-
-                // This check follows the success branch above, so it never fires.
-                if (www.result != UnityWebRequest.Result.Success)
-                {
-                    Debug.LogError("Erreur Web : " + www.error);
-                    yield break;
-                }
-
-                using (UnityWebRequest www1 = UnityWebRequest.Get($"{API_Download.RELEASE_API_URL}/get_elevations.php?idrace=" + ID_CRACE))
-                {
-                    yield return www1.SendWebRequest();
-
-                    if (www1.result == UnityWebRequest.Result.Success)
-                    {
-                        string jsonElevations = www1.downloadHandler.text;
-                        Debug.Log("Réponse altitudes : " + jsonElevations);
-
-                        // Encoding to UTF-8 and back gives the same text, so the deserialiser sees
-                        // the same JSON.
-                        byte[] result = System.Text.Encoding.UTF8.GetBytes(jsonElevations);
-                        string json = System.Text.Encoding.UTF8.GetString(result);
-                        ElevationsResponse response = Newtonsoft.Json.JsonConvert.DeserializeObject<ElevationsResponse>(json);
-
-                        // The folder is created first so that GetFiles on it below does not throw.
-                        Directory.CreateDirectory(Get_Parcours + "\\Parcours");
-
-                        Serialize_Parcours monparcours = new Serialize_Parcours
-                        {
-                            Num_Etape = Detail_Career_Step5.Num_Etape_C,
-                            Nb_etape = Detail_Career_Step5.Nb_Step_C,
-                            Distance_Off = Detail_Career_Step5.Distance_Off_C,
-                            D_Plus = Detail_Career_Step5.D_Plus_C,
-                            Name_Etape = Detail_Career_Step5.Nom_Etape_C,
-                            ID_Race = Detail_Career_Step5.ID_PARCOURS,
-                            Pourcent_Max = Detail_Career_Step5.Pourcentage_Max_C,
-                            Time = Detail_Career_Step5.Time_C,
-                            VAM = Detail_Career_Step5.VAM_C,
-                            VAM_P = Detail_Career_Step5.VAM_P_C,
-                            VAM_S = Detail_Career_Step5.VAM_S_C,
-                            Vitesse_Max = Get_ushort(Detail_Career_Step5.V_Max_C),
-                            Vitesse_Max_Route_Plat = Detail_Career_Step5.vitesse_max_plat_C,
-                            Vitesse_Moyenne = Get_ushort(Detail_Career_Step5.V_Moyen_C),
-                            Vitesse_Moyenne_Plat = Convert.ToInt32(Detail_Career_Step5.vitesse_moy_plat_C),
-                            Type_Etape = Detail_Career_Step5.Type_Etape_C
-                        };
-
-                        DirectoryInfo di = new DirectoryInfo($"cyclingProVision_Data\\Parcours");
-                        try
-                        {
-                            foreach (FileInfo file in di.GetFiles($"Parcours_{monparcours.ID_Race}_{monparcours.Name_Etape}*.xml"))
-                            {
-                                Destroy(file.FullName);
-                            }
-                            di = new DirectoryInfo($"{Get_Parcours}\\Parcours");
-                            foreach (FileInfo file in di.GetFiles($"Parcours_*.xml"))
-                            {
-                                Destroy(file.FullName);
-                            }
-                        }
-                        catch (System.Exception ex)
-                        {
-                            Debug.Log($"Error deleting file: {ex.Message}");
-                        }
-
-                        message_conect.text += " Charging Ride Information";
-
-                        byte[] altitude = new byte[response.data.Length];
-
-                        for (var i = 0; i < response.data.Length; i++)
-                        {
-                            int elevation = response.data[i];
-                            altitude[i] = (byte)elevation;
-                            // List_Graph keeps the full elevation values, while the byte array
-                            // keeps only their low 8 bits.
-                            List_Graph.Add(elevation);
-                        }
-
-                        // Générer pente et pourcentage
-                        StartCoroutine(Serialiser_Altitude(altitude, Detail_Career_Step5.Distance_Off_C, monparcours));
-                    }
-                    else
-                    {
-                        Debug.LogError("Erreur API altitudes : " + www1.error);
-                        yield break;
-                    }
-                }
-            }
-            else
-            {
-                Debug.LogError("Échec télécharг vwvility : " + www.error);
-                yield break;
-            }
-        }
-
-        // Parcours réservé aux abonnés
-        if (NAME_RACE == "Så Snart Solen skiner" && NAME_ETAPE == "Stage 4")
-        {
-            button_abonnement_career.SetActive(true);
-            text_need_abo.text = LanguageChange.currentLanguage == "fr-FR" ? "Vous devez possèder l'abonnement“Révolutionnaire Défi Dradenor Cycling” pour pouvoir acceder à ce parcours." : "You need the “Revolutionary Dradenor Cycling Challenge” subscription to access this scenario.";
-        }
-        else
-        {
-            button_abonnement_career.SetActive(false);
-            // Mode 2 shows no stage duration.
-            if (CurrentMode == 2)
-            {
-            }
-            else
-            {
-                switch (TYPE_ETAPE)
-                {
-                    case 2:
-                        text_time_event.text = LanguageChange.currentLanguage == "fr-FR" ? "Durée de l'étape : 3h30" : "Stage duration: 3h30";
-                        break;
-                    case 3:
-                        text_time_event.text = LanguageChange.currentLanguage == "fr-FR" ? "Durée de l'étape : 4h00" : "Stage duration: 4h00";
-                        break;
-                    case 4:
-                        text_time_event.text = LanguageChange.currentLanguage == "fr-FR" ? "Durée de l'étape : 5h00" : "Stage duration: 5h00";
-                        break;
-                }
-            }
-        }
-
-        // Set whether or not the downloads above succeeded, unless an error branch returned early.
-        Detail_Career_Step5.Chargement_data = 1;
-
-        // Load CareerGame and update UI
-        var currentGame = careerStrategy.LoadCentralFile().Games.FirstOrDefault(g => g.UserId == Compte.login && g.IsCurrent);
-        if (currentGame != null)
-        {
-            Debug.Log($"currentGame:{currentGame.Id}");
-            // Writes empty standings to the current game, so its saved classifications are
-            // replaced by empty lists.
-            careerStrategy.UpdateCareerGameData(currentGame.Id, new List<RiderTime>(), new List<RiderPoints>(), new List<RiderPoints>(), false, 0);
-            choix_LoadGame_parcours_career.text = $"{currentGame.RaceName} - {currentGame.StageName}";
-            name_race_load_career.text = currentGame.RaceName;
-            name_race_load_stage.text = currentGame.StageName;
-            name_race_load_step1.text = Detail_Career_Step5.Num_Etape_C.ToString();
-            name_race_load_step2.text = Detail_Career_Step5.Nb_Step_C.ToString();
-            name_race_load_type.text = currentGame.TypeEtape switch
-            {
-                2 => "Flat road",
-                3 => "Hilly road",
-                4 => "Mountain road",
-                _ => "Unknown"
-            };
-            name_race_load_distance.text = $"{(currentGame.Distance / 1000f):F1} km";
-            name_race_load_elevation.text = $"{currentGame.Elevation} m";
-            name_race_load_slope.text = $"{((currentGame.Elevation / (float)currentGame.Distance) * 100):F1} %";
-            name_race_load_max_slope.text = $"{currentGame.MaxSlope:F1} %";
-            choix_NewGame_parcours_career.text = $"{currentGame.RaceName} - {currentGame.StageName} - {currentGame.GeneralClassificationRank} - {currentGame.CreationDate}";
-
-            if (newgameorloadgame == 2)
-            {
-                Debug.Log($"After New Game:{newgameorloadgame}");
-            }
-        }
-        else
-        {
-            Debug.LogError($"Impossible de trouver currentGame pour UserId={Compte.login}");
-        }
-    }
-
-    /// <summary>
     /// Rebuilds the route list from the local XML files and draws the profile of ID_PARCOURS. When
     /// that route is not on disk it is downloaded instead.
     /// </summary>
@@ -1115,16 +651,13 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         LoadAndSave load_ = new LoadAndSave();
         List<Serialize_Parcours> Save_Parcours = new List<Serialize_Parcours>();
 
-        if (System.IO.Directory.Exists(@"Obvatro Cycling_Data\\Parcours"))
+        if (System.IO.Directory.Exists(Application.dataPath + "\\Parcours"))
         {
-            // The folder that is checked and created is relative to the working directory, but the
-            // files are read from dataPath plus "\Parcours". These two places are not always the
-            // same folder.
             Chemin = Chemin + "\\Parcours";
         }
         else
         {
-            System.IO.Directory.CreateDirectory(@"Obvatro Cycling_Data\\Parcours");
+            System.IO.Directory.CreateDirectory(Application.dataPath + "\\Parcours");
             Chemin = Chemin + "\\Parcours";
         }
 
@@ -1224,6 +757,10 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         name_race_max_slope.text = "";
         name_race_type.text = "";
         Destroy();
+        if (!isRacesLoaded)
+        {
+            StartCoroutine(Charger_Cartes_NewGame());
+        }
         panel_all.SetActive(false);
         panel_newgame.SetActive(true);
         panel_loadgame.SetActive(false);

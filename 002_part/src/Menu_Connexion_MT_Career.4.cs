@@ -34,14 +34,90 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
     private List<string> allZwoFiles = new List<string>();
     private List<string> allIntFilesDiary = new List<string>();
-    public static List<Serialize_Data_Races> Ser_Data_Races = new List<Serialize_Data_Races>();
+    public static List<Serialize_Data_Races> Ser_Data_Races => Connexion_Database.Ser_Data_Races;
 
     private double[] waypoint_x = new double[0];
     private double[] waypoint_z = new double[0];
     private double[] waypoint_y = new double[0];
 
+    // Profil du parcours dans graphContainer : un cercle par altitude, reliés entre eux
+    private void ShowGraph(List<float> valueList)
+    {
+        Graphe_Profil.Profil(graphContainer, circleSprite, valueList, List_Circle, List_Connection);
+    }
+
+    // Point de départ choisi (index dans valueList) sur le profil, seul point détaillé affiché
+    private void ShowPoint(List<float> valueList, float altitude, int index)
+    {
+        Destroy_List_Circle_Detail();
+        Vector2 position = Graphe_Profil.Position(graphContainer, index, valueList.Count - 1, altitude, valueList.Max());
+        List_Circle_Detail.Add(Graphe_Profil.Cercle(graphContainer, circleSprite_Detail, position, 20f));
+    }
+
+    // Points du tracé tous les `pas` mètres (y = altitude) : demande 1, nouveau parcours, le profil
+    // est redessiné avec son point le plus bas à 0 ; demande 2, seul le départ a changé. Le point de
+    // départ (startIndex) est replacé dans les deux cas.
+    private void Ajout_datas_ListGraph(double[] x, double[] y, int startIndex, int demande)
+    {
+        if (demande == 1 && y.Length > 0)
+        {
+            Destroy();
+            List_Graph.Clear();
+            double min = y.Min();
+            foreach (double altitude in y)
+            {
+                List_Graph.Add((float)(altitude - min));
+            }
+            ShowGraph(List_Graph);
+        }
+        ReplacerPointSurGraphe(Mathf.Min(startIndex, List_Graph.Count - 1));
+    }
+
+    // Efface le profil dessiné : cercles et liaisons
+    private void Destroy()
+    {
+        foreach (GameObject circle in List_Circle)
+        {
+            Destroy(circle);
+        }
+        foreach (GameObject connection in List_Connection)
+        {
+            Destroy(connection);
+        }
+        List_Circle.Clear();
+        List_Connection.Clear();
+    }
+
+    private void Destroy_List_Circle_Detail()
+    {
+        foreach (GameObject circle in List_Circle_Detail)
+        {
+            Destroy(circle);
+        }
+        List_Circle_Detail.Clear();
+    }
+
+    // Graphique de la séance dans graphContainer_w : puissance (part de la FTP) selon le temps (s)
+    private void ShowGraph_w(List<Vector2> points)
+    {
+        foreach (GameObject circle in List_Circle_w)
+        {
+            Destroy(circle);
+        }
+        foreach (GameObject connection in List_Connection_w)
+        {
+            Destroy(connection);
+        }
+        List_Circle_w.Clear();
+        List_Connection_w.Clear();
+        List_Graph_w.Clear();
+        List_Graph_w.AddRange(points.Select(p => p.y));
+        Graphe_Profil.Tracer(graphContainer_w, circleSprite, points, points.Max(p => p.x), List_Graph_w.Max(), List_Circle_w, List_Connection_w);
+    }
+
     public void DELETEGAME_CAREER()
     {
+        DisplayAvailableDeleteGames();
         choix_DeleteGame_parcours_career.text = "";
         selectedIdDeleteCrace = "";
         panel_all.SetActive(false);
@@ -167,7 +243,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
     {
         String Path = Application.dataPath;
 
-        if (Directory.Exists("Obvatro Cycling_Data\\" + "\\Parcours"))
+        if (Directory.Exists(Application.dataPath + "\\Parcours"))
         {
             Path += "\\Parcours\\";
         }
@@ -183,14 +259,14 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         if (www.result == UnityWebRequest.Result.Success)
         {
 
-            if (Directory.Exists("Obvatro Cycling_Data\\" + "\\Parcours"))
+            if (Directory.Exists(Application.dataPath + "\\Parcours"))
             {
                 System.IO.File.WriteAllBytes(Path + ID_PARCOURS.ToString() + ".xml", www.downloadHandler.data);
             }
             else
             {
 
-                Directory.CreateDirectory("Obvatro Cycling_Data\\" + "\\Parcours");
+                Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 
                 System.IO.File.WriteAllBytes(Path + ID_PARCOURS.ToString() + ".xml", www.downloadHandler.data);
             }
@@ -794,6 +870,32 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                 else
                 {
                     Debug.LogError("Échec de la requête : " + request.error);
+                }
+            }
+        }
+    }
+
+    // Les courses en ligne (CheckRaces_MT.php) : un enregistrement par course, séparés par des
+    // tabulations, ses champs par des retours à la ligne dans l'ordre de Serialize_Data_Races ; celles
+    // en production vont dans Ser_Data_Races, que MettreAJourInfosCourse consulte.
+    IEnumerator CheckRaces_MT()
+    {
+        using (UnityWebRequest www = UnityWebRequest.Post(Data_Obvatro.Serveur + "CheckRaces_MT.php", new WWWForm()))
+        {
+            yield return www.SendWebRequest();
+            if (www.result != UnityWebRequest.Result.Success)
+            {
+                Debug.Log("Chargement_Races. Error");
+                yield break;
+            }
+            string[] results = www.downloadHandler.text.Split('\t');
+            for (int i = 0; i < results.Length - 1; i++)
+            {
+                int[] v = results[i].Split('\n').Select(int.Parse).ToArray();
+                Serialize_Data_Races race = new Serialize_Data_Races { ID_RACE = v[0], VERSION = v[1], EN_PROD = v[2], ABONNEMENT = v[3], N_TERRAIN = v[4], STAGES = v[5], LEVEL = v[6], POINTS = v[7], WEEK_NUMBER = v[8], HEIGHTMAP_NUMBER = v[9] };
+                if (race.EN_PROD == 1)
+                {
+                    Ser_Data_Races.Add(race);
                 }
             }
         }

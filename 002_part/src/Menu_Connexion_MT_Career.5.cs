@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine.Networking;
 using System;
 using Newtonsoft.Json;
-using CareerModeStrategy;
+using static CareerModeStrategy;
 
 using UnityEngine.UI;
 using PathCreation;
@@ -24,7 +24,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
     #region Memory
 
-    public static int NB_STEP = 0;
     
 
     private static int ElevationRequestCounter = 0;  // Compteur pour espacer les requêtes à l'API
@@ -67,7 +66,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
     string jsonResult;
 
-    public static Menu_Connexion_MT_Career Instance { set; get; }
 
 
 
@@ -372,86 +370,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
 
 
-
-    public IEnumerator Charger_Informations_Parcours_Career(int Chemin)
-    {
-        using (UnityWebRequest Result_PHP_File_Parcours = UnityWebRequest.Post(Data_Obvatro.Serveur + Data_Obvatro.PHP_Chargement_File_Path_Career, new WWWForm { }))
-        {
-            Result_PHP_File_Parcours.timeout = Data_Obvatro.WebRequestTimeout;
-            yield return Result_PHP_File_Parcours.SendWebRequest();
-
-            List<File_Parcours> FileList = new List<File_Parcours>();
-            if (Result_PHP_File_Parcours.result != UnityWebRequest.Result.Success)
-            {
-                Debug.Log($"Error loading parcours: {Result_PHP_File_Parcours.error}");
-
-            }
-            else
-            {
-
-                if (Result_PHP_File_Parcours.result == UnityWebRequest.Result.Success)
-                {
-
-                    string[] _Compens = Result_PHP_File_Parcours.downloadHandler.text.Split('\t');
-                    int _FileLength = (_Compens.Length / 10);
-
-                    for (int _wa = 0; _wa < _FileLength; _wa++)
-                    {
-                        File_Parcours File_Parcours_Data = new File_Parcours();
-                        File_Parcours_Data.ID_STEP = Int32.Parse(_Compens[_wa * 10]);
-                        File_Parcours_Data.ID_PARCOURS = Int32.Parse(_Compens[_wa * 10 + 1]);
-                        File_Parcours_Data.Num_Course = Int32.Parse(_Compens[_wa * 10 + 2]);
-                        File_Parcours_Data.Path_File_Parcours = _Compens[_wa * 10 + 3];
-                        File_Parcours_Data.Path_JSON_Parcours = _Compens[_wa * 10 + 4];
-                        File_Parcours_Data.Path_JSON_Parcours_04 = _Compens[_wa * 10 + 5];
-                        File_Parcours_Data.Path_JSON_Parcours_05 = _Compens[_wa * 10 + 6];
-                        File_Parcours_Data.Data_Parsed = _Compens[_wa * 10 + 7];
-                        File_Parcours_Data.distanceTotal = Int32.Parse(_Compens[_wa * 10 + 8]);
-                        File_Parcours_Data.typepov = Int32.Parse(_Compens[_wa * 10 + 9]);
-                        FileList.Add(File_Parcours_Data);
-                        
-                    }
-
-                    List<path_file> File_list_step = new List<path_file> { };
-                    path_file Local_Path_file;
-             
-                    for (int i = 0; i < NB_STEP; i++)
-                    {
-                        Local_Path_file = new path_file();
-                        Local_Path_file.Path_JSON = FileList[i].Path_JSON_Parcours;
-                        Local_Path_file.Path_JSON_Path = FileList[i].Path_JSON_Parcours_04;
-                        Local_Path_file.Path_JSON_Path_SM = FileList[i].Path_JSON_Parcours_05;
-                        Local_Path_file.ID_STEP = FileList[i].ID_STEP;
-                        Local_Path_file.ID_PARCOURS = FileList[i].ID_PARCOURS;
-                        Local_Path_file.Num_Course = FileList[i].Num_Course;
-                        Local_Path_file.distanceTotal = FileList[i].distanceTotal;
-                        Local_Path_file.typepov = FileList[i].typepov;
-                        File_list_step.Add(Local_Path_file);
-                    }
-
-                    LoadAndSave.Copy_Path_BinToJSON_Career(File_list_step);
-
-                    LoadAndSave.OpenAndSaveDistance_Career(Num_Course, FileList);
-
-                    for (int _jf = 0; _jf < NB_STEP; _jf++)
-                    {
-                        LoadAndSave.OpenAndSaveElevation_Career(NB_STEP, _jf + 1, FileList[_jf].typepov);                       
-                    }
-                    Debug.Log("Étape 3 : Chargement des données des rouleurs");
-                    // Étape 3 : Charger les données des rouleurs
-                    yield return LoadAndSave.LoadDataRiders();
-                    Debug.Log("Étape 3 terminée");
-                    LoadAndSave.load_Scene("SampleSceneNew_Career");
-
-
-
-                }
-            }
-
-            Result_PHP_File_Parcours.Dispose();
-           
-        }
-    }
 
 
 

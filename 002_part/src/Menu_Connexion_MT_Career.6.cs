@@ -290,6 +290,8 @@ using UnityEngine; using UnityEngine.UI; using TMPro; using System; using System
             if (parcours == null)
             {
                 Debug.Log($"XML non trouvé pour ID_PARCOURS={game.IdParcours}, lancement du téléchargement");
+                // Download_Race_XML fetches the route named by ID_PARCOURS.
+                ID_PARCOURS = game.IdParcours;
                 // The download window is shown only while the coroutine waits for the file.
                 Fenetre_Download.SetActive(true);
                 yield return StartCoroutine(Download_Race_XML());

@@ -121,6 +121,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
     public Transform scoreParent;
     public Transform scoreParent_pd;
     public Transform scoreParent_g;
+    public GameObject scoreboard;
 
     //UI_Career_Menu
 
@@ -382,7 +383,9 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
         Debug.Log("Données chargées dans la classe compte. Chargement des données de course...");
 
-        // Charge les valeurs une fois les données disponibles
+        // Les parcours du dossier Parcours et les courses en ligne, puis les valeurs une fois les données disponibles
+        yield return StartCoroutine(gameObject.AddComponent<Chargement_races>().Charger_Parcours());
+        yield return StartCoroutine(CheckRaces_MT());
         MAJ_Valeurs_Sliders();
         Charger_Parcours();
         StartCoroutine(FetchCredentials());

@@ -1,4 +1,4 @@
-using Compte;
+using static Compte;
 using System.Xml;
 using UnityEngine;
 using UnityEngine.Events;

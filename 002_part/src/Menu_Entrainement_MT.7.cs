@@ -28,7 +28,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
     public static int[] time_intervals = new int[1000];
     public static float[] watts_intervals = new float[1000];
     public static int intervals_Statut = 0;
-    public static List<Serialize_Data_Races> Ser_Data_Races = new List<Serialize_Data_Races>();
+    public static List<Serialize_Data_Races> Ser_Data_Races => Connexion_Database.Ser_Data_Races;
 
     /// <summary>
     /// The index refers to the sorted names list that fed the dropdown, not to the order of
@@ -117,16 +117,13 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         //Stockage temporaire des parcours chargées
         List<Serialize_Parcours> Ser_Race_temp = new List<Serialize_Parcours>();
         //Récupération du chemin des parcours
-        if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+        if (Directory.Exists(Application.dataPath + "\\Parcours"))
         {
-            // The folder is checked and created relative to the working directory, but files are
-            // read from under Application.dataPath; both must point at the same place for courses
-            // to be found.
             xmlFolder += "\\Parcours";
         }
         else
         {
-            Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+            Directory.CreateDirectory(Application.dataPath + "\\Parcours");
             xmlFolder += "\\Parcours";
         }
         //List d'ID_Race
@@ -268,6 +265,11 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             Destroy(List_Connection[i]);
         }
 
+    }
+    //Profil dans graphContainer : un cercle par altitude, reliés entre eux
+    private void ShowGraph(List<float> valueList)
+    {
+        Graphe_Profil.Profil(graphContainer, circleSprite, valueList, List_Circle, List_Connection);
     }
 
 }

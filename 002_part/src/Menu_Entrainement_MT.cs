@@ -106,7 +106,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         List_Connection.Clear();
         type = 0;
         btn_Start.SetActive(false);
-        Charger_Parcours();
+        StartCoroutine(CheckRaces_MT());
         // Calling the reset here means the personal interval editor always opens showing "0" in
         // every field.
         Button_Reset_Intervals();
@@ -179,8 +179,8 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
     }
 
     /// <summary>
-    /// Fetches the list of live races and fills Ser_Data_Races. Failures are only logged, which
-    /// leaves the list as it was.
+    /// Fetches the list of live races and fills Ser_Data_Races, then lists the courses. Failures are
+    /// only logged, which leaves the list as it was.
     /// </summary>
     IEnumerator CheckRaces_MT()
     {      
@@ -221,7 +221,8 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
                 }
             }
         }
-
+        // The courses listed are those of the races just fetched.
+        Charger_Parcours();
     }
     void Update()
     {

@@ -10,7 +10,7 @@ using TMPro;
 public class Options_menu : MonoBehaviour
 {
 	public static List<Serialize_Data_Climbs> Ser_Data_Climbs =  new List<Serialize_Data_Climbs>();
-	public static List<Serialize_Data_Races> Ser_Data_Races =  new List<Serialize_Data_Races>();
+	public static List<Serialize_Data_Races> Ser_Data_Races => Connexion_Database.Ser_Data_Races;
 	public InputField input_pseudo;
 	public InputField input_poids;
 	public InputField input_ftp;
@@ -86,7 +86,6 @@ public class Options_menu : MonoBehaviour
 		Ser_Data_Climbs.Clear();
 		Ser_Climbs.Clear(); 
 
-		Ser_Data_Races.Clear();
 		Ser_Races.Clear(); 
 
 
@@ -286,13 +285,13 @@ public class Options_menu : MonoBehaviour
 						{
 							Debug.Log("Data :"+ www1.downloadHandler.data);
 
-							if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours\\\\Climbs"))
+							if (Directory.Exists(Application.dataPath + "\\Parcours\\Climbs"))
 							{
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 							}
 							else
 							{
-								Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours\\\\Climbs");
+								Directory.CreateDirectory(Application.dataPath + "\\Parcours\\Climbs");
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 
 							}
@@ -309,13 +308,13 @@ public class Options_menu : MonoBehaviour
 						}
 						else
 						{
-							if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours\\\\Climbs"))
+							if (Directory.Exists(Application.dataPath + "\\Parcours\\Climbs"))
 							{
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 							}
 							else
 							{
-								Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours\\\\Climbs");
+								Directory.CreateDirectory(Application.dataPath + "\\Parcours\\Climbs");
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 							}
@@ -347,13 +346,13 @@ public class Options_menu : MonoBehaviour
 
 								Debug.Log("Data :"+ www1.downloadHandler.data);
 
-								if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours\\\\Climbs"))
+								if (Directory.Exists(Application.dataPath + "\\Parcours\\Climbs"))
 								{
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 								}
 								else
 								{
-									Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours\\\\Climbs");
+									Directory.CreateDirectory(Application.dataPath + "\\Parcours\\Climbs");
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 
 								}
@@ -372,13 +371,13 @@ public class Options_menu : MonoBehaviour
 							}
 							else
 							{
-								if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours\\\\Climbs"))
+								if (Directory.Exists(Application.dataPath + "\\Parcours\\Climbs"))
 								{
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 								}
 								else
 								{
-									Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours\\\\Climbs");
+									Directory.CreateDirectory(Application.dataPath + "\\Parcours\\Climbs");
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 								}
@@ -411,14 +410,14 @@ public class Options_menu : MonoBehaviour
 
 						Debug.Log("Data :"+ www1.downloadHandler.data);
 
-						if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours\\\\Climbs"))
+						if (Directory.Exists(Application.dataPath + "\\Parcours\\Climbs"))
 						{
 
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 						}
 						else
 						{
-							Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours\\\\Climbs");
+							Directory.CreateDirectory(Application.dataPath + "\\Parcours\\Climbs");
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 
 						}
@@ -436,13 +435,13 @@ public class Options_menu : MonoBehaviour
 					}
 					else
 					{
-						if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours\\\\Climbs"))
+						if (Directory.Exists(Application.dataPath + "\\Parcours\\Climbs"))
 						{
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 						}
 						else
 						{
-							Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours\\\\Climbs");
+							Directory.CreateDirectory(Application.dataPath + "\\Parcours\\Climbs");
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 						}
@@ -561,13 +560,13 @@ public class Options_menu : MonoBehaviour
 						{
 							Debug.Log("Data :"+ www1.downloadHandler.data);
 
-							if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+							if (Directory.Exists(Application.dataPath + "\\Parcours"))
 							{
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 							}
 							else
 							{
-								Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+								Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 
 							}
@@ -584,13 +583,13 @@ public class Options_menu : MonoBehaviour
 						}
 						else
 						{
-							if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+							if (Directory.Exists(Application.dataPath + "\\Parcours"))
 							{
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 							}
 							else
 							{
-								Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+								Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 							}
@@ -622,13 +621,13 @@ public class Options_menu : MonoBehaviour
 
 								Debug.Log("Data :"+ www1.downloadHandler.data);
 
-								if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+								if (Directory.Exists(Application.dataPath + "\\Parcours"))
 								{
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 								}
 								else
 								{
-									Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+									Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 
 								}
@@ -647,13 +646,13 @@ public class Options_menu : MonoBehaviour
 							}
 							else
 							{
-								if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+								if (Directory.Exists(Application.dataPath + "\\Parcours"))
 								{
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 								}
 								else
 								{
-									Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+									Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 								}
@@ -686,14 +685,14 @@ public class Options_menu : MonoBehaviour
 
 						Debug.Log("Data :"+ www1.downloadHandler.data);
 
-						if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+						if (Directory.Exists(Application.dataPath + "\\Parcours"))
 						{
 
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 						}
 						else
 						{
-							Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+							Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".raw", www1.downloadHandler.data);
 
 						}
@@ -711,13 +710,13 @@ public class Options_menu : MonoBehaviour
 					}
 					else
 					{
-						if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+						if (Directory.Exists(Application.dataPath + "\\Parcours"))
 						{
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 						}
 						else
 						{
-							Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+							Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 						}
@@ -836,13 +835,13 @@ public class Options_menu : MonoBehaviour
 						else
 						{
 
-							if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+							if (Directory.Exists(Application.dataPath + "\\Parcours"))
 							{
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 							}
 							else
 							{
-								Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+								Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 								File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 							}
@@ -876,7 +875,7 @@ public class Options_menu : MonoBehaviour
 							else
 							{
 
-								if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+								if (Directory.Exists(Application.dataPath + "\\Parcours"))
 								{
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".zip", www1.downloadHandler.data);
 									Assets.SimpleZip.Zip.DecompressArchive(Path + SDC.ID_RACE + ".zip", Path, true);
@@ -885,7 +884,7 @@ public class Options_menu : MonoBehaviour
 								}
 								else
 								{
-									Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+									Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".zip", www1.downloadHandler.data);
 									Assets.SimpleZip.Zip.DecompressArchive(Path + SDC.ID_RACE + ".zip", Path, true);
 									File.Delete (Path + SDC.ID_RACE + ".zip");
@@ -909,13 +908,13 @@ public class Options_menu : MonoBehaviour
 							else
 							{
 
-								if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+								if (Directory.Exists(Application.dataPath + "\\Parcours"))
 								{
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 								}
 								else
 								{
-									Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+									Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 									File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 								}
@@ -946,13 +945,13 @@ public class Options_menu : MonoBehaviour
 					else
 					{
 
-						if (Directory.Exists("Obvatro Cycling_Data\\\\Parcours"))
+						if (Directory.Exists(Application.dataPath + "\\Parcours"))
 						{
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 						}
 						else
 						{
-							Directory.CreateDirectory("Obvatro Cycling_Data\\\\Parcours");
+							Directory.CreateDirectory(Application.dataPath + "\\Parcours");
 							File.WriteAllBytes (Path + SDC.ID_RACE + ".xml", www1.downloadHandler.data);
 
 						}

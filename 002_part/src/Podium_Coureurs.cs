@@ -102,6 +102,8 @@ public class Podium_Coureurs : MonoBehaviour
         t_shirt_bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
         helmet_bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
         shorts_bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
+        Arms_bot_material.sharedMaterials = tmp_arms_M;
+        Legs_bot_material.sharedMaterials = tmp_legs_M;
         // index 2 and 3 are the scene names of the second and third spots, and R_Final[index-1] is
         // that rider's team, so 2 reads R_Final[1].
         for (int index=2; index<4;index++)

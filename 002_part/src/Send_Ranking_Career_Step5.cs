@@ -586,7 +586,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             game.TypeEtape = parcours.Type_Etape;
             game.Distance = parcours.Distance_Off;
             game.Elevation = parcours.D_Plus;
-            float slope = parcours.Distance_Off > 0 ? (float)(parcours.D_Plus / parcours.Distance_Off) * 100f : 0f;
+            float slope = parcours.Distance_Off > 0 ? (float)parcours.D_Plus / parcours.Distance_Off * 100f : 0f;
             game.Slope = slope;
             game.MaxSlope = (float)parcours.Pourcent.Max();
             Debug.Log($"Calcul de Slope : D_Plus={parcours.D_Plus}, Distance_Off={parcours.Distance_Off}, Slope={slope}");
@@ -830,10 +830,10 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             wattKg = System.Math.Round(Detail_Career_Step5.Pmoy.Average() / Compte.MCompte.Poids_Cycliste, 2);
         }
         string performance = "";
-        if (Detail_Career_Step5.Classement_Etape[0] != 0 && Detail_Career_Step5.Pmoy.Any())
+        if (Detail_Career_Step5.Classement_Etape[94] != 0 && Detail_Career_Step5.Pmoy.Any())
         {
-            double second = Detail_Career_Step5.Classement_Etape[0] % 60;
-            double minute = System.Math.Floor(Detail_Career_Step5.Classement_Etape[0] / 60);
+            double second = Detail_Career_Step5.Classement_Etape[94] % 60;
+            double minute = System.Math.Floor(Detail_Career_Step5.Classement_Etape[94] / 60);
             double hour = System.Math.Floor(minute / 60);
             minute = minute % 60;
             performance = hour > 0 ? $"{hour:F0}h {minute:F0}m {second:F0}s" : minute > 0 ? $"{minute:F0}m {second:F0}s" : $"{second:F0}s";

@@ -518,13 +518,13 @@ public class Send_Ranking_Training_MT : MonoBehaviour
         string folderpath = Application.dataPath;
         nomdelacourse = "Training" + System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.ToString("HHmmss") + ".gpx";
 
-        if (Directory.Exists("Obvatro Cycling_Data\\\\Strava"))
+        if (Directory.Exists(folderpath + "\\Strava"))
         {
             doc.Save(folderpath + "\\Strava\\" + nomdelacourse);
         }
         else
         {
-            System.IO.Directory.CreateDirectory("Obvatro Cycling_Data\\\\Strava");
+            System.IO.Directory.CreateDirectory(folderpath + "\\Strava");
             doc.Save(folderpath + "\\Strava\\" + nomdelacourse);
         }
 
@@ -567,13 +567,13 @@ public class Send_Ranking_Training_MT : MonoBehaviour
         string folderpath = Application.dataPath;
         nomdelacourse = "Training" + System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.ToString("HHmmss") + ".gpx";
 
-        if (Directory.Exists("Obvatro Cycling_Data\\\\Strava"))
+        if (Directory.Exists(folderpath + "\\Strava"))
         {
             doc.Save(folderpath + "\\Strava\\" + nomdelacourse);
         }
         else
         {
-            System.IO.Directory.CreateDirectory("Obvatro Cycling_Data\\\\Strava");
+            System.IO.Directory.CreateDirectory(folderpath + "\\Strava");
             doc.Save(folderpath + "\\Strava\\" + nomdelacourse);
         }
     }

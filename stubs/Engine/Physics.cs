@@ -1,0 +1,175 @@
+// Stand-in for Unity's physics: plain trigger overlaps, raycasts against terrains and the roads of the road stand-in.
+// Not Unity: no forces are simulated.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.StandIn;
+
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        // World volume: a sphere of 0.5 x the largest world scale, or a box of the world scale.
+        internal virtual bool Overlaps(Collider o)
+        {
+            var a = Box(this); var b = Box(o);
+            return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
+        }
+        internal static Bounds Box(Collider c) { var s = c.transform.lossyScale; return new Bounds(c.transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); }
+        internal float Reach { get { var s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+        public Bounds bounds => Box(this);
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius { get; set; } = 0.5f;
+        public Vector3 center { get; set; }
+        internal float WorldRadius => radius * Reach;
+        internal override bool Overlaps(Collider o)
+        {
+            var p = transform.position;
+            if (o is SphereCollider s) return Vector3.Distance(p, s.transform.position) <= WorldRadius + s.WorldRadius;
+            var b = Box(o); var q = new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
+            return Vector3.Distance(p, q) <= WorldRadius;
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 center { get; set; }
+        internal override bool Overlaps(Collider o) => o is SphereCollider ? o.Overlaps(this) : base.Overlaps(o);
+    }
+
+    // No mesh here: these answer rays only (terrains, roads), not trigger overlaps.
+    public class MeshCollider : Collider { }
+    public class TerrainCollider : Collider { }
+
+    public class Rigidbody : Component
+    {
+        public bool isKinematic { get; set; }
+        public bool useGravity { get; set; } = true;
+        public Vector3 velocity { get; set; }
+        public float mass { get; set; } = 1;
+    }
+
+    public struct RaycastHit
+    {
+        public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
+        public Collider collider { get; internal set; }
+        public Transform transform => collider?.transform;
+        public Vector3 normal => Vector3.up;
+    }
+
+    public static class Physics
+    {
+        // A terrain a ray can hit: its collider and its world height at (x, z) (NaN off the terrain).
+        sealed class Surface { public Collider collider; public Func<float, float, float> height; }
+        static readonly HashSet<Tuple<Collider, Collider>> inside = new HashSet<Tuple<Collider, Collider>>();
+        internal static void Reset() => inside.Clear();
+
+        static IEnumerable<Surface> Surfaces()
+        {
+            foreach (var t in Terrain.activeTerrains)
+            {
+                var col = t.GetComponent<Collider>();
+                if (col != null && t.terrainData != null) { var tt = t; yield return new Surface { collider = col, height = (x, z) => tt.HeightAt(x, z) }; }
+            }
+        }
+
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        {
+            var all = RaycastAll(ray.origin, ray.direction, maxDistance);
+            hit = all.OrderBy(h => h.distance).FirstOrDefault();
+            return all.Length > 0;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity);
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(new Ray(origin, direction), out hit, maxDistance);
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(new Ray(origin, direction), out _, maxDistance);
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => RaycastAll(ray.origin, ray.direction, maxDistance);
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
+        {
+            var d = direction.normalized; var hits = new List<RaycastHit>();
+            if (float.IsInfinity(maxDistance)) maxDistance = 100000;
+            foreach (var s in Surfaces())
+            {
+                float dist = float.NaN;
+                if (Math.Abs(d.y) > 0.9999f)
+                {   // vertical ray: the surface height under the origin
+                    float h = s.height(origin.x, origin.z);
+                    if (!float.IsNaN(h) && (h - origin.y) * d.y >= 0) dist = Math.Abs(h - origin.y);
+                }
+                else
+                {   // march along the ray, then halve the step where it crosses the surface
+                    float prev = 0, step = 0.5f;
+                    Func<float, float> above = t => { var p = origin + d * t; var h = s.height(p.x, p.z); return float.IsNaN(h) ? float.NaN : p.y - h; };
+                    float a0 = above(0);
+                    for (float t = step; t <= maxDistance + step && float.IsNaN(dist); prev = t, t += step)
+                    {
+                        float a1 = above(Math.Min(t, maxDistance));
+                        if (!float.IsNaN(a0) && !float.IsNaN(a1) && a0 >= 0 && a1 <= 0)
+                        {
+                            float lo = prev, hi = Math.Min(t, maxDistance);
+                            for (int i = 0; i < 20; i++) { float m = (lo + hi) / 2; float am = above(m); if (!float.IsNaN(am) && am > 0) lo = m; else hi = m; }
+                            dist = hi;
+                        }
+                        a0 = a1;
+                    }
+                }
+                if (!float.IsNaN(dist) && dist <= maxDistance) hits.Add(new RaycastHit { point = origin + d * dist, distance = dist, collider = s.collider });
+            }
+            // The roads the road stand-in (EasyRoads3Dv3) built answer for themselves.
+            foreach (var r in EasyRoads3Dv3.ERRoadNetwork.Raycast(origin, d, maxDistance))
+                hits.Add(new RaycastHit { point = r.point, distance = r.distance, collider = r.road.GetComponent<Collider>() ?? r.road.AddComponent<MeshCollider>() });
+            return hits.ToArray();
+        }
+
+        // After each FixedUpdate: OnTriggerEnter/Exit for pairs where one collider is a trigger and one side has a Rigidbody.
+        internal static void Step()
+        {
+            var cols = Loop.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !(c is TerrainCollider) && !(c is MeshCollider)).ToList();
+            const float cell = 50;
+            var grid = new Dictionary<long, List<Collider>>();
+            Func<float, int> k = v => (int)Math.Floor(v / cell);
+            foreach (var c in cols)
+            {
+                var p = c.transform.position; float r = c.Reach;
+                for (int x = k(p.x - r); x <= k(p.x + r); x++) for (int z = k(p.z - r); z <= k(p.z + r); z++)
+                {
+                    long key = ((long)x << 32) ^ (uint)z;
+                    if (!grid.TryGetValue(key, out var l)) grid[key] = l = new List<Collider>();
+                    l.Add(c);
+                }
+            }
+            var now = new HashSet<Tuple<Collider, Collider>>();
+            foreach (var a in cols.Where(c => c.attachedRigidbody != null))
+            {
+                var p = a.transform.position; float r = a.Reach;
+                for (int x = k(p.x - r); x <= k(p.x + r); x++) for (int z = k(p.z - r); z <= k(p.z + r); z++)
+                foreach (var b in grid.TryGetValue(((long)x << 32) ^ (uint)z, out var l) ? l : new List<Collider>())
+                {
+                    if (b.gameObject == a.gameObject || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
+                    var pair = a.GetInstanceID() < b.GetInstanceID() || b.attachedRigidbody == null ? Tuple.Create(a, b) : Tuple.Create(b, a);
+                    now.Add(pair);
+                }
+            }
+            foreach (var pair in now.Where(p => !inside.Contains(p)).ToList()) Fire("OnTriggerEnter", pair);
+            foreach (var pair in inside.Where(p => !now.Contains(p)).ToList()) if (pair.Item1 && pair.Item2) Fire("OnTriggerExit", pair);
+            inside.Clear(); inside.UnionWith(now);
+        }
+        static void Fire(string message, Tuple<Collider, Collider> pair)
+        {
+            foreach (var (self, other) in new[] { (pair.Item1, pair.Item2), (pair.Item2, pair.Item1) })
+            {
+                if (!self || !other) continue;
+                Messages.SendToObject(self.gameObject, message, other);
+                var rb = self.attachedRigidbody;
+                if (rb != null && rb.gameObject != self.gameObject) Messages.SendToObject(rb.gameObject, message, other);
+            }
+        }
+    }
+}
