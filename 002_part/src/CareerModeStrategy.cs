@@ -285,7 +285,7 @@ public class CareerModeStrategy : MonoBehaviour
             TypeEtape = stageData.Type_Etape,
             Distance = stageData.Distance_Off,
             Elevation = stageData.D_Plus,
-            Slope = stageData.D_Plus / stageData.Distance_Off * 100f,
+            Slope = (float)stageData.D_Plus / stageData.Distance_Off * 100f,
             MaxSlope = (float)stageData.Pourcent.Max(),
         };
 

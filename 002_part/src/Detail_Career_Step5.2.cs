@@ -711,9 +711,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 
 	/// <summary>
 	/// The groups on the road, head of the race first: each breakaway group (by its front rider),
-	/// the peloton (by its relay rider) and the rider when he is more than 20 waypoints from the
-	/// peloton, with their size and the time each is behind the head (Ecart_Temps). Shown while
-	/// there is more than one group.
+	/// the peloton (by its relay rider) and the rider when he is more than 20 waypoints ahead of the
+	/// peloton or behind its last rider, with their size and the time each is behind the head
+	/// (Ecart_Temps). Shown while there is more than one group.
 	/// </summary>
 	private void Affichage_Ecarts_Peloton()
 	{
@@ -724,8 +724,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			groupes.Add(new Class_Affichage_Ecart { ID = devant, Name = Nom_Coureur(devant), NB_bots = groupe.Count().ToString(), Distance_Parcourue = Detail_Career_Step5.List_Data_Bots_Peloton[devant].waypoinIndex, Vitesse = Detail_Career_Step5.List_Data_Bots_Peloton[devant].speed });
 		}
 		Data_Bots relais = Detail_Career_Step5.List_Data_Bots_Peloton[Detail_Career_Step5.num_bot_relai];
-		groupes.Add(new Class_Affichage_Ecart { ID = Detail_Career_Step5.num_bot_relai, Name = "Peloton", peloton = 1, NB_bots = Detail_Career_Step5.List_Data_Bots_Peloton.Take(this.nb_bots_peloton).Count((Data_Bots x) => x.Est_DS_Peloton == 1).ToString(), Distance_Parcourue = relais.waypoinIndex, Vitesse = relais.speed });
-		if (Math.Abs(Detail_Career_Step5.waypoinIndex_Cyclist - relais.waypoinIndex) > 20)
+		List<Data_Bots> peloton = Detail_Career_Step5.List_Data_Bots_Peloton.Take(this.nb_bots_peloton).Where((Data_Bots x) => x.Est_DS_Peloton == 1).ToList();
+		groupes.Add(new Class_Affichage_Ecart { ID = Detail_Career_Step5.num_bot_relai, Name = "Peloton", peloton = 1, NB_bots = peloton.Count.ToString(), Distance_Parcourue = relais.waypoinIndex, Vitesse = relais.speed });
+		if (Detail_Career_Step5.Statut_Cyclist_HT == 3 || (peloton.Count > 0 && Detail_Career_Step5.waypoinIndex_Cyclist < peloton.Min((Data_Bots x) => x.waypoinIndex) - 20))
 		{
 			groupes.Add(new Class_Affichage_Ecart { ID = 94, Name = Compte.MCompte.Pseudo, NB_bots = "1", Distance_Parcourue = Detail_Career_Step5.waypoinIndex_Cyclist, Vitesse = Detail_Career_Step5.Vitesse_Cyclist / 3.6f });
 		}

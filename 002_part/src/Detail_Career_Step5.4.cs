@@ -495,15 +495,15 @@ public partial class Detail_Career_Step5 : MonoBehaviour
     }
 
     /// <summary>
-    /// While the rider is away from the peloton (more than 20 waypoints from its relay rider), a
-    /// team-mate (bots 90 to 93) riding with him (within 5 waypoints) rides in front of him (Statut
-    /// 5, Rouler_Devant_HT) for as long as its W' and form stay above 25, as for the relays. Then, or
-    /// once the rider is back in the peloton, it goes back to the peloton (Statut 4).
-    /// Team_Roule_Cyclist is 1 while one of them rides for the rider.
+    /// While the rider is in a breakaway (Statut_Cyclist_HT 3), a team-mate (bots 90 to 93) riding
+    /// with him (within 5 waypoints) rides in front of him (Statut 5, Rouler_Devant_HT) for as long
+    /// as its W' and form stay above 25, as for the relays. Then, or once the rider is caught, it
+    /// goes back to the peloton (Statut 4). Team_Roule_Cyclist is 1 while one of them rides for the
+    /// rider.
     /// </summary>
     private void Test_Team_Roule_Cyclist()
     {
-        bool seul = Math.Abs(waypoinIndex_Cyclist - List_Data_Bots_Peloton[num_bot_relai].waypoinIndex) > 20;
+        bool seul = Statut_Cyclist_HT == 3;
         for (int j = 90; j < 94; j++)
         {
             Data_Bots bot = List_Data_Bots_Peloton[j];
@@ -570,9 +570,10 @@ public partial class Detail_Career_Step5 : MonoBehaviour
     }
 
     /// <summary>
-    /// The speed the rider gains while drafting: the power the draft spares him (the share of
-    /// Get_Gain_Aspiration for the slope, of Power.Get_Power_Aspiration) turned into km/h at his
-    /// power and weight. 0 when he does not draft. Aspi_Text shows it.
+    /// The speed the rider gains while drafting: the power the draft spares him at his trainer
+    /// speed (the share of Get_Gain_Aspiration for the slope, of Power.Get_Power_Aspiration), added
+    /// to the power that speed needs, turned back into km/h. 0 when he does not draft. Aspi_Text
+    /// shows it.
     /// </summary>
     private void Get_Vitesse_Aspiration_HT()
     {
@@ -581,8 +582,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         {
             double pente = pourcent[num_segment_Cyclist];
             float part = (pente >= 0d) ? 0.20f : (pente >= -1d) ? 0.35f : (pente >= -2d) ? 0.25f : (pente >= -3d) ? 0.15f : (pente >= -4d) ? 0.1f : (pente >= -5d) ? 0.05f : 0.015f;
-            float economie = Power.Get_Power_Aspiration(Math.Max(pente, -5d), Vitesse_Cyclist) * part;
-            float watts = (float)ANTConnectionManager.Instance.fec.instantaneousPower;
+            float vitesse = ANTConnectionManager.Instance.fec.speed;
+            float economie = Power.Get_Power_Aspiration(Math.Max(pente, -5d), vitesse) * part;
+            float watts = Power.Calcul_Puissance(pente, vitesse);
             float masse = (float)Power.Masse();
             valeur_a_atteindre_aspiration = Power.Estimer_Vitesse_Puissance((float)pente, watts + economie, masse) - Power.Estimer_Vitesse_Puissance((float)pente, watts, masse);
         }

@@ -709,17 +709,15 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 		// key press is handled once.
 		if (Event.current.Equals(Event.KeyboardEvent(KeyCode.I.ToString())))
 		{
-			// The folder that is checked and created is built with a literal double backslash. The
-			// screenshot path itself is relative and built separately. If you change one path,
-			// check the other.
-			if (!System.IO.Directory.Exists(Path.Combine("Obvatro Cycling_Data" + @"\\" + @"ScreenShot")))
+			// Screenshots go to the ScreenShot folder of the game's data folder, created if missing.
+			if (!System.IO.Directory.Exists(Path.Combine(Application.dataPath, "ScreenShot")))
 			{
-				System.IO.Directory.CreateDirectory(Path.Combine("Obvatro Cycling_Data" + @"\\" + @"ScreenShot"));
+				System.IO.Directory.CreateDirectory(Path.Combine(Application.dataPath, "ScreenShot"));
 			}
 
 			// The file name is the local date and time down to the second, so two captures in the
 			// same second write to the same file.
-			ScreenCapture.CaptureScreenshot(System.IO.Path.Combine(@"ScreenShot\\" + @"", System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.ToString("HHmmss") + ".png"));
+			ScreenCapture.CaptureScreenshot(System.IO.Path.Combine(Application.dataPath, "ScreenShot", System.DateTime.Now.ToString("yyyyMMdd") + System.DateTime.Now.ToString("HHmmss") + ".png"));
 		}
 
 		// F toggles the FPS counter. Clearing the text when it is turned off stops the last value

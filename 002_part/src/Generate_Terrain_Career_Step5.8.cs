@@ -54,7 +54,7 @@ public partial class Generate_Terrain_Career_Step5: MonoBehaviour
 
     /// <summary>
     /// Posts the race id and reads the sprint and climb kilometre records. On a failed request it
-    /// only logs, so the list and the encouragement positions keep whatever they held before.
+    /// only logs, so the list and the encouragement positions stay as Start left them, empty.
     /// </summary>
     IEnumerator Chargement_Ballons()
     {

@@ -388,6 +388,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         yield return StartCoroutine(CheckRaces_MT());
         MAJ_Valeurs_Sliders();
         Charger_Parcours();
+        Chargement_Options();
         StartCoroutine(FetchCredentials());
         StartCoroutine(FetchCredentialsstrv());
     }

@@ -245,6 +245,7 @@ public class Options_menu : MonoBehaviour
 
 
 
+		Directory.CreateDirectory(Path);
 		foreach (string file in Directory.GetFiles(Path, "*.xml", SearchOption.TopDirectoryOnly))
 		{
 			Debug.Log (" Files :"+file);
@@ -521,6 +522,7 @@ public class Options_menu : MonoBehaviour
 
 
 
+        Directory.CreateDirectory(Path);
         foreach (string file in Directory.GetFiles(Path, "*.xml", SearchOption.TopDirectoryOnly))
 		{
 			Debug.Log (" Files :"+file);
@@ -798,6 +800,7 @@ public class Options_menu : MonoBehaviour
         LoadAndSave LS = new LoadAndSave();
         List<Serialize_Parcours> Races = new List<Serialize_Parcours>();
 
+        Directory.CreateDirectory(Path);
         string[] files = Directory.GetFiles(Path, "*.xml", SearchOption.TopDirectoryOnly);
 
 		foreach( string file in files)

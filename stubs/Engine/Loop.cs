@@ -23,7 +23,12 @@ namespace UnityEngine.StandIn
 
         // One frame: Start, FixedUpdate + physics, Update, coroutines, Invoke, LateUpdate, OnGUI, end of frame.
         public static void Frame() => Loop.Frame();
-        public static void Run(float seconds) { for (int n = (int)Math.Round(seconds / Time.fixedDeltaTime); n > 0 && !QuitRequested; n--) Loop.Frame(); }
+        // Until that much game time has passed (time scale included); while the game is paused, the frames of it at scale 1.
+        public static void Run(float seconds)
+        {
+            double end = Loop.time + seconds; int frames = (int)Math.Round(seconds / Time.fixedDeltaTime);
+            while (!QuitRequested && Loop.time < end - 1e-6 && (Time.timeScale > 0 || frames-- > 0)) Loop.Frame();
+        }
         // Keys pressed together for the next frame (e.g. LeftShift and Tab).
         public static void Press(params KeyCode[] keys) => Input.Press(keys);
 
@@ -34,6 +39,8 @@ namespace UnityEngine.StandIn
             try { build(); } finally { Loop.Loading = false; }
             SceneManager.active = scene;
             foreach (var g in Loop.Scene.ToList()) if (g.activeInHierarchy) foreach (var mb in g.components.OfType<MonoBehaviour>().ToList()) Loop.Activate(mb);
+            // What Awake destroyed (a second copy of a singleton) is gone before the scene's first frame: it gets no Start.
+            foreach (var d in Loop.destroys.Where(d => d.Item2 <= Time.time + 1e-6f).ToList()) { Loop.destroys.Remove(d); Loop.DestroyNow(d.Item1); }
         }
         // A prefab: an object outside the scene, copied by Instantiate; its scripts receive no message.
         public static GameObject NewPrefab(string name) => new GameObject(name, true);
@@ -112,9 +119,10 @@ namespace UnityEngine.StandIn
         // Real time is given to requests in flight so their answers come back within a few frames.
         static void WaitForNetwork()
         {
-            inflight.RemoveAll(o => o.isDone);
+            // isDone publishes a finished request, whose continuation may send the next one: work on copies.
+            foreach (var o in inflight.ToList()) if (o.isDone) inflight.Remove(o);
             var until = DateTime.UtcNow.AddMilliseconds(20);
-            while (inflight.Any(o => !o.isDone) && DateTime.UtcNow < until && !context.HasPosted) Thread.Sleep(1);
+            while (inflight.ToList().Any(o => !o.isDone) && DateTime.UtcNow < until && !context.HasPosted) Thread.Sleep(1);
         }
 
         static void SwitchScene()

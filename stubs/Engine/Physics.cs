@@ -146,15 +146,17 @@ namespace UnityEngine
                 }
             }
             var now = new HashSet<Tuple<Collider, Collider>>();
-            foreach (var a in cols.Where(c => c.attachedRigidbody != null))
+            var body = cols.Distinct().ToDictionary(c => c, c => c.attachedRigidbody);
+            // Only pairs with a side whose scripts take the messages are looked for (thousands of script-less waypoints).
+            Func<GameObject, bool> listens = g => g.components.OfType<MonoBehaviour>().Any(m => Messages.Find(m.GetType(), "OnTriggerEnter") != null || Messages.Find(m.GetType(), "OnTriggerExit") != null);
+            foreach (var a in body.Keys.Where(c => listens(c.gameObject) || (body[c] != null && listens(body[c].gameObject))))
             {
                 var p = a.transform.position; float r = a.Reach;
                 for (int x = k(p.x - r); x <= k(p.x + r); x++) for (int z = k(p.z - r); z <= k(p.z + r); z++)
                 foreach (var b in grid.TryGetValue(((long)x << 32) ^ (uint)z, out var l) ? l : new List<Collider>())
                 {
-                    if (b.gameObject == a.gameObject || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
-                    var pair = a.GetInstanceID() < b.GetInstanceID() || b.attachedRigidbody == null ? Tuple.Create(a, b) : Tuple.Create(b, a);
-                    now.Add(pair);
+                    if (b.gameObject == a.gameObject || (body[a] == null && body[b] == null) || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
+                    now.Add(a.GetInstanceID() < b.GetInstanceID() ? Tuple.Create(a, b) : Tuple.Create(b, a));
                 }
             }
             foreach (var pair in now.Where(p => !inside.Contains(p)).ToList()) Fire("OnTriggerEnter", pair);

@@ -15,10 +15,11 @@ namespace UnityEngine
         readonly Dictionary<int, int[,]> details = new Dictionary<int, int[,]>();
         public int heightmapResolution { get => res; set { res = Math.Max(2, value); heights = new float[res, res]; } }
         public Vector3 size { get; set; } = new Vector3(1000, 600, 1000);
-        // 512 x 512 alphamap cells; no terrain layer is set here, so the layers are those of the alphamaps given.
+        // 512 x 512 alphamap cells; the layers are those of the alphamaps given, else the terrain layers the scene gave.
+        public TerrainLayer[] terrainLayers { get; set; } = new TerrainLayer[0];
         public int alphamapWidth => alphamaps?.GetLength(0) ?? 512;
         public int alphamapHeight => alphamaps?.GetLength(1) ?? 512;
-        public int alphamapLayers => alphamaps?.GetLength(2) ?? 0;
+        public int alphamapLayers => alphamaps?.GetLength(2) ?? terrainLayers.Length;
         public int detailWidth { get; private set; } = 1024;
         public int detailHeight { get; private set; } = 1024;
         public void SetDetailResolution(int detailResolution, int resolutionPerPatch) { detailWidth = detailHeight = detailResolution; details.Clear(); }

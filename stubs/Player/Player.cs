@@ -1,8 +1,11 @@
 // The stand-in Unity player: the start of the game on the stand-in engine (not Unity).
 //   Player.exe [--data DIR] [--login NAME] [SCENE]      (default scene Menu_Connexion)
-// Sets Application.dataPath (DIR, default a new folder) and persistentDataPath (a folder beside it), works in the folder
-// above the data folder (as a game's folder), builds the scene from the scene table (Scenes.txt), runs frames and reads
-// the commands below from the input, printing what each did, the game's Debug output, scene loads and URLs opened.
+// Sets Application.dataPath (DIR, default a new folder) and persistentDataPath (a folder beside it, where the game's
+// output also goes to Player.log), works in the folder above the data folder (as a game's folder), starts the game's
+// statics afresh (as a new process), sets Compte.login, starts the game's server stand-in (its data in the folder
+// Server beside the data folder, seeded when empty) and points the host map and Data_Obvatro.StravaApi at it, builds the
+// scene from the scene table (Scenes.txt), runs frames and reads the commands below from the input, printing what each
+// did, the game's Debug output, scene loads and URLs opened.
 // In-process entry for tests: StandInPlayer.Player.Run(args, commands, output) -> exit code (0 ok, 1 unknown scene, 2 usage).
 //   call TYPE.METHOD [ARG...]   click NAME [LINK]   set NAME VALUE   key KEY[+KEY...]   wait SECONDS
 //   trainer power W cadence RPM hr BPM   file PATH   show [NAME]   scene   quit        (# starts a comment)
@@ -36,6 +39,9 @@ namespace StandInPlayer
                 else scene = args[i];
             }
             var oldOut = Host.Out; var oldDir = Environment.CurrentDirectory; var oldContext = SynchronizationContext.Current;
+            string oldServer = UnityEngine.Networking.HostMap.LocalServer, oldStrava = Data_Obvatro.StravaApi;
+            GameServer.StandInServer server = null;
+            StreamWriter log = null;
             try
             {
                 Host.Reset(); SimulatedDevices.Reset(); Host.Out = output = TextWriter.Synchronized(output);
@@ -47,12 +53,19 @@ namespace StandInPlayer
                 Environment.CurrentDirectory = Path.GetDirectoryName(data);
                 SynchronizationContext.SetSynchronizationContext(Host.Context);
                 output.WriteLine("data " + data);
+                // As a player does: the game's output also goes to Player.log, the last one kept as Player-prev.log.
+                string logPath = Path.Combine(Application.persistentDataPath, "Player.log");
+                if (File.Exists(logPath)) File.Copy(logPath, Path.Combine(Application.persistentDataPath, "Player-prev.log"), true);
+                log = new StreamWriter(new FileStream(logPath, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
+                Host.Out = TextWriter.Synchronized(new Tee(output, log));
+                FreshStatics();
                 // The sign-in scenes are not part of this program: the login is given here.
-                // TODO(coordinator): Compte.cs is not in the build yet; once it is, define COMPTE in Player.csproj (or drop the #if).
-#if COMPTE
-                if (login != null) Compte.login = login;
-#endif
-                // TODO(issue 7): start GameServer.StandInServer here; HostMap.LocalServer = its BaseUrl; Data_Obvatro.StravaApi = BaseUrl + "www.strava.com/api/v3/".
+                Compte.login = login;
+                // The game's server stand-in, with its data folder beside the game's (seeded when empty).
+                server = new GameServer.StandInServer(Path.Combine(Path.GetDirectoryName(data), "Server"));
+                UnityEngine.Networking.HostMap.LocalServer = server.BaseUrl;
+                Data_Obvatro.StravaApi = server.BaseUrl + "www.strava.com/api/v3/";
+                output.WriteLine("server " + server.BaseUrl);
                 var table = SceneTable.Load();
                 Host.SceneKnown = table.Knows;
                 Host.BuildScene = table.Build;
@@ -67,10 +80,33 @@ namespace StandInPlayer
             }
             finally
             {
+                server?.Dispose(); log?.Dispose();
+                UnityEngine.Networking.HostMap.LocalServer = oldServer; Data_Obvatro.StravaApi = oldStrava;
                 Host.Out = oldOut;
                 Environment.CurrentDirectory = oldDir;
                 SynchronizationContext.SetSynchronizationContext(oldContext);
             }
+        }
+
+        // A new launch, as a new process: the game's statics start again from their initialisers (after dataPath is set).
+        static void FreshStatics()
+        {
+            foreach (var t in typeof(Compte).Assembly.GetTypes().Where(t => !t.IsEnum && !t.IsGenericTypeDefinition))
+            {
+                foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !f.IsLiteral))
+                    f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                t.TypeInitializer?.Invoke(null, null);
+            }
+        }
+
+        sealed class Tee : TextWriter
+        {
+            readonly TextWriter a, b;
+            public Tee(TextWriter a, TextWriter b) { this.a = a; this.b = b; }
+            public override Encoding Encoding => a.Encoding;
+            public override void Write(char c) { a.Write(c); b.Write(c); }
+            public override void Write(string s) { a.Write(s); b.Write(s); }
+            public override void WriteLine(string s) { a.WriteLine(s); b.WriteLine(s); }
         }
 
         // Words of a line; "quoted words" keep their spaces; an unquoted word starting with # ends the line.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.StandIn;
@@ -28,7 +29,7 @@ namespace StandInPlayer
                 {
                     var w = Player.Words(line);
                     if (w.Count == 0) continue;
-                    if (w[0] == "=") foreach (var name in w.Skip(1)) table.scenes[name] = lines = new List<List<string>>();
+                    if (w[0] == "=") { lines = new List<List<string>>(); foreach (var name in w.Skip(1)) table.scenes[name] = lines; }
                     else lines.Add(w);
                 }
             return table;
@@ -46,13 +47,24 @@ namespace StandInPlayer
             public void Run(List<List<string>> lines)
             {
                 var hide = new List<GameObject>();
-                foreach (var l in lines) Line(l, hide);
+                foreach (var l in lines.SelectMany(Repeat)) Line(l, hide);
                 foreach (var a in later) a();
                 for (int i = 0; i < scripts.Count; i++) Fill(scripts[i]);
                 foreach (var g in hide) g.SetActive(false);
             }
 
-            // [prefab] PATH [off] [tag=T] [layer=N] [at=x,y,z] [: Type ...] [member=value ...] [-> Type.Method [arg]]
+            // A line with {A..B} (or {a,b,c}) stands for one line per n from A to B (per word); each such brace in it steps along.
+            static IEnumerable<List<string>> Repeat(List<string> w)
+            {
+                var brace = new Regex(@"\{(\d+)\.\.(\d+)\}|\{([^{}]*,[^{}]*)\}");
+                Func<Match, string[]> items = m => m.Groups[3].Success ? m.Groups[3].Value.Split(',')
+                    : Enumerable.Range(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value) - int.Parse(m.Groups[1].Value) + 1).Select(n => n.ToString()).ToArray();
+                var first = w.Select(x => brace.Match(x)).FirstOrDefault(m => m.Success);
+                if (first == null) return new[] { w };
+                return Enumerable.Range(0, items(first).Length).Select(n => w.Select(x => brace.Replace(x, m => items(m)[n])).ToList());
+            }
+
+            // [prefab] PATH [off] [tag=T] [layer=N] [at=x,y,z] [scale=x,y,z] [: Type ...] [member=value ...] [-> Type.Method [arg]]
             void Line(List<string> w, List<GameObject> hide)
             {
                 bool prefab = w[0] == "prefab"; int i = prefab ? 1 : 0;
@@ -64,21 +76,24 @@ namespace StandInPlayer
                     if (t == "off") hide.Add(go);
                     else if (t.StartsWith("tag=")) go.tag = t.Substring(4);
                     else if (t.StartsWith("layer=")) go.layer = int.Parse(t.Substring(6));
-                    else if (t.StartsWith("at=")) { var v = t.Substring(3).Split(',').Select(float.Parse).ToArray(); go.transform.localPosition = new Vector3(v[0], v[1], v[2]); }
+                    else if (t.StartsWith("at=") || t.StartsWith("scale="))
+                    {
+                        var v = t.Substring(t.IndexOf('=') + 1).Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+                        if (t[0] == 'a') go.transform.localPosition = new Vector3(v[0], v[1], v[2]); else go.transform.localScale = new Vector3(v[0], v[1], v[2]);
+                    }
                     else if (t == ":") continue;
                     else if (t == "->") { Wire(go, w[i + 1], i + 2 < w.Count ? w[i + 2] : null); break; }
                     else if (t.Contains("="))
                     {
                         string member = t.Substring(0, t.IndexOf('=')), value = t.Substring(t.IndexOf('=') + 1);
-                        var target = comps.LastOrDefault(c => Member(c.GetType(), member) != null);
-                        if (target == null) throw new InvalidDataException($"scene table: no component of {go.name} has {member}");
-                        later.Add(() => Assign(target, Member(target.GetType(), member), value));
+                        var targets = (comps.Count > 0 ? comps : go.GetComponents<Component>().ToList()).Where(c => Member(c.GetType(), member) != null).ToList();
+                        if (targets.Count == 0) throw new InvalidDataException($"scene table: no component of {go.name} has {member}");
+                        foreach (var target in targets) later.Add(() => Assign(target, member, value));
                     }
                     else if (types.TryGetValue(t, out var type))
                     {
-                        var c = go.GetComponent(type) ?? go.AddComponent(type);
+                        var c = go.GetComponent(type) ?? Add(go, type);
                         comps.Add(c);
-                        if (type.Assembly != typeof(Component).Assembly) scripts.Add(c);
                     }
                     else if (missing.Add(t)) Host.Out.WriteLine($"(scene table: {t} is not in this build; {go.name} goes without it)");
                 }
@@ -95,12 +110,25 @@ namespace StandInPlayer
                 return made[path] = go;
             }
 
-            static MemberInfo Member(Type t, string name)
-                => (MemberInfo)t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance)
-                   ?? t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
-
-            void Assign(Component c, MemberInfo m, string value)
+            // A field or property, or a path of them (terrainData.terrainLayers).
+            static MemberInfo Member(Type t, string path)
             {
+                MemberInfo m = null;
+                foreach (var name in path.Split('.'))
+                {
+                    if (t == null) return null;
+                    m = (MemberInfo)t.GetProperty(name, BindingFlags.Public | BindingFlags.Instance) ?? t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+                    t = m is FieldInfo f ? f.FieldType : (m as PropertyInfo)?.PropertyType;
+                }
+                return m;
+            }
+            static object Get(object o, MemberInfo m) => m is FieldInfo f ? f.GetValue(o) : ((PropertyInfo)m).GetValue(o);
+
+            void Assign(object c, string path, string value)
+            {
+                int dot = path.LastIndexOf('.');
+                if (dot > 0) { c = Get(c, Member(c.GetType(), path.Substring(0, dot))); path = path.Substring(dot + 1); }
+                var m = Member(c.GetType(), path);
                 var type = m is FieldInfo f ? f.FieldType : ((PropertyInfo)m).PropertyType;
                 object v;
                 if (value.StartsWith("[") && value.EndsWith("]"))
@@ -117,25 +145,45 @@ namespace StandInPlayer
 
             object Value(string s, Type type)
             {
+                if (!s.StartsWith("@") && typeof(UnityEngine.Object).IsAssignableFrom(type)) return Resources.Load(s, type);
                 if (!s.StartsWith("@")) return Player.Convert(s, type);
                 if (!made.TryGetValue(s.Substring(1), out var go)) throw new InvalidDataException("scene table: no object " + s);
                 return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
             }
 
-            // A button wired in the scene to a method of a script (the scene's first of that type), as Unity's persistent calls.
+            // A control wired in the scene to a method of a script, as Unity's persistent calls: a Button's onClick (with the
+            // given argument, if any), else the value event of the object's control (Toggle, Slider, Dropdown, input field),
+            // whose value is passed to a method taking one. In the scene: the scene's first script of that type; in a prefab:
+            // the prefab's own script (the copy's, once copied).
             void Wire(GameObject go, string call, string arg)
             {
                 int dot = call.LastIndexOf('.');
                 string type = call.Substring(0, dot), method = call.Substring(dot + 1);
-                go.GetComponent<Button>().onClick.AddListener(() =>
+                var control = go.GetComponents<Selectable>().FirstOrDefault() ?? throw new InvalidDataException($"scene table: {go.name} has no control to wire");
+                var e = control is Button b ? b.onClick : (UnityEventBase)control.GetType().GetProperty("onValueChanged")?.GetValue(control)
+                        ?? (UnityEventBase)control.GetType().GetField("onValueChanged").GetValue(control);
+                if (Host.IsPrefab(go))
+                {
+                    var script = go.transform.root.GetComponentsInChildren<MonoBehaviour>(true).First(c => c.GetType().Name == type);
+                    var m = script.GetType().GetMethod(method, Type.EmptyTypes);
+                    UnityEditor.Events.UnityEventTools.AddPersistentListener((UnityEvent)e, (UnityAction)Delegate.CreateDelegate(typeof(UnityAction), script, m));
+                    return;
+                }
+                Action<object> run = value =>
                 {
                     var target = Host.Objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == type);
-                    var m = target?.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                    int wanted = (arg ?? value) == null ? 0 : 1;
+                    var m = target?.GetType().GetMethods().Where(x => x.Name == method && x.GetParameters().Length <= 1)
+                        .OrderBy(x => x.GetParameters().Length == wanted ? 0 : 1).FirstOrDefault();
                     if (m == null) { Debug.LogError($"{go.name}: no {type}.{method} to call"); return; }
-                    try { m.Invoke(target, arg == null ? null : new[] { Player.Convert(arg, m.GetParameters()[0].ParameterType) }); }
-                    catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-                });
+                    var p = m.GetParameters();
+                    try { m.Invoke(target, p.Length == 0 ? null : new[] { arg != null ? Player.Convert(arg, p[0].ParameterType) : value }); }
+                    catch (TargetInvocationException x) { Debug.LogException(x.InnerException); }
+                };
+                if (e is UnityEvent click) click.AddListener(() => run(null));
+                else typeof(Builder).GetMethod(nameof(Listen), BindingFlags.NonPublic | BindingFlags.Static).MakeGenericMethod(e.GetType().BaseType.GetGenericArguments()[0]).Invoke(null, new object[] { e, run });
             }
+            static void Listen<T>(UnityEvent<T> e, Action<object> run) => e.AddListener(v => run(v));
 
             // The Inspector rule: every field the Inspector shows that is still empty gets what the scene would hold.
             // An object reference: an object of that name carrying that type (below the script, else in the scene), else a
@@ -168,14 +216,18 @@ namespace StandInPlayer
                 {
                     found = inPrefab ? Host.NewPrefab(name) : new GameObject(name);
                     if (inPrefab) found.transform.SetParent(owner.transform.root, false);
-                    if (type != typeof(GameObject) && type != typeof(Transform))
-                    {
-                        var c = found.AddComponent(type);
-                        if (c is Terrain terrain) { terrain.terrainData = new TerrainData(); found.AddComponent<TerrainCollider>(); }
-                        if (type.Assembly != typeof(Component).Assembly) scripts.Add(c);
-                    }
+                    if (type != typeof(GameObject) && type != typeof(Transform)) Add(found, type);
                 }
                 return type == typeof(GameObject) ? (object)found : found.GetComponent(type);
+            }
+
+            // A component as the scene holds it: a terrain with its data and collider; a script to be filled by the rule.
+            Component Add(GameObject go, Type type)
+            {
+                var c = go.AddComponent(type);
+                if (c is Terrain terrain) { terrain.terrainData = new TerrainData(); go.AddComponent<TerrainCollider>(); }
+                if (type.Assembly != typeof(Component).Assembly) scripts.Add(c);
+                return c;
             }
 
             // The field types Unity's serializer keeps.

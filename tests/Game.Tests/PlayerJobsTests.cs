@@ -128,7 +128,8 @@ public class PlayerJobsTests
         // An interval ends once the 5-reading mean has held 3 readings in a row more than 10 % of FTP away from the
         // interval's mean, stable within 5 % of FTP: the first one takes the climb to 300 W (29 readings, mean
         // 4300 / 29 W), the second runs from 300 W to the drop back to 100 W (21 readings); the last one is still open.
-        Assert.Equal("called IntervalDetector.GetIntervals -> [{AveragePower 148.276, StartPower 100, EndPower 300, Duration 29}, "
-                   + "{AveragePower 233.333, StartPower 300, EndPower 100, Duration 21}]", After(o, "call IntervalDetector.GetIntervals"));
+        // (The scene opened without a route from the menu: its ride scripts report that each frame, as in the editor.)
+        Assert.Contains("called IntervalDetector.GetIntervals -> [{AveragePower 148.276, StartPower 100, EndPower 300, Duration 29}, "
+                   + "{AveragePower 233.333, StartPower 300, EndPower 100, Duration 21}]\n", After(o, "call IntervalDetector.GetIntervals") + "\n");
     }
 }
