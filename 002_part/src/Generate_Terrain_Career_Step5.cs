@@ -616,6 +616,8 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 		} 
 		bezierpath = new BezierPath(list_WPT, false, PathSpace.xyz);
 		path = new VertexPath(bezierpath, T, 0.3f, dstTravelled);
+		// The riders follow this curve: it is the path of the scene's "Path" object.
+		GameObject.Find("Path").GetComponent<PathCreator>().bezierPath = bezierpath;
 
 		List<Vector3> list_points = new List<Vector3> ();
 		while (dstTravelled < path.length) 
