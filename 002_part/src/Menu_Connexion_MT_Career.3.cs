@@ -573,7 +573,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
             return;
         }
-        StartCoroutine(SkipStage());
+        StartCoroutine(LoadNextStageCoroutine());
     }
 
     /// <summary>

@@ -716,11 +716,11 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
         form.AddField("login", Compte.login);
         form.AddField("Tps_attente_depart", tempsdattente.text);
-        form.AddField("Pseudo", input_pseudo.text);
+        form.AddField("Pseudo", Compte.MCompte.Pseudo);
         form.AddField("Poids_Cycliste", input_poids.text);
-        form.AddField("FTP", input_ftp.text);
-        form.AddField("CP", input_cp.text);
-        form.AddField("WPRIME", input_wprime.text);
+        form.AddField("FTP", Compte.MCompte.FTP);
+        form.AddField("CP", Compte.MCompte.CP);
+        form.AddField("WPRIME", Compte.MCompte.WPRIME.ToString());
         form.AddField("Quality", Quality.value);
 
         using (UnityWebRequest www = UnityWebRequest.Post(Data_Obvatro.Serveur + Data_Obvatro.PHP_MAJOptions_v130, form))

@@ -140,12 +140,15 @@ namespace StandInPlayer
                     v = type.IsArray ? array : Activator.CreateInstance(type, array);
                 }
                 else v = Value(value, type);
+                // A list the Inspector shows but the script cannot replace (a dropdown's options): its items are added.
+                if (m is PropertyInfo pi && !pi.CanWrite && Get(c, m) is System.Collections.IList list) { foreach (var x in (System.Collections.IEnumerable)v) list.Add(x); return; }
                 if (m is FieldInfo fi) fi.SetValue(c, v); else ((PropertyInfo)m).SetValue(c, v);
             }
 
             object Value(string s, Type type)
             {
                 if (!s.StartsWith("@") && typeof(UnityEngine.Object).IsAssignableFrom(type)) return Resources.Load(s, type);
+                if (!s.StartsWith("@") && type != typeof(string) && type.GetConstructor(new[] { typeof(string) }) is ConstructorInfo made1) return made1.Invoke(new object[] { s });
                 if (!s.StartsWith("@")) return Player.Convert(s, type);
                 if (!made.TryGetValue(s.Substring(1), out var go)) throw new InvalidDataException("scene table: no object " + s);
                 return type == typeof(GameObject) ? (object)go : go.GetComponent(type);

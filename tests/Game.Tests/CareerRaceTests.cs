@@ -448,6 +448,7 @@ public class CareerRaceTests
                     for (int i = 0; i < 12; i++) Detail_Career_Step5.Copy_Terrain[i] = "";     // as the race controller's Start leaves them
                     Host.Load("Gen_Career_Step5", () =>
                     {
+                        new GameObject("Path").AddComponent<PathCreation.PathCreator>();            // the path the riders follow
                         g = new GameObject("Race").AddComponent<Generate_Terrain_Career_Step5>(); Fill(g);
                         g.Copy_T1.terrainData = new TerrainData();                              // the scene's tile asset: 7 paint layers
                         g.Copy_T1.terrainData.SetAlphamaps(0, 0, new float[512, 512, 7]);

@@ -1,0 +1,205 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using StandInPlayer;
+using UnityEngine;
+using Xunit;
+using static CareerModeStrategy;
+
+// The main menu through the stand-in player: route picker, subscription gate, career games, workouts panel.
+public class MainMenuTests
+{
+    readonly string root = Path.Combine(Path.GetTempPath(), "MainMenu-" + Guid.NewGuid().ToString("N"));
+    string Data(params string[] path) => Path.Combine(new[] { root, "Game_Data" }.Concat(path).ToArray());
+
+    // The routes downloaded from the Options scene.
+    static readonly string[] Routes = { "wait 3", "click Navigation/Options", "wait 1", "click Download_Training", "wait 4", "click Back", "wait 3" };
+
+    string Play(params string[] commands)
+    {
+        var output = new StringWriter();
+        Assert.Equal(0, Player.Run(new[] { "--data", Data(), "--login", "alice", "Menu_Connexion" }, new StringReader(string.Join("\n", commands)), output));
+        return output.ToString();
+    }
+
+    static CareerModeStrategy Strategy() => new GameObject("Career").AddComponent<CareerModeStrategy>();
+
+    // What each "show NAME" printed, in order: the quoted text, else shown/hidden.
+    static string[] Shown(string o, string name) => o.Split('\n').Where(l => l.StartsWith(name + ": ") || l.Contains("/" + name + ": "))
+        .Select(l => l.Contains('"') ? l.Split('"')[1] : l.Split(':')[1].Split(',')[0].Trim()).ToArray();
+
+    [Fact]
+    public void Training_routes_are_listed_filtered_by_type_sliders_and_name_and_the_chosen_one_is_shown()
+    {
+        const string release = "call Menu_Connexion_MT_Career.Changer_Valeur_max_dplus_bouton_relache";
+        var o = Play(Routes.Concat(new[] {
+            "show dropdown_list_races", "show d_plus", "show Distance", "show slope", "show Max_Slope", "show btn_Start",
+            "set dropdown_list_races 1", "show d_plus", "show Distance", "show slope",
+            "click Mountain", "show dropdown_list_races", "set dropdown_list_races 9",
+            "click Climb", "show dropdown_list_races", "set dropdown_list_races 9",
+            "click Flat", "show dropdown_list_races", "set dropdown_list_races 9",
+            "click All_Roads", "set Slider_dplus_max 60", release, "show dropdown_list_races", "set dropdown_list_races 9",
+            "set Slider_distance_max 3", "call Menu_Connexion_MT_Career.Changer_valeur_max_distance_bouton_relache",
+            "show dropdown_list_races", "set dropdown_list_races 9",
+            "set Slider_distance_max 6", release, "set textInput pla", "wait 0.2", "set textInput plaine", "wait 1", "show dropdown_list_races", "set dropdown_list_races 9",
+            "set Slider_debut_parcours 2", "call Menu_Connexion_MT_Career.Changer_Valeur_debut_parcours_bouton_relache" }).ToArray());
+
+        // The routes of the Parcours folder by name (career stages too); D+, km, mean and max slope of the chosen one.
+        Assert.Equal(new[] { "15.0", "53.0" }, Shown(o, "d_plus"));
+        Assert.Equal(new[] { "5.1", "2.4" }, Shown(o, "Distance"));
+        Assert.Equal(new[] { "0.3", "2.2" }, Shown(o, "slope"));
+        Assert.Equal("0.9", Shown(o, "Max_Slope")[0]);
+        Assert.Equal("shown", Shown(o, "btn_Start")[0]);
+        var picks = o.Split('\n').Where(l => l.StartsWith("dropdown_list_races")).Select(l => l.Contains('"') ? l.Split('"')[1] : l.Split('=')[1].Trim()).ToArray();
+        string boucle = "Boucle des Essais", lac = "Collines du Lac", e1 = "Etape 1 - Plaine du Rhone";
+        // First and last of: all; Mountain (type 4); Climb (3); Flat (2); D+ up to 60 m; and up to 3 (+1) km; and "plaine".
+        Assert.Equal(new[] { boucle, lac, "Etape 2 - Arrivee au Col", "Montee du Belvedere", lac, lac, boucle, e1, boucle, e1, lac, lac, e1, e1 }, picks);
+
+        // The profile of the chosen route (5.1 km): a point every 25 m, the lowest at the bottom, the highest at the top;
+        // the start point 2 km in.
+        var graph = (RectTransform)GameObject.Find("graphContainer").transform;
+        var circles = graph.Cast<RectTransform>().Where(t => t.name == "circle").ToList();
+        var points = circles.Where(c => c.sizeDelta.x == 11f).Select(c => c.anchoredPosition).ToList();
+        Assert.InRange(points.Count, 190, 205);
+        Assert.Equal(0f, points.Min(p => p.y));
+        Assert.Equal(graph.sizeDelta.y, points.Max(p => p.y), 3);
+        Assert.Equal(points[80], circles.Single(c => c.sizeDelta.x == 20f).anchoredPosition);
+    }
+
+    [Fact]
+    public void A_subscription_route_offers_the_subscription_until_one_is_paid()
+    {
+        string[] pick = { "wait 3", "set dropdown_list_races 4", "show btn_Start", "show button_abonnement" };
+        var unpaid = Play(Routes.Concat(pick).Concat(new[] { "click button_abonnement" }).ToArray());
+        Assert.Equal(new[] { "hidden", "shown" }, new[] { Shown(unpaid, "btn_Start").Last(), Shown(unpaid, "button_abonnement").Last() });
+        Assert.Contains("open URL " + Data_Obvatro.url_abonnement, unpaid);
+
+        foreach (var (date, paid) in new[] { ("2000-01-01", false), ("2099-01-01", true) })
+        {
+            using (var s = new GameServer.StandInServer(Path.Combine(root, "Server"))) s.SetSubscription("alice", date);
+            var o = Play(pick);
+            Assert.Equal(paid ? new[] { "shown", "hidden" } : new[] { "hidden", "shown" }, new[] { Shown(o, "btn_Start").Last(), Shown(o, "button_abonnement").Last() });
+        }
+    }
+
+    [Fact]
+    public void A_new_career_game_is_picked_from_the_cards_saved_and_raced()
+    {
+        var o = Play("wait 3", "click New_Game", "wait 1", "show contentParentNewGame/Carte(Clone)/texteTitre", "click contentParentNewGame/Carte(Clone)", "wait 1",
+                     "show name_race_career", "show name_race_stage", "show name_race_step1", "show name_race_step2", "show name_race_type",
+                     "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 2", "scene");
+        Assert.Equal("Tour des Deux Vallees", Shown(o, "texteTitre")[0]);
+        Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "5.1 km", "16 m" },
+            new[] { "career", "stage", "step1", "step2", "type", "distance", "elevation" }.Select(n => Shown(o, "name_race_" + n)[0]));
+        Assert.Contains("load scene Gen_Career_Step5", o);
+
+        var game = Strategy().LoadCentralFile().Games.Single();
+        Assert.Equal(("alice", 1, 201, 1, 2, 2, 5100f, 16f), (game.Login, game.IdCrace, game.IdParcours, game.NumEtape, game.NbStep, game.TypeEtape, game.Distance, game.Elevation));
+        var data = Strategy().LoadGame(game.GameFileName);
+        Assert.Equal(Enumerable.Repeat(0f, 95), data.GeneralClassification.Select(r => r.Time));
+    }
+
+    // Saved games: "done" (alice, finished), "g1" (alice, at the given stage of 2), "g3" (bruno). In the game file
+    // rider 3 leads on time, the player (id 95) is 25 s behind; rider 7 leads the sprint points, the player the climbs.
+    void SaveGames(int stage)
+    {
+        Directory.CreateDirectory(Data("Data", "Career"));
+        var central = new CareerCentral();
+        foreach (var (id, login, done) in new[] { ("done", "alice", true), ("g1", "alice", false), ("g3", "bruno", false) })
+        {
+            central.Games.Add(new CareerGame { Id = id, Login = login, IsCompleted = done, RaceName = "Tour des Deux Vallees", StageName = id == "g1" ? "Stage " + stage : "Old stage",
+                GameFileName = id + ".xml", IdCrace = stage, NumCourse = 1, IdParcours = 200 + stage, NumEtape = stage, NbStep = 2,
+                TypeEtape = 2, Distance = 5100, Elevation = 16, MaxSlope = 0.62f, PlayerFTP = 230 });
+            var data = new CareerGameData();
+            for (int i = 1; i <= 95; i++)
+            {
+                data.GeneralClassification.Add(new RiderTime { Id = i, Time = i == 95 ? 3725 : i == 3 ? 3700 : 4000 });
+                data.SprintClassification.Add(new RiderPoints { Id = i, Points = i == 95 ? 20 : i == 7 ? 25 : 0 });
+                data.MountainClassification.Add(new RiderPoints { Id = i, Points = i == 95 ? 10 : 0 });
+            }
+            using (var f = File.Create(Data("Data", "Career", id + ".xml"))) new XmlSerializer(typeof(CareerGameData)).Serialize(f, data);
+        }
+        using (var f = File.Create(Data("Data", "career_central.xml"))) new XmlSerializer(typeof(CareerCentral)).Serialize(f, central);
+    }
+
+    [Fact]
+    public void A_saved_game_is_loaded_with_its_standings_skipped_for_the_penalty_and_raced()
+    {
+        SaveGames(1);
+        string[] standings = { "show name_race_load_stage", "show name_race_load_step1", "show Rankinggeneral", "show RankingSprintJersey", "show RankingMoutainJersey" };
+        var o = Play(new[] { "wait 3", "click Load_Game", "show contentParentLoadGame/Carte(Clone)/texteTitre", "click contentParentLoadGame/Carte(Clone)", "wait 1" }.Concat(standings)
+            .Concat(new[] { "click Skip_Stage", "wait 3" }).Concat(standings).Concat(new[] { "click btnLoadGame", "wait 2", "scene" }).ToArray());
+
+        Assert.Equal("Tour des Deux Vallees - Stage 1", Shown(o, "texteTitre")[0]);   // alice's unfinished game only
+        Assert.Equal(new[] { "Stage 1", "Stage 2" }, Shown(o, "name_race_load_stage"));
+        Assert.Equal(new[] { "1", "2" }, Shown(o, "name_race_load_step1"));
+        Assert.Equal(new[] { "2eme - 01h02min05s (+00min25s)", "2eme - 01h05min05s (+03min25s)" }, Shown(o, "Rankinggeneral"));
+        Assert.Equal(new[] { "2eme @ 20 pts (-5 pts)", "95eme @ -10 pts (-35 pts)" }, Shown(o, "RankingSprintJersey"));
+        Assert.Equal(new[] { "1eme @ 10 pts (-0 pts)", "95eme @ -20 pts (-20 pts)" }, Shown(o, "RankingMoutainJersey"));
+        Assert.Contains("load scene Gen_Career_Step5", o);
+        Assert.Equal(202, Menu_Connexion_MT_Career.ID_PARCOURS);   // the race loaded is the next stage's
+
+        // The skip costs 180 s and 30 points of each jersey, and the game moves on to stage 2 and its route.
+        var game = Strategy().LoadCentralFile().Games.Single(g => g.Id == "g1");
+        Assert.Equal((2, 2, 202, "Stage 2", 4, 225f), (game.NumEtape, game.IdCrace, game.IdParcours, game.StageName, game.TypeEtape, game.Elevation));
+        Assert.Equal((2, 205f), (game.GeneralClassificationRank, game.GeneralClassificationTimeGap));
+        var data = Strategy().LoadGame("g1.xml");
+        Assert.Equal((3905f, -10, -20), (data.GeneralClassification[94].Time, data.SprintClassification[94].Points, data.MountainClassification[94].Points));
+    }
+
+    [Fact]
+    public void Games_are_deleted_the_last_stage_skip_ends_the_race_and_nothing_runs_unselected()
+    {
+        SaveGames(2);
+        var o = Play("wait 3", "call Menu_Connexion_MT_Career.ConfirmCreateGame", "show choix_NewGame_parcours_career",
+                     "call Menu_Connexion_MT_Career.ConfirmLoadGame", "show choix_LoadGame_parcours_career", "click Skip_Stage", "show choix_LoadGame_parcours_career",
+                     "call Menu_Connexion_MT_Career.ConfirmDeleteGame", "show choix_DeleteGame_parcours_career",
+                     "click Delete_Game", "click contentParentDeleteGame/Carte(Clone)", "show choix_DeleteGame_parcours_career", "click btnDeleteGame",
+                     "click Load_Game", "click contentParentLoadGame/Carte(Clone)", "wait 1", "click Skip_Stage", "wait 2", "click Load_Game", "show contentParentLoadGame/Carte(Clone)/texteTitre");
+        Assert.Equal("No race selectionned", Shown(o, "choix_NewGame_parcours_career")[0]);
+        Assert.Equal(new[] { "No game selected", "No game selected" }, Shown(o, "choix_LoadGame_parcours_career").Take(2));
+        Assert.Equal("No game selected", Shown(o, "choix_DeleteGame_parcours_career")[0]);
+
+        // The delete list holds alice's finished game too: deleted with its file, the others kept.
+        Assert.StartsWith("Tour des Deux Vallees - Old stage - Rank: 0", Shown(o, "choix_DeleteGame_parcours_career")[1]);
+        Assert.False(File.Exists(Data("Data", "Career", "done.xml")));
+        var games = Strategy().LoadCentralFile().Games;
+        Assert.Equal(new[] { "g1", "g3" }, games.Select(g => g.Id));
+
+        // Skipping the last stage ends the race: saved as finished, back to the menu, no longer offered to load.
+        Assert.Equal((3, true), (games[0].NumEtape, games[0].IsCompleted));
+        Assert.Contains("load scene Menu_Connexion", o.Substring(o.IndexOf("> click Skip_Stage\n", o.IndexOf("> click btnDeleteGame"))));
+        Assert.Empty(Shown(o, "texteTitre"));
+    }
+
+    [Fact]
+    public void Workouts_are_imported_read_with_their_zones_and_load_and_deleted()
+    {
+        Directory.CreateDirectory(root);
+        string Zwo(string name, string author, string steps)
+        {
+            string path = Path.Combine(root, name);
+            File.WriteAllText(path, $"<workout_file><author>{author}</author><name>{name}</name><description>d</description><workout>{steps}</workout></workout_file>");
+            return path;
+        }
+        string tempo = Zwo("Tempo.zwo", "Coach", "<SteadyState Duration=\"600\" Power=\"0.5\"/><IntervalsT Repeat=\"2\" OnDuration=\"300\" OffDuration=\"300\" OnPower=\"1.0\" OffPower=\"0.5\"/>");
+        string bas = Zwo("Base.zwo", "Me", "<SteadyState Duration=\"3600\" Power=\"0.6\"/>");
+        File.WriteAllText(Path.Combine(root, "notes.txt"), "x");
+        string[] totals = { "Auteur", "zone1_time", "zone4_time", "NP_text", "TSS", "IF", "Wattsavg", "totaltime", "volume" };
+        var o = Play(new[] { "wait 3", "click Workouts", "show dropdown_list_zwo", "file " + Path.Combine(root, "notes.txt"), "click Import",
+                             "file " + tempo, "click Import", "file " + bas, "click Import", "show dropdown_list_zwo", "set dropdown_list_zwo 1", "show Auteur",
+                             "set dropdown_list_zwo 0", "show Auteur", "click btn_suppr", "show Suppresion_zwo", "click btn_suppr_no", "show Suppresion_zwo",
+                             "click btn_suppr", "click btn_suppr_yes", "show dropdown_list_zwo" }.Concat(totals.Select(t => "show " + t)).ToArray());
+
+        Assert.Equal(new[] { "", "Base", "Tempo" }, Shown(o, "dropdown_list_zwo"));
+        Assert.Equal(new[] { "Tempo.zwo" }, Directory.GetFiles(Data("Workouts")).Select(Path.GetFileName));   // not notes.txt; Base deleted
+        Assert.Equal(new[] { "Are you sure ?", "" }, Shown(o, "Suppresion_zwo"));
+        // FTP 230: 600 s at 115 W and 2 x (300 s at 230 W, 300 s at 115 W): zone 1 for 20 min, zone 4 for 10 min.
+        Assert.Equal(new[] { "Coach", "Me", "Coach", "00:20:00", "00:10:00", "180", "31", "0.78", "153.3", "00:30:00", "Easy" },
+            Shown(o, "Auteur").Concat(totals.Skip(1).Select(t => Shown(o, t).Single())));
+        var rows = GameObject.Find("scrollview_Workouts").transform.Cast<Transform>().Select(r => r.Find("text").GetComponent<TMPro.TMP_Text>().text);
+        Assert.Equal(new[] { "Work : 115.0w - 600.0 sec - w' = 100.0%", "230.0w - Off : 115.0w - (On) : 300.0 sec, (Off) : 300.0 sec - w' = 100.0%" }, rows);
+        Assert.Equal(10, GameObject.Find("graphContainer_w").transform.Cast<Transform>().Count(t => t.name == "circle"));   // 2 points a segment
+    }
+}
