@@ -5,7 +5,8 @@ using System.Text.RegularExpressions;
 using StandInPlayer;
 using Xunit;
 
-// The two rides, started from the main menu as a rider does: a training ride to the finish, a career stage's race.
+// The two rides, started from the main menu as a rider does: a training ride to the finish, a career stage's race;
+// and the older training menu's routes and interval presets.
 public class RideJobsTests
 {
     // The player on a new game folder, signed in as alice; the server stand-in's data in root/Server.
@@ -66,5 +67,22 @@ public class RideJobsTests
         Assert.True(float.Parse(Shown(o, "Speed_text"), System.Globalization.CultureInfo.InvariantCulture) > 20, o);
         Assert.Equal("00:00:06", Shown(o, "Timer_Text"));                 // the race clock runs from the start
         Assert.DoesNotContain("Exception", o);
+    }
+
+    [Fact]
+    public void The_older_training_menu_lists_routes_by_type_and_fills_and_checks_a_preset_from_the_FTP()
+    {
+        var o = Play(Root(), "wait 3", "click Navigation/Options", "wait 1", "click Download_Training", "wait 4", "click Back", "wait 3",
+                     "click Navigation/Training_Intervals", "wait 3", "show dropdown", "show Distance", "set slider_type 2", "show dropdown", "show text_type",
+                     "click Set_Intervals", "click Strength", "show textInputW1_WP", "click OK_Strength", "show Toggle_Interval",
+                     "set textInputT1_Exo x", "set textInputW2_Recov 0", "click OK_Strength", "show Intervals_Error_Strength");
+        Assert.Contains("scene Menu_Training_MT loaded", o);
+        Assert.Equal("Boucle des Essais", Shown(o, "dropdown"));
+        Assert.Equal("5100.0", Shown(o, "Distance"));
+        Assert.Contains("dropdown: shown, \"Collines du Lac\"", o);                  // the climbs only
+        Assert.Equal("Climbs", Shown(o, "text_type"));
+        Assert.Equal("142", Shown(o, "textInputW1_WP"));                          // 62 % of alice's FTP 230
+        Assert.Contains("Toggle_Interval: shown, \"on\"", o);                       // a valid plan turns the intervals on
+        Assert.Equal("Error line : - 2 - 3 ", Shown(o, "Intervals_Error_Strength"));   // a word and a 0 W step
     }
 }
