@@ -739,49 +739,20 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         }
     }
 
-    // WGS84 and UTM constants: semi-major axis, eccentricity squared, scale on the central meridian.
-    const double UTM_a = 6378137.0, UTM_e2 = 0.00669437999014, UTM_k0 = 0.9996;
-
     /// <summary>
     /// The rider's scene position as latitude, longitude and altitude, kept in cp_strava_Cyclist
     /// with its race time. The scene is in metres, x east and z north, and the route's first
     /// waypoint (waypt_x, waypt_z) lies at (lat, lon), in UTM zone utm_zone, at altitude ALTI: the
-    /// position is moved in UTM from that point, then turned back to latitude and longitude
-    /// (transverse Mercator series; the southern false northing cancels out).
+    /// position is moved in UTM from that point, then turned back to latitude and longitude.
     /// </summary>
     private void XYtoUTM(double x, double y, double z)
     {
-        double ep2 = UTM_e2 / (1 - UTM_e2);
-        double lon0 = (utm_zone * 6 - 183) * Math.PI / 180;
-        double M1 = 1 - UTM_e2 / 4 - 3 * UTM_e2 * UTM_e2 / 64 - 5 * Math.Pow(UTM_e2, 3) / 256;
-        double M2 = 3 * UTM_e2 / 8 + 3 * UTM_e2 * UTM_e2 / 32 + 45 * Math.Pow(UTM_e2, 3) / 1024;
-        double M3 = 15 * UTM_e2 * UTM_e2 / 256 + 45 * Math.Pow(UTM_e2, 3) / 1024, M4 = 35 * Math.Pow(UTM_e2, 3) / 3072;
-
-        // Reference point to UTM easting/northing.
-        double phi = lat * Math.PI / 180;
-        double n = UTM_a / Math.Sqrt(1 - UTM_e2 * Math.Sin(phi) * Math.Sin(phi));
-        double t = Math.Tan(phi) * Math.Tan(phi), c = ep2 * Math.Cos(phi) * Math.Cos(phi), A = Math.Cos(phi) * (lon * Math.PI / 180 - lon0);
-        double m = UTM_a * (M1 * phi - M2 * Math.Sin(2 * phi) + M3 * Math.Sin(4 * phi) - M4 * Math.Sin(6 * phi));
-        double est = 500000 + UTM_k0 * n * (A + (1 - t + c) * Math.Pow(A, 3) / 6 + (5 - 18 * t + t * t + 72 * c - 58 * ep2) * Math.Pow(A, 5) / 120) + (x - waypt_x);
-        double nord = UTM_k0 * (m + n * Math.Tan(phi) * (A * A / 2 + (5 - t + 9 * c + 4 * c * c) * Math.Pow(A, 4) / 24 + (61 - 58 * t + t * t + 600 * c - 330 * ep2) * Math.Pow(A, 6) / 720)) + (z - waypt_z);
-
-        // UTM back to latitude/longitude, from the footpoint latitude.
-        double mu = nord / UTM_k0 / (UTM_a * M1);
-        double e1 = (1 - Math.Sqrt(1 - UTM_e2)) / (1 + Math.Sqrt(1 - UTM_e2));
-        double phi1 = mu + (3 * e1 / 2 - 27 * Math.Pow(e1, 3) / 32) * Math.Sin(2 * mu) + (21 * e1 * e1 / 16 - 55 * Math.Pow(e1, 4) / 32) * Math.Sin(4 * mu)
-            + 151 * Math.Pow(e1, 3) / 96 * Math.Sin(6 * mu) + 1097 * Math.Pow(e1, 4) / 512 * Math.Sin(8 * mu);
-        double s = Math.Sin(phi1) * Math.Sin(phi1);
-        double n1 = UTM_a / Math.Sqrt(1 - UTM_e2 * s), r1 = UTM_a * (1 - UTM_e2) / Math.Pow(1 - UTM_e2 * s, 1.5);
-        double t1 = Math.Tan(phi1) * Math.Tan(phi1), c1 = ep2 * Math.Cos(phi1) * Math.Cos(phi1);
-        double d = (est - 500000) / (n1 * UTM_k0);
-        double latitude = phi1 - n1 * Math.Tan(phi1) / r1 * (d * d / 2 - (5 + 3 * t1 + 10 * c1 - 4 * c1 * c1 - 9 * ep2) * Math.Pow(d, 4) / 24
-            + (61 + 90 * t1 + 298 * c1 + 45 * t1 * t1 - 252 * ep2 - 3 * c1 * c1) * Math.Pow(d, 6) / 720);
-        double longitude = lon0 + (d - (1 + 2 * t1 + c1) * Math.Pow(d, 3) / 6 + (5 - 2 * c1 + 28 * t1 - 3 * c1 * c1 + 8 * ep2 + 24 * t1 * t1) * Math.Pow(d, 5) / 120) / Math.Cos(phi1);
-
+        Detail_Training_MT.LatLon_vers_UTM(lat, lon, utm_zone, out double est, out double nord);
+        Detail_Training_MT.UTM_vers_LatLon(est + x - waypt_x, nord + z - waypt_z, utm_zone, out double latitude, out double longitude);
         cp_strava_Cyclist.Add(new Strava_Upload
         {
-            lattitude = latitude * 180 / Math.PI,
-            longitude = longitude * 180 / Math.PI,
+            lattitude = latitude,
+            longitude = longitude,
             altitude = ALTI + y - Parcours.waypoint_y[0],
             time = debut_course.AddSeconds(Timer_Game.timer_game).ToString("yyyy-MM-dd'T'HH:mm:ss'Z'", System.Globalization.CultureInfo.InvariantCulture)
         });

@@ -88,7 +88,7 @@ public class Detail_Training_MT : MonoBehaviour
     void Start()
     {
         debut = DateTime.UtcNow;
-        LatLon_vers_UTM(Parcours.LAT, Parcours.LON, out E0, out N0);
+        LatLon_vers_UTM(Parcours.LAT, Parcours.LON, Parcours.UTM_Zone, out E0, out N0);
         // The trainer needs the rider's weight; 70 kg when the account has none.
         ANTConnectionManager.Instance.fec.SetTrainerUserConfiguration(8f, Compte.MCompte.Poids_Cycliste != 0 ? Compte.MCompte.Poids_Cycliste : 70f);
         ANTConnectionManager.Instance.fec.SetTrainerSlope(Parcours.Pourcent[num_segment_Cyclist]);
@@ -140,7 +140,7 @@ public class Detail_Training_MT : MonoBehaviour
     /// </summary>
     private void Ajout_Point_Strava(Vector3 position, int power)
     {
-        UTM_vers_LatLon(E0 + position.x - Parcours.waypoint_x[0], N0 + position.z - Parcours.waypoint_z[0], out double lat, out double lon);
+        UTM_vers_LatLon(E0 + position.x - Parcours.waypoint_x[0], N0 + position.z - Parcours.waypoint_z[0], Parcours.UTM_Zone, out double lat, out double lon);
         strava.Add(new Strava_Upload
         {
             lattitude = lat,
@@ -184,20 +184,20 @@ public class Detail_Training_MT : MonoBehaviour
     }
 
     // Transverse Mercator on WGS84 (UTM, k0 = 0.9996), series of Snyder; northings without the false
-    // northing of the southern hemisphere, which cancels between the two ways.
+    // northing of the southern hemisphere, which cancels between the two ways. The career race's GPX uses them too.
     const double a = 6378137.0, e2 = 0.00669437999014, ep2 = e2 / (1 - e2), k0 = 0.9996;
 
-    private double Meridien_Central()
+    private static double Meridien_Central(int zone)
     {
-        return ((Parcours.UTM_Zone - 1) * 6 - 177) * Math.PI / 180;
+        return ((zone - 1) * 6 - 177) * Math.PI / 180;
     }
 
-    private void LatLon_vers_UTM(double latitude, double longitude, out double est, out double nord)
+    internal static void LatLon_vers_UTM(double latitude, double longitude, int zone, out double est, out double nord)
     {
         double phi = latitude * Math.PI / 180;
         double n = a / Math.Sqrt(1 - e2 * Math.Sin(phi) * Math.Sin(phi));
         double t = Math.Tan(phi) * Math.Tan(phi), c = ep2 * Math.Cos(phi) * Math.Cos(phi);
-        double A = Math.Cos(phi) * (longitude * Math.PI / 180 - Meridien_Central());
+        double A = Math.Cos(phi) * (longitude * Math.PI / 180 - Meridien_Central(zone));
         double m = a * ((1 - e2 / 4 - 3 * e2 * e2 / 64 - 5 * e2 * e2 * e2 / 256) * phi
             - (3 * e2 / 8 + 3 * e2 * e2 / 32 + 45 * e2 * e2 * e2 / 1024) * Math.Sin(2 * phi)
             + (15 * e2 * e2 / 256 + 45 * e2 * e2 * e2 / 1024) * Math.Sin(4 * phi)
@@ -207,7 +207,7 @@ public class Detail_Training_MT : MonoBehaviour
             + (61 - 58 * t + t * t + 600 * c - 330 * ep2) * Math.Pow(A, 6) / 720));
     }
 
-    private void UTM_vers_LatLon(double est, double nord, out double latitude, out double longitude)
+    internal static void UTM_vers_LatLon(double est, double nord, int zone, out double latitude, out double longitude)
     {
         double mu = nord / k0 / (a * (1 - e2 / 4 - 3 * e2 * e2 / 64 - 5 * e2 * e2 * e2 / 256));
         double e1 = (1 - Math.Sqrt(1 - e2)) / (1 + Math.Sqrt(1 - e2));
@@ -219,7 +219,7 @@ public class Detail_Training_MT : MonoBehaviour
         double d = (est - 500000) / (n1 * k0);
         latitude = (phi1 - n1 * Math.Tan(phi1) / r1 * (d * d / 2 - (5 + 3 * t1 + 10 * c1 - 4 * c1 * c1 - 9 * ep2) * Math.Pow(d, 4) / 24
             + (61 + 90 * t1 + 298 * c1 + 45 * t1 * t1 - 252 * ep2 - 3 * c1 * c1) * Math.Pow(d, 6) / 720)) * 180 / Math.PI;
-        longitude = (Meridien_Central() + (d - (1 + 2 * t1 + c1) * Math.Pow(d, 3) / 6
+        longitude = (Meridien_Central(zone) + (d - (1 + 2 * t1 + c1) * Math.Pow(d, 3) / 6
             + (5 - 2 * c1 + 28 * t1 - 3 * c1 * c1 + 8 * ep2 + 24 * t1 * t1) * Math.Pow(d, 5) / 120) / Math.Cos(phi1)) * 180 / Math.PI;
     }
 }

@@ -25,45 +25,9 @@ namespace TMPro
         public void ActivateInputField() => EventSystem.current.SetSelectedGameObject(gameObject);
     }
 
-    public class TMP_Dropdown : Selectable
+    public class TMP_Dropdown : DropdownCore
     {
-        [Serializable]
-        public class OptionData
-        {
-            public OptionData(string text) { this.text = text; }
-            public string text { get; set; }
-        }
-
-        [Serializable] public class DropdownEvent : UnityEvent<int> { }
-        int m_Value;
         public TMP_Text captionText;            // the label showing the chosen option
-        public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
-        public List<OptionData> options { get; } = new List<OptionData>();
-
-        // As in Unity: ignored while there are no options, clamped to the options, fires only on change.
-        public int value
-        {
-            get => m_Value;
-            set
-            {
-                if (value == m_Value || options.Count == 0) return;
-                m_Value = Math.Max(0, Math.Min(value, options.Count - 1));
-                RefreshShownValue();
-                onValueChanged.Invoke(m_Value);
-            }
-        }
-
-        public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
-
-        public void AddOptions(List<string> options)
-        {
-            foreach (var o in options) this.options.Add(new OptionData(o));
-            RefreshShownValue();
-        }
-
-        public void RefreshShownValue()
-        {
-            if (captionText) captionText.text = options.Count > 0 ? options[Math.Min(m_Value, options.Count - 1)].text ?? "" : "";
-        }
+        protected override void ShowCaption(string text) { if (captionText) captionText.text = text; }
     }
 }

@@ -62,7 +62,9 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Dropdown : Selectable
+    // What Dropdown and TMP_Dropdown share (two classes in Unity, one body in this stand-in); each shows the chosen
+    // option in its own kind of label.
+    public abstract class DropdownCore : Selectable
     {
         [Serializable]
         public class OptionData
@@ -73,7 +75,6 @@ namespace UnityEngine.UI
 
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
         int m_Value;
-        public Text captionText;                // the label showing the chosen option
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
         public List<OptionData> options { get; } = new List<OptionData>();
 
@@ -90,6 +91,9 @@ namespace UnityEngine.UI
             }
         }
 
+        // The chosen option's text ("" without options).
+        internal string Chosen => options.Count > 0 ? options[Math.Min(m_Value, options.Count - 1)].text ?? "" : "";
+
         public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
 
         public void AddOptions(List<string> options)
@@ -98,10 +102,15 @@ namespace UnityEngine.UI
             RefreshShownValue();
         }
 
-        public void RefreshShownValue()
-        {
-            if (captionText) captionText.text = options.Count > 0 ? options[Math.Min(m_Value, options.Count - 1)].text ?? "" : "";
-        }
+        public void RefreshShownValue() => ShowCaption(Chosen);
+
+        protected abstract void ShowCaption(string text);
+    }
+
+    public class Dropdown : DropdownCore
+    {
+        public Text captionText;                // the label showing the chosen option
+        protected override void ShowCaption(string text) { if (captionText) captionText.text = text; }
     }
 
     public class InputField : Selectable

@@ -51,10 +51,7 @@ namespace UnityEngine.UI
             if (go.GetComponent<TMP_InputField>() is TMP_InputField tmpInput) return tmpInput.text;
             if (go.GetComponent<Toggle>() is Toggle toggle) return toggle.isOn ? "on" : "off";
             if (go.GetComponent<Slider>() is Slider slider) return slider.value.ToString(CultureInfo.InvariantCulture);
-            if (go.GetComponent<Dropdown>() is Dropdown dropdown)
-                return dropdown.options.Count > 0 ? dropdown.options[Math.Min(dropdown.value, dropdown.options.Count - 1)].text : "";
-            if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown tmpDropdown)
-                return tmpDropdown.options.Count > 0 ? tmpDropdown.options[Math.Min(tmpDropdown.value, tmpDropdown.options.Count - 1)].text : "";
+            if (go.GetComponent<DropdownCore>() is DropdownCore dropdown) return dropdown.Chosen;
             if (go.GetComponent<Text>() is Text text) return text.text;
             if (go.GetComponent<TMP_Text>() is TMP_Text tmpText) return tmpText.text;
             return null;
@@ -77,8 +74,7 @@ namespace UnityEngine.UI
                 case TMP_InputField input: input.text = value; input.onEndEdit.Invoke(input.text); break;
                 case Toggle toggle: toggle.isOn = OnOff(value); break;
                 case Slider slider: slider.value = float.Parse(value, CultureInfo.InvariantCulture); break;
-                case Dropdown dropdown: dropdown.value = Option(value, dropdown.options.FindIndex(o => o.text == value)); break;
-                case TMP_Dropdown dropdown: dropdown.value = Option(value, dropdown.options.FindIndex(o => o.text == value)); break;
+                case DropdownCore dropdown: dropdown.value = Option(value, dropdown.options.FindIndex(o => o.text == value)); break;
                 default: return false;
             }
             return true;
