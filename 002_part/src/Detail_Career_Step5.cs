@@ -737,23 +737,16 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Draws the stage profile in graphContainer: one segment from each altitude to the next, the
-	/// first at the left edge, the last at the right, the highest at the top.
+	/// Draws the stage profile in graphContainer (Graphe_Profil's scale): one segment from each
+	/// altitude to the next, the first at the left edge, the last at the right, the highest at the top.
 	/// </summary>
 	private void ShowGraph(List<float> valeurs)
 	{
-		float max = Mathf.Max(valeurs.Max(), 1f);
+		float max = valeurs.Max();
 		for (int i = 1; i < valeurs.Count; i++)
 		{
-			Vector2 a = Point_Graphe(i - 1, valeurs[i - 1], valeurs.Count, max), b = Point_Graphe(i, valeurs[i], valeurs.Count, max);
-			GameObject trait = new GameObject("dotConnection", typeof(Image));
-			trait.transform.SetParent(graphContainer, false);
-			RectTransform rt = trait.GetComponent<RectTransform>();
-			rt.anchorMin = rt.anchorMax = Vector2.zero;
-			rt.sizeDelta = new Vector2(Vector2.Distance(a, b), 2f);
-			rt.anchoredPosition = (a + b) / 2f;
-			rt.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(b.y - a.y, b.x - a.x) * Mathf.Rad2Deg);
-			List_Connection.Add(trait);
+			List_Connection.Add(Graphe_Profil.Liaison(graphContainer, Graphe_Profil.Position(graphContainer, i - 1, valeurs.Count - 1, valeurs[i - 1], max),
+				Graphe_Profil.Position(graphContainer, i, valeurs.Count - 1, valeurs[i], max)));
 		}
 	}
 
@@ -763,18 +756,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	/// </summary>
 	private void ShowPoint(int segIndex, float altitude, int series)
 	{
-		GameObject point = new GameObject("circle", typeof(Image));
-		point.transform.SetParent(graphContainer, false);
-		point.GetComponent<Image>().sprite = series == 1 ? circleSprite : circleSprite_Peloton;
-		RectTransform rt = point.GetComponent<RectTransform>();
-		rt.anchorMin = rt.anchorMax = Vector2.zero;
-		rt.sizeDelta = new Vector2(8f, 8f);
-		rt.anchoredPosition = Point_Graphe(segIndex, (int)altitude - min1 + min2, List_Graph1.Count, Mathf.Max(List_Graph1.Max(), 1f));
-		(series == 1 ? List_Circle_HT : List_Circle_PELOTON).Add(point);
-	}
-
-	Vector2 Point_Graphe(int i, float valeur, int nombre, float max)
-	{
-		return new Vector2(graphContainer.sizeDelta.x * i / Mathf.Max(nombre - 1, 1), graphContainer.sizeDelta.y * valeur / max);
+		Vector2 position = Graphe_Profil.Position(graphContainer, segIndex, List_Graph1.Count - 1, (int)altitude - min1 + min2, List_Graph1.Max());
+		(series == 1 ? List_Circle_HT : List_Circle_PELOTON).Add(Graphe_Profil.Cercle(graphContainer, series == 1 ? circleSprite : circleSprite_Peloton, position, 8f));
 	}
 }

@@ -4,8 +4,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Line graph drawn in a UI container, as the menus' route profile and workout chart are: one
-/// circle per point and one bar joining each point to the next. Positions run from the container's
+/// Line graph drawn in a UI container, as the menus' route profile and workout chart are (the career
+/// race's profile uses its positions, bars and circles): one circle per point and one bar joining
+/// each point to the next. Positions run from the container's
 /// bottom-left corner, x and y scaled by their maxima to its width and height. The objects made
 /// are added to the caller's lists; the caller destroys them to clear the graph.
 /// </summary>
@@ -45,7 +46,7 @@ public static class Graphe_Profil
         return cercle;
     }
 
-    private static GameObject Liaison(RectTransform container, Vector2 a, Vector2 b)
+    public static GameObject Liaison(RectTransform container, Vector2 a, Vector2 b)
     {
         GameObject liaison = new GameObject("dotConnection", typeof(Image));
         liaison.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);

@@ -86,6 +86,7 @@ public class Options_menu : MonoBehaviour
 		Ser_Data_Climbs.Clear();
 		Ser_Climbs.Clear(); 
 
+		Ser_Data_Races.Clear();
 		Ser_Races.Clear(); 
 
 

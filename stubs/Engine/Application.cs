@@ -61,15 +61,14 @@ namespace UnityEngine
             protected override JsonProperty CreateProperty(MemberInfo m, MemberSerialization ms) { var p = base.CreateProperty(m, ms); p.Readable = p.Writable = true; return p; }
         }
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new Fields(), MissingMemberHandling = MissingMemberHandling.Ignore };
-        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-        public static object FromJson(string json, Type type)
+        public static T FromJson<T>(string json)
         {
-            if (string.IsNullOrEmpty(json)) return null;
+            if (string.IsNullOrEmpty(json)) return default(T);
             var token = JToken.Parse(json);
             if (token.Type != JTokenType.Object) throw new ArgumentException("JSON must represent an object type.");
-            var o = Activator.CreateInstance(type, true);
+            var o = Activator.CreateInstance(typeof(T), true);
             JsonConvert.PopulateObject(json, o, settings);
-            return o;
+            return (T)o;
         }
     }
 
@@ -94,7 +93,7 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {

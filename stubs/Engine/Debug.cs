@@ -7,11 +7,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Host.Out.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Host.Out.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Host.Out.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         // The exception and the first line of its stack, as the console shows it.
         public static void LogException(Exception e)
         {

@@ -28,27 +28,21 @@ namespace UnityEngine
                      | (GetKey(KeyCode.LeftAlt) || GetKey(KeyCode.RightAlt) ? EventModifiers.Alt : 0);
             Event.current = k == null ? new Event { type = EventType.Repaint, modifiers = mods } : new Event { type = EventType.KeyDown, keyCode = k.Value, modifiers = mods };
         }
-        // Unity's key names: "escape", "left shift", "a", "1", "up" ...
+        // A key's name as the game gives it ("escape", "Space"), any case.
         internal static KeyCode Parse(string name)
         {
-            var n = name.Replace(" ", "");
-            if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
-            if (new[] { "up", "down", "left", "right" }.Contains(n.ToLowerInvariant())) n += "Arrow";
-            if (n.Equals("enter", StringComparison.OrdinalIgnoreCase)) n = "Return";
-            if (Enum.TryParse(n, true, out KeyCode k)) return k;
+            if (Enum.TryParse(name, true, out KeyCode k)) return k;
             throw new ArgumentException($"Input Key named: {name} is unknown");
         }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyDown(string name) => down.Contains(Parse(name));
         public static bool GetKeyUp(KeyCode key) => up.Contains(key) && !held.Contains(key);
-        public static bool GetKeyUp(string name) => GetKeyUp(Parse(name));
         public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKey(string name) => held.Contains(Parse(name));
         public static Vector3 mousePosition { get; set; }
     }
 
-    public enum EventType { MouseDown = 0, MouseUp = 1, KeyDown = 4, KeyUp = 5, Repaint = 7, Layout = 8 }
-    [Flags] public enum EventModifiers { None = 0, Shift = 1, Control = 2, Alt = 4, Command = 8 }
+    public enum EventType { KeyDown = 4, Repaint = 7 }
+    [Flags] public enum EventModifiers { None = 0, Shift = 1, Control = 2, Alt = 4 }
 
     public sealed class Event
     {
@@ -56,20 +50,10 @@ namespace UnityEngine
         public EventType type { get; set; }
         public KeyCode keyCode { get; set; }
         public EventModifiers modifiers { get; set; }
-        bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
-        public Vector2 mousePosition { get; set; }
-        public void Use() { }
+        bool isKey => type == EventType.KeyDown;
 
-        // "#" shift, "^" control, "&" alt, "%" command, then the key's name; a key-down event.
-        public static Event KeyboardEvent(string key)
-        {
-            var e = new Event { type = EventType.KeyDown };
-            int i = 0;
-            for (; i < key.Length - 1 && "#^&%".IndexOf(key[i]) >= 0; i++)
-                e.modifiers |= key[i] == '#' ? EventModifiers.Shift : key[i] == '^' ? EventModifiers.Control : key[i] == '&' ? EventModifiers.Alt : EventModifiers.Command;
-            e.keyCode = Input.Parse(key.Substring(i));
-            return e;
-        }
+        // A key-down event of the key named (the game names keys only, no modifier).
+        public static Event KeyboardEvent(string key) => new Event { type = EventType.KeyDown, keyCode = Input.Parse(key) };
         // As Unity: same type and modifiers, and the same key for key events.
         public override bool Equals(object obj) => obj is Event o && o.type == type && o.modifiers == modifiers && (!isKey || o.keyCode == keyCode);
         public override int GetHashCode() => (int)type ^ (int)keyCode << 8 ^ (int)modifiers << 20;
@@ -83,6 +67,5 @@ namespace UnityEngine
         public static bool Toggle(Rect position, bool value, string text) => value;
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { func(id); return clientRect; }
         public static void DragWindow(Rect position) { }
-        public static void DragWindow() { }
     }
 }

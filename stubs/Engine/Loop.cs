@@ -73,7 +73,7 @@ namespace UnityEngine.StandIn
         internal static AsyncOperation pendingOp;
         static int fixedCount;
         internal class Pending { public MonoBehaviour owner; public string method; public float at; }
-        enum Phase { Fixed, Update, End }
+        enum Phase { Fixed, Update }
 
         static List<MonoBehaviour> frame = new List<MonoBehaviour>();
         static void Each(string message, bool needsStart = true)
@@ -110,7 +110,6 @@ namespace UnityEngine.StandIn
             Each("LateUpdate");
             Input.SetGuiEvent();
             Each("OnGUI", false);
-            RunCoroutines(Phase.End);
             foreach (var d in destroys.Where(d => d.Item2 <= Time.time + 1e-6f).ToList()) { destroys.Remove(d); DestroyNow(d.Item1); }
             if (pendingScene != null) SwitchScene();
             WaitForNetwork();
@@ -128,7 +127,6 @@ namespace UnityEngine.StandIn
         static void SwitchScene()
         {
             string name = pendingScene; var op = pendingOp;
-            if (op != null && !op.allowSceneActivation) { op.Progress(0.9f); return; }
             pendingScene = null; pendingOp = null;
             foreach (var g in Scene.Where(g => g.transform.parent == null && !g.keep).ToList()) DestroyNow(g);
             Host.Out.WriteLine($"scene {name} loaded");
@@ -230,18 +228,13 @@ namespace UnityEngine.StandIn
         }
         static bool Ready(Coroutine c, Phase p)
         {
-            switch (c.wait)
-            {
-                case WaitForFixedUpdate _: return p == Phase.Fixed && fixedCount > c.frame;
-                case WaitForEndOfFrame _: return p == Phase.End;
-            }
+            if (c.wait is WaitForFixedUpdate) return p == Phase.Fixed && fixedCount > c.frame;
             if (p != Phase.Update || Time.frameCount <= c.frame) return false;
             switch (c.wait)
             {
                 case WaitForSeconds _: return Time.time + 1e-6f >= c.until;
                 case WaitForSecondsRealtime _: return Time.unscaledTime + 1e-6f >= c.until;
                 case WaitUntil u: return u.predicate();
-                case WaitWhile w: return !w.predicate();
                 case Coroutine o: return o.done;
                 case AsyncOperation op: return op.isDone;
                 default: return true;
@@ -315,7 +308,7 @@ namespace UnityEngine.StandIn
     // Instantiate: copies a hierarchy, its components and their serialized fields; references inside the copy go to the copy.
     internal static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Tuple<Vector3, Quaternion> at)
+        internal static Object Clone(Object original, Transform parent, Tuple<Vector3, Quaternion> at)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -326,8 +319,7 @@ namespace UnityEngine.StandIn
             foreach (var pair in map.ToList())
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
             if (at != null) { root.transform.position = at.Item1; root.transform.rotation = at.Item2; }
-            if (parent != null) root.transform.SetParent(parent, worldStays && at == null);
-            if (at != null) { root.transform.position = at.Item1; root.transform.rotation = at.Item2; }
+            if (parent != null) root.transform.SetParent(parent, false);
             if (parent == null || !parent.gameObject.isAsset)
             {
                 Loop.MoveToAssets(root, false);
@@ -341,7 +333,7 @@ namespace UnityEngine.StandIn
         {
             var go = new GameObject(src.name, true) { tag = src.tag, layer = src.layer };
             if (!src.activeSelf) go.SetActive(false);
-            if (src.transform is RectTransform sr) { go.transform.BecomeRect(); var r = (RectTransform)go.transform; r.sizeDelta = sr.sizeDelta; r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; r.pivot = sr.pivot; }
+            if (src.transform is RectTransform sr) { go.transform.BecomeRect(); var r = (RectTransform)go.transform; r.sizeDelta = sr.sizeDelta; r.anchorMin = sr.anchorMin; r.anchorMax = sr.anchorMax; }
             go.transform.localPosition = src.transform.localPosition; go.transform.localRotation = src.transform.localRotation; go.transform.localScale = src.transform.localScale;
             map[src] = go; map[src.transform] = go.transform;
             foreach (var c in src.components.Skip(1))

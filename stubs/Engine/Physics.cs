@@ -1,4 +1,4 @@
-// Stand-in for Unity's physics: plain trigger overlaps, raycasts against terrains and the roads of the road stand-in.
+// Stand-in for Unity's physics: plain trigger overlaps, raycasts against terrains (straight down) and the roads of the road stand-in.
 // Not Unity: no forces are simulated.
 using System;
 using System.Collections.Generic;
@@ -9,9 +9,8 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
+        public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
         // World volume: a sphere of 0.5 x the largest world scale, or a box of the world scale.
         internal virtual bool Overlaps(Collider o)
         {
@@ -20,14 +19,11 @@ namespace UnityEngine
         }
         internal static Bounds Box(Collider c) { var s = c.transform.lossyScale; return new Bounds(c.transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); }
         internal float Reach { get { var s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
-        public Bounds bounds => Box(this);
     }
 
     public class SphereCollider : Collider
     {
-        public float radius { get; set; } = 0.5f;
-        public Vector3 center { get; set; }
-        internal float WorldRadius => radius * Reach;
+        internal float WorldRadius => 0.5f * Reach;
         internal override bool Overlaps(Collider o)
         {
             var p = transform.position;
@@ -39,8 +35,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 size { get; set; } = Vector3.one;
-        public Vector3 center { get; set; }
         internal override bool Overlaps(Collider o) => o is SphereCollider ? o.Overlaps(this) : base.Overlaps(o);
     }
 
@@ -53,7 +47,6 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1;
     }
 
     public struct RaycastHit
@@ -61,25 +54,12 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
         public Collider collider { get; internal set; }
-        public Transform transform => collider?.transform;
-        public Vector3 normal => Vector3.up;
     }
 
     public static class Physics
     {
-        // A terrain a ray can hit: its collider and its world height at (x, z) (NaN off the terrain).
-        sealed class Surface { public Collider collider; public Func<float, float, float> height; }
         static readonly HashSet<Tuple<Collider, Collider>> inside = new HashSet<Tuple<Collider, Collider>>();
         internal static void Reset() => inside.Clear();
-
-        static IEnumerable<Surface> Surfaces()
-        {
-            foreach (var t in Terrain.activeTerrains)
-            {
-                var col = t.GetComponent<Collider>();
-                if (col != null && t.terrainData != null) { var tt = t; yield return new Surface { collider = col, height = (x, z) => tt.HeightAt(x, z) }; }
-            }
-        }
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
@@ -87,40 +67,16 @@ namespace UnityEngine
             hit = all.OrderBy(h => h.distance).FirstOrDefault();
             return all.Length > 0;
         }
-        public static bool Raycast(Ray ray, out RaycastHit hit) => Raycast(ray, out hit, float.PositiveInfinity);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance) => Raycast(new Ray(origin, direction), out hit, maxDistance);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(new Ray(origin, direction), out _, maxDistance);
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) => RaycastAll(ray.origin, ray.direction, maxDistance);
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
         {
             var d = direction.normalized; var hits = new List<RaycastHit>();
-            if (float.IsInfinity(maxDistance)) maxDistance = 100000;
-            foreach (var s in Surfaces())
+            // Terrains answer the rays the game casts, straight down (or up): the surface height under the origin.
+            foreach (var t in Terrain.activeTerrains)
             {
-                float dist = float.NaN;
-                if (Math.Abs(d.y) > 0.9999f)
-                {   // vertical ray: the surface height under the origin
-                    float h = s.height(origin.x, origin.z);
-                    if (!float.IsNaN(h) && (h - origin.y) * d.y >= 0) dist = Math.Abs(h - origin.y);
-                }
-                else
-                {   // march along the ray, then halve the step where it crosses the surface
-                    float prev = 0, step = 0.5f;
-                    Func<float, float> above = t => { var p = origin + d * t; var h = s.height(p.x, p.z); return float.IsNaN(h) ? float.NaN : p.y - h; };
-                    float a0 = above(0);
-                    for (float t = step; t <= maxDistance + step && float.IsNaN(dist); prev = t, t += step)
-                    {
-                        float a1 = above(Math.Min(t, maxDistance));
-                        if (!float.IsNaN(a0) && !float.IsNaN(a1) && a0 >= 0 && a1 <= 0)
-                        {
-                            float lo = prev, hi = Math.Min(t, maxDistance);
-                            for (int i = 0; i < 20; i++) { float m = (lo + hi) / 2; float am = above(m); if (!float.IsNaN(am) && am > 0) lo = m; else hi = m; }
-                            dist = hi;
-                        }
-                        a0 = a1;
-                    }
-                }
-                if (!float.IsNaN(dist) && dist <= maxDistance) hits.Add(new RaycastHit { point = origin + d * dist, distance = dist, collider = s.collider });
+                var col = t.GetComponent<Collider>();
+                if (col == null || t.terrainData == null || Math.Abs(d.y) <= 0.9999f) continue;
+                float h = t.HeightAt(origin.x, origin.z), dist = Math.Abs(h - origin.y);
+                if (!float.IsNaN(h) && (h - origin.y) * d.y >= 0 && dist <= maxDistance) hits.Add(new RaycastHit { point = origin + d * dist, distance = dist, collider = col });
             }
             // The roads the road stand-in (EasyRoads3Dv3) built answer for themselves.
             foreach (var r in EasyRoads3Dv3.ERRoadNetwork.Raycast(origin, d, maxDistance))
@@ -131,7 +87,7 @@ namespace UnityEngine
         // After each FixedUpdate: OnTriggerEnter/Exit for pairs where one collider is a trigger and one side has a Rigidbody.
         internal static void Step()
         {
-            var cols = Loop.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled && !(c is TerrainCollider) && !(c is MeshCollider)).ToList();
+            var cols = Loop.Scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => !(c is TerrainCollider) && !(c is MeshCollider)).ToList();
             const float cell = 50;
             var grid = new Dictionary<long, List<Collider>>();
             Func<float, int> k = v => (int)Math.Floor(v / cell);

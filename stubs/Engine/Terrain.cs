@@ -52,7 +52,7 @@ namespace UnityEngine
 
     public sealed class TerrainLayer : Object { }
 
-    public enum DetailRenderMode { GrassBillboard, VertexLit, Grass }
+    public enum DetailRenderMode { Grass }
 
     public sealed class DetailPrototype
     {

@@ -25,7 +25,7 @@ namespace GameServer
 
         public readonly int Id;
         readonly bool climb;
-        readonly Dictionary<string, string> kv = new Dictionary<string, string>();
+        readonly Dictionary<string, string> kv;
         readonly double[] px, pz, cum, profD, profA;
         readonly double length;
 
@@ -33,9 +33,7 @@ namespace GameServer
         {
             Id = id;
             this.climb = climb;
-            foreach (string line in File.ReadAllLines(file))
-                if (line.Length > 0 && line[0] != '#' && line.IndexOf('=') > 0)
-                    kv[line.Substring(0, line.IndexOf('='))] = line.Substring(line.IndexOf('=') + 1).Trim();
+            kv = GameData.ReadKv(file);
             var plan = Get("Plan", "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split(',')).ToArray();
             px = plan.Select(p => double.Parse(p[0], Inv)).ToArray();
             pz = plan.Select(p => double.Parse(p[1], Inv)).ToArray();
@@ -47,7 +45,7 @@ namespace GameServer
             profA = prof.Select(p => double.Parse(p[1], Inv)).ToArray();
         }
 
-        public string Get(string key, string otherwise = "0") => kv.TryGetValue(key, out string v) ? v : otherwise;
+        public string Get(string key, string otherwise = "0") => kv.TryGetValue(key, out string v) ? v.Trim() : otherwise;
 
         static double Sq(double v) => v * v;
 

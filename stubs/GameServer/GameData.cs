@@ -48,7 +48,7 @@ namespace GameServer
 
         // ---- files: key=value and tab tables
 
-        static Dictionary<string, string> ReadKv(string path)
+        internal static Dictionary<string, string> ReadKv(string path)
         {
             var kv = new Dictionary<string, string>();
             foreach (string line in File.ReadAllLines(path))
@@ -154,7 +154,7 @@ namespace GameServer
 
         IEnumerable<Course> Courses(string folder) =>
             Directory.GetFiles(P(folder), "*.txt").Select(f => Path.GetFileNameWithoutExtension(f)).Where(n => Int(n, out _))
-                .Select(n => new Course(int.Parse(n, Inv), P(folder + "/" + n + ".txt"), folder == "Climbs")).OrderBy(c => c.Id);
+                .Select(n => CourseOf(folder, int.Parse(n, Inv))).OrderBy(c => c.Id);
 
         Course CourseOf(string folder, int id) =>
             File.Exists(P(folder + "/" + id + ".txt")) ? new Course(id, P(folder + "/" + id + ".txt"), folder == "Climbs") : null;
@@ -163,9 +163,8 @@ namespace GameServer
         public Reply CheckRacesMT(Request r) => Records(Courses("Routes").Select(c => new[] { c.Id.ToString() }
             .Concat("Version En_Prod Abonnement N_Terrain Stages Level Points Week_Number Heightmap_Number".Split(' ').Select(k => c.Get(k)))));
 
-        public Reply CheckRaces(Request r) => Records(Courses("Routes").Select(c => new[] { c.Id.ToString(), c.Get("Version") }));
-
-        public Reply CheckClimbs(Request r) => Records(Courses("Climbs").Select(c => new[] { c.Id.ToString(), c.Get("Version") }));
+        /// <summary>CheckRaces (Routes), ChargementClimbs (Climbs): every file's ID and version.</summary>
+        public Reply Versions(string folder) => Records(Courses(folder).Select(c => new[] { c.Id.ToString(), c.Get("Version") }));
 
         /// <summary>Download folders: Races_MT (route .xml, .zip of its tiles), Races (.xml, .raw), Climbs (.xml, .raw).</summary>
         public Reply Download(string folder, int id, string ext)
@@ -177,9 +176,9 @@ namespace GameServer
                 : ext == "zip" ? Reply.Bytes(c.Zip(), "application/zip") : Reply.Bytes(c.Raw(), "application/octet-stream");
         }
 
-        public Reply RaceClimbs(Request r) => Int(r["race"], out int id) && CourseOf("Routes", id) is Course c ? Records(c.Climbs()) : Reply.Text("unknown race", 404);
-
-        public Reply RaceBallons(Request r) => Int(r["race"], out int id) && CourseOf("Routes", id) is Course c ? Records(c.Ballons()) : Reply.Text("unknown race", 404);
+        /// <summary>ChargementData_Race (climbs), ChargementData_Race_Ballons (markers): records of the route "race".</summary>
+        public Reply OfRace(Request r, Func<Course, IEnumerable<string[]>> records) =>
+            Int(r["race"], out int id) && CourseOf("Routes", id) is Course c ? Records(records(c)) : Reply.Text("unknown race", 404);
 
         // ---- career
 

@@ -64,7 +64,7 @@ namespace StandInPlayer
                 return Enumerable.Range(0, items(first).Length).Select(n => w.Select(x => brace.Replace(x, m => items(m)[n])).ToList());
             }
 
-            // [prefab] PATH [off] [tag=T] [layer=N] [at=x,y,z] [scale=x,y,z] [: Type ...] [member=value ...] [-> Type.Method [arg]]
+            // [prefab] PATH [off] [tag=T] [at=x,y,z] [scale=x,y,z] [: Type ...] [member=value ...] [-> Type.Method]
             void Line(List<string> w, List<GameObject> hide)
             {
                 bool prefab = w[0] == "prefab"; int i = prefab ? 1 : 0;
@@ -75,14 +75,13 @@ namespace StandInPlayer
                     string t = w[i];
                     if (t == "off") hide.Add(go);
                     else if (t.StartsWith("tag=")) go.tag = t.Substring(4);
-                    else if (t.StartsWith("layer=")) go.layer = int.Parse(t.Substring(6));
                     else if (t.StartsWith("at=") || t.StartsWith("scale="))
                     {
                         var v = t.Substring(t.IndexOf('=') + 1).Split(',').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                         if (t[0] == 'a') go.transform.localPosition = new Vector3(v[0], v[1], v[2]); else go.transform.localScale = new Vector3(v[0], v[1], v[2]);
                     }
                     else if (t == ":") continue;
-                    else if (t == "->") { Wire(go, w[i + 1], i + 2 < w.Count ? w[i + 2] : null); break; }
+                    else if (t == "->") { Wire(go, w[i + 1]); break; }
                     else if (t.Contains("="))
                     {
                         string member = t.Substring(0, t.IndexOf('=')), value = t.Substring(t.IndexOf('=') + 1);
@@ -154,11 +153,11 @@ namespace StandInPlayer
                 return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
             }
 
-            // A control wired in the scene to a method of a script, as Unity's persistent calls: a Button's onClick (with the
-            // given argument, if any), else the value event of the object's control (Toggle, Slider, Dropdown, input field),
+            // A control wired in the scene to a method of a script, as Unity's persistent calls: a Button's onClick, else the
+            // value event of the object's control (Toggle, Slider, Dropdown, input field),
             // whose value is passed to a method taking one. In the scene: the scene's first script of that type; in a prefab:
             // the prefab's own script (the copy's, once copied).
-            void Wire(GameObject go, string call, string arg)
+            void Wire(GameObject go, string call)
             {
                 int dot = call.LastIndexOf('.');
                 string type = call.Substring(0, dot), method = call.Substring(dot + 1);
@@ -175,12 +174,12 @@ namespace StandInPlayer
                 Action<object> run = value =>
                 {
                     var target = Host.Objects.SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == type);
-                    int wanted = (arg ?? value) == null ? 0 : 1;
+                    int wanted = value == null ? 0 : 1;
                     var m = target?.GetType().GetMethods().Where(x => x.Name == method && x.GetParameters().Length <= 1)
                         .OrderBy(x => x.GetParameters().Length == wanted ? 0 : 1).FirstOrDefault();
                     if (m == null) { Debug.LogError($"{go.name}: no {type}.{method} to call"); return; }
                     var p = m.GetParameters();
-                    try { m.Invoke(target, p.Length == 0 ? null : new[] { arg != null ? Player.Convert(arg, p[0].ParameterType) : value }); }
+                    try { m.Invoke(target, p.Length == 0 ? null : new[] { value }); }
                     catch (TargetInvocationException x) { Debug.LogException(x.InnerException); }
                 };
                 if (e is UnityEvent click) click.AddListener(() => run(null));

@@ -3,40 +3,21 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using StandInPlayer;
 using Xunit;
 
 // The rider's account and options from the main menu, run through the stand-in player and its server stand-in.
 public class AccountOptionsTests
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "AccountOptions-" + Guid.NewGuid().ToString("N"));
+    readonly string root = PlayerRun.NewRoot();
     string Data(string f) => Path.Combine(root, "Game_Data", f);
     string Server(string f) => Path.Combine(root, "Server", f);   // the server stand-in's data folder, beside the game's
-    static readonly string[] ShowProfile = "pseudo poids ftp cp wprime".Split(' ').Select(f => "show input_" + f).ToArray();
+    static readonly string[] ProfileFields = { "pseudo", "poids", "ftp", "cp", "wprime" };
+    static readonly string[] ShowProfile = ProfileFields.Select(f => "show input_" + f).ToArray();
 
-    // Commands to the player; an Action among them runs between two commands (a change on the server's side).
-    string Play(string login, params object[] steps)
-    {
-        var output = new StringWriter();
-        Assert.Equal(0, Player.Run(new[] { "--data", Path.Combine(root, "Game_Data"), "--login", login },
-            new Steps(steps.SelectMany(s => s as string[] ?? new[] { s })), output));
-        return output.ToString();
-    }
-
-    sealed class Steps : TextReader
-    {
-        readonly Queue<object> q;
-        public Steps(IEnumerable<object> steps) { q = new Queue<object>(steps); }
-        public override string ReadLine()
-        {
-            while (q.Count > 0) { var s = q.Dequeue(); if (s is Action a) a(); else return (string)s; }
-            return null;
-        }
-    }
+    string Play(string login, params object[] commands) => PlayerRun.Play(root, login, "Menu_Connexion", commands);
 
     // The profile fields as last shown: pseudo, weight, FTP, CP, W'.
-    static string Profile(string o) => string.Join(" ", "pseudo poids ftp cp wprime".Split(' ')
-        .Select(f => Regex.Matches(o, "input_" + f + ": shown, \"([^\"]*)\"").Cast<Match>().Last().Groups[1].Value));
+    static string Profile(string o) => string.Join(" ", ProfileFields.Select(f => PlayerRun.Shown(o, "input_" + f).Last()));
 
     Dictionary<string, string> Account(string login) => File.ReadAllLines(Server("Accounts/" + login + ".txt"))
         .Where(l => !l.StartsWith("#") && l.Contains("=")).ToDictionary(l => l.Split('=')[0], l => l.Substring(l.IndexOf('=') + 1));
@@ -51,7 +32,7 @@ public class AccountOptionsTests
     {
         UnityEngine.QualitySettings.SetQualityLevel(0);
         var o = Play("alice", "wait 5", "show panel_error_connexion", ShowProfile);
-        Assert.Contains("panel_error_connexion: hidden", o);
+        Assert.Equal("hidden", PlayerRun.Shown(o, "panel_error_connexion").Single());
         Assert.Equal("ALICE 62 230 245 18500", Profile(o));
         Assert.Equal(3, UnityEngine.QualitySettings.level);   // the account's quality level is applied
 
@@ -59,8 +40,7 @@ public class AccountOptionsTests
         o = Play("zoe", "wait 5", "show panel_error_connexion",
                  (Action)(() => File.Copy(Server("Accounts/bruno.txt"), Server("Accounts/zoe.txt"))),
                  "click panel_error_connexion/Reessayer", "wait 1", "show panel_error_connexion", ShowProfile);
-        Assert.Contains("panel_error_connexion: shown", o.Split(new[] { "> click" }, 0)[0]);
-        Assert.Contains("panel_error_connexion: hidden", o.Split(new[] { "> click" }, 0)[1]);
+        Assert.Equal(new[] { "shown", "hidden" }, PlayerRun.Shown(o, "panel_error_connexion"));   // before the retry, after it
         Assert.Equal("BRUNO 78 260 270 21000", Profile(o));
         Assert.Equal(50, Compte.MCompte.CP5_Max);   // a stored 0 is taken as unset
         Assert.Equal(1, Compte.MCompte.Count_Race); // the career races the server lists
@@ -130,8 +110,7 @@ public class AccountOptionsTests
     {
         var o = Play("alice", "click Canvas/Options/Logs", "show text_msg_error", "wait 1", "click Canvas/Options/Logs", "wait 1", "show text_msg_error");
         Assert.Contains("Credentials not loaded!", o);   // before the key is fetched nothing goes up
-        var shown = Regex.Matches(o, "text_msg_error: shown, \"([^\"]*)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToArray();
-        Assert.Equal(new[] { "Failed to upload log file. Please try again.", "Log file uploaded successfully!" }, shown);
+        Assert.Equal(new[] { "Failed to upload log file. Please try again.", "Log file uploaded successfully!" }, PlayerRun.Shown(o, "text_msg_error"));
         Assert.Single(Directory.GetFiles(Server("LogErrors"), "alice_*_Player.log"));
 
         Play("alice", "wait 5", "click Canvas/Options/Logs", "wait 1");

@@ -362,8 +362,7 @@ public class CareerRaceTests
         }
     }
 
-    static GameServer.StandInServer Server() =>
-        new GameServer.StandInServer(Path.Combine(Path.GetTempPath(), "CareerRace-" + Guid.NewGuid().ToString("N")));
+    static GameServer.StandInServer Server() => new GameServer.StandInServer(PlayerRun.NewRoot());
 
     // Runs the frame loop until the coroutine has ended (30 s at most).
     static void RunThrough(MonoBehaviour owner, System.Collections.IEnumerator routine)
@@ -424,7 +423,7 @@ public class CareerRaceTests
             {
                 UnityEngine.Networking.HostMap.LocalServer = server.BaseUrl;
                 Compte.MCompte = new PlayerData { Quality = 3 };
-                Application.dataPath = Path.Combine(Path.GetTempPath(), "CareerRace-" + Guid.NewGuid().ToString("N"), "Game_Data");
+                Application.dataPath = Path.Combine(PlayerRun.NewRoot(), "Game_Data");
                 foreach (int race in new[] { 201, 202 })   // one flat 1 km tile under each route's start, as the menu downloads them
                 {
                     Directory.CreateDirectory(Path.Combine(Application.dataPath, "Parcours", race.ToString()));

@@ -1,39 +1,26 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using StandInPlayer;
 using UnityEngine;
 using Xunit;
 using static CareerModeStrategy;
+using static PlayerRun;
 
 // The main menu through the stand-in player: route picker, subscription gate, career games, workouts panel.
 public class MainMenuTests
 {
-    readonly string root = Path.Combine(Path.GetTempPath(), "MainMenu-" + Guid.NewGuid().ToString("N"));
+    readonly string root = PlayerRun.NewRoot();
     string Data(params string[] path) => Path.Combine(new[] { root, "Game_Data" }.Concat(path).ToArray());
 
-    // The routes downloaded from the Options scene.
-    static readonly string[] Routes = { "wait 3", "click Navigation/Options", "wait 1", "click Download_Training", "wait 4", "click Back", "wait 3" };
-
-    string Play(params string[] commands)
-    {
-        var output = new StringWriter();
-        Assert.Equal(0, Player.Run(new[] { "--data", Data(), "--login", "alice", "Menu_Connexion" }, new StringReader(string.Join("\n", commands)), output));
-        return output.ToString();
-    }
+    string Play(params object[] commands) => PlayerRun.Play(root, "alice", "Menu_Connexion", commands);
 
     static CareerModeStrategy Strategy() => new GameObject("Career").AddComponent<CareerModeStrategy>();
-
-    // What each "show NAME" printed, in order: the quoted text, else shown/hidden.
-    static string[] Shown(string o, string name) => o.Split('\n').Where(l => l.StartsWith(name + ": ") || l.Contains("/" + name + ": "))
-        .Select(l => l.Contains('"') ? l.Split('"')[1] : l.Split(':')[1].Split(',')[0].Trim()).ToArray();
 
     [Fact]
     public void Training_routes_are_listed_filtered_by_type_sliders_and_name_and_the_chosen_one_is_shown()
     {
         const string release = "call Menu_Connexion_MT_Career.Changer_Valeur_max_dplus_bouton_relache";
-        var o = Play(Routes.Concat(new[] {
+        var o = Play(PlayerRun.DownloadRoutes,
             "show dropdown_list_races", "show d_plus", "show Distance", "show slope", "show Max_Slope", "show btn_Start",
             "set dropdown_list_races 1", "show d_plus", "show Distance", "show slope",
             "click Mountain", "show dropdown_list_races", "set dropdown_list_races 9",
@@ -43,7 +30,7 @@ public class MainMenuTests
             "set Slider_distance_max 3", "call Menu_Connexion_MT_Career.Changer_valeur_max_distance_bouton_relache",
             "show dropdown_list_races", "set dropdown_list_races 9",
             "set Slider_distance_max 6", release, "set textInput pla", "wait 0.2", "set textInput plaine", "wait 1", "show dropdown_list_races", "set dropdown_list_races 9",
-            "set Slider_debut_parcours 2", "call Menu_Connexion_MT_Career.Changer_Valeur_debut_parcours_bouton_relache" }).ToArray());
+            "set Slider_debut_parcours 2", "call Menu_Connexion_MT_Career.Changer_Valeur_debut_parcours_bouton_relache");
 
         // The routes of the Parcours folder by name (career stages too); D+, km, mean and max slope of the chosen one.
         Assert.Equal(new[] { "15.0", "53.0" }, Shown(o, "d_plus"));
@@ -71,7 +58,7 @@ public class MainMenuTests
     public void A_subscription_route_offers_the_subscription_until_one_is_paid()
     {
         string[] pick = { "wait 3", "set dropdown_list_races 4", "show btn_Start", "show button_abonnement" };
-        var unpaid = Play(Routes.Concat(pick).Concat(new[] { "click button_abonnement" }).ToArray());
+        var unpaid = Play(PlayerRun.DownloadRoutes, pick, "click button_abonnement");
         Assert.Equal(new[] { "hidden", "shown" }, new[] { Shown(unpaid, "btn_Start").Last(), Shown(unpaid, "button_abonnement").Last() });
         Assert.Contains("open URL " + Data_Obvatro.url_abonnement, unpaid);
 
@@ -128,8 +115,8 @@ public class MainMenuTests
     {
         SaveGames(1);
         string[] standings = { "show name_race_load_stage", "show name_race_load_step1", "show Rankinggeneral", "show RankingSprintJersey", "show RankingMoutainJersey" };
-        var o = Play(new[] { "wait 3", "click Load_Game", "show contentParentLoadGame/Carte(Clone)/texteTitre", "click contentParentLoadGame/Carte(Clone)", "wait 1" }.Concat(standings)
-            .Concat(new[] { "click Skip_Stage", "wait 3" }).Concat(standings).Concat(new[] { "click btnLoadGame", "wait 2", "scene" }).ToArray());
+        var o = Play("wait 3", "click Load_Game", "show contentParentLoadGame/Carte(Clone)/texteTitre", "click contentParentLoadGame/Carte(Clone)", "wait 1", standings,
+                     "click Skip_Stage", "wait 3", standings, "click btnLoadGame", "wait 2", "scene");
 
         Assert.Equal("Tour des Deux Vallees - Stage 1", Shown(o, "texteTitre")[0]);   // alice's unfinished game only
         Assert.Equal(new[] { "Stage 1", "Stage 2" }, Shown(o, "name_race_load_stage"));
@@ -187,10 +174,10 @@ public class MainMenuTests
         string bas = Zwo("Base.zwo", "Me", "<SteadyState Duration=\"3600\" Power=\"0.6\"/>");
         File.WriteAllText(Path.Combine(root, "notes.txt"), "x");
         string[] totals = { "Auteur", "zone1_time", "zone4_time", "NP_text", "TSS", "IF", "Wattsavg", "totaltime", "volume" };
-        var o = Play(new[] { "wait 3", "click Workouts", "show dropdown_list_zwo", "file " + Path.Combine(root, "notes.txt"), "click Import",
-                             "file " + tempo, "click Import", "file " + bas, "click Import", "show dropdown_list_zwo", "set dropdown_list_zwo 1", "show Auteur",
-                             "set dropdown_list_zwo 0", "show Auteur", "click btn_suppr", "show Suppresion_zwo", "click btn_suppr_no", "show Suppresion_zwo",
-                             "click btn_suppr", "click btn_suppr_yes", "show dropdown_list_zwo" }.Concat(totals.Select(t => "show " + t)).ToArray());
+        var o = Play("wait 3", "click Workouts", "show dropdown_list_zwo", "file " + Path.Combine(root, "notes.txt"), "click Import",
+                     "file " + tempo, "click Import", "file " + bas, "click Import", "show dropdown_list_zwo", "set dropdown_list_zwo 1", "show Auteur",
+                     "set dropdown_list_zwo 0", "show Auteur", "click btn_suppr", "show Suppresion_zwo", "click btn_suppr_no", "show Suppresion_zwo",
+                     "click btn_suppr", "click btn_suppr_yes", "show dropdown_list_zwo", totals.Select(t => "show " + t).ToArray());
 
         Assert.Equal(new[] { "", "Base", "Tempo" }, Shown(o, "dropdown_list_zwo"));
         Assert.Equal(new[] { "Tempo.zwo" }, Directory.GetFiles(Data("Workouts")).Select(Path.GetFileName));   // not notes.txt; Base deleted

@@ -1,7 +1,4 @@
-using System;
-using System.IO;
 using System.Linq;
-using StandInPlayer;
 using Xunit;
 
 // The player and the engine hold one world per process: the game's tests run one after another.
@@ -10,13 +7,7 @@ using Xunit;
 // The jobs of the engine-only scripts, run through the stand-in player as a user would.
 public class PlayerJobsTests
 {
-    static string Play(string scene, params string[] commands)
-    {
-        var data = Path.Combine(Path.GetTempPath(), "PlayerJobs-" + Guid.NewGuid().ToString("N"), "Game_Data");
-        var output = new StringWriter();
-        Assert.Equal(0, Player.Run(new[] { "--data", data, scene }, new StringReader(string.Join("\n", commands)), output));
-        return output.ToString();
-    }
+    static string Play(string scene, params string[] commands) => PlayerRun.Play(PlayerRun.NewRoot(), null, scene, commands);
 
     // The lines printed after the command line "> command" up to the next command.
     static string After(string output, string command)

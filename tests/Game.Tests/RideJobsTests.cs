@@ -1,34 +1,23 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using StandInPlayer;
 using Xunit;
 
 // The two rides, started from the main menu as a rider does: a training ride to the finish, a career stage's race;
 // and the older training menu's routes and interval presets.
 public class RideJobsTests
 {
-    // The player on a new game folder, signed in as alice; the server stand-in's data in root/Server.
-    static string Play(string root, params string[] commands)
-    {
-        var output = new StringWriter();
-        Assert.Equal(0, Player.Run(new[] { "--data", Path.Combine(root, "Game_Data"), "--login", "alice" },
-                                   new StringReader(string.Join("\n", commands)), output));
-        return output.ToString();
-    }
+    // The player on a game folder, signed in as alice; the server stand-in's data in root/Server.
+    static string Play(string root, params object[] commands) => PlayerRun.Play(root, "alice", "Menu_Connexion", commands);
 
-    static string Root() => Path.Combine(Path.GetTempPath(), "RideJobs-" + Guid.NewGuid().ToString("N"));
-
-    // The text a "show" line gives for an object.
-    static string Shown(string output, string name)
-        => Regex.Match(output, "^" + Regex.Escape(name) + ": (?:shown|hidden), \"([^\"]*)\"", RegexOptions.Multiline).Groups[1].Value;
+    // What the one "show NAME" printed.
+    static string Shown(string output, string name) => PlayerRun.Shown(output, name).Single();
 
     [Fact]
     public void A_training_ride_goes_from_the_menu_to_the_finish_its_ranking_ghost_and_Strava_upload()
     {
-        string root = Root();
-        var o = Play(root, "wait 3", "click Navigation/Options", "wait 1", "click Download_Training", "wait 4", "click Back", "wait 3",
+        string root = PlayerRun.NewRoot();
+        var o = Play(root, PlayerRun.DownloadRoutes,
                      "set Slider_debut_parcours 4",                      // the last 1.1 km of the 5.1 km route
                      "click btn_Start", "wait 5", "scene",
                      "trainer power 0 cadence 0 hr 100", "wait 15",     // the ride starts once the rider has stopped pedalling
@@ -54,7 +43,7 @@ public class RideJobsTests
     [Fact]
     public void A_new_career_game_starts_its_first_stage_with_the_team_and_the_peloton()
     {
-        string root = Root();
+        string root = PlayerRun.NewRoot();
         var o = Play(root, "wait 3", "click New_Game", "wait 3", "click contentParentNewGame/Carte(Clone)", "wait 1", "click btnNewGame", "wait 12",
                      "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 250 cadence 90 hr 140", "wait 6",
                      "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text");
@@ -72,14 +61,13 @@ public class RideJobsTests
     [Fact]
     public void The_older_training_menu_lists_routes_by_type_and_fills_and_checks_a_preset_from_the_FTP()
     {
-        var o = Play(Root(), "wait 3", "click Navigation/Options", "wait 1", "click Download_Training", "wait 4", "click Back", "wait 3",
+        var o = Play(PlayerRun.NewRoot(), PlayerRun.DownloadRoutes,
                      "click Navigation/Training_Intervals", "wait 3", "show dropdown", "show Distance", "set slider_type 2", "show dropdown", "show text_type",
                      "click Set_Intervals", "click Strength", "show textInputW1_WP", "click OK_Strength", "show Toggle_Interval",
                      "set textInputT1_Exo x", "set textInputW2_Recov 0", "click OK_Strength", "show Intervals_Error_Strength");
         Assert.Contains("scene Menu_Training_MT loaded", o);
-        Assert.Equal("Boucle des Essais", Shown(o, "dropdown"));
+        Assert.Equal(new[] { "Boucle des Essais", "Collines du Lac" }, PlayerRun.Shown(o, "dropdown"));   // all, then the climbs only
         Assert.Equal("5100.0", Shown(o, "Distance"));
-        Assert.Contains("dropdown: shown, \"Collines du Lac\"", o);                  // the climbs only
         Assert.Equal("Climbs", Shown(o, "text_type"));
         Assert.Equal("142", Shown(o, "textInputW1_WP"));                          // 62 % of alice's FTP 230
         Assert.Contains("Toggle_Interval: shown, \"on\"", o);                       // a valid plan turns the intervals on

@@ -26,7 +26,7 @@ public class WorkoutsResultsTests : IDisposable
     void Launch(bool withServer, params string[] scenes)
     {
         Host.Reset(); SimulatedDevices.Reset();
-        root = Path.Combine(Path.GetTempPath(), "rtests-" + Guid.NewGuid().ToString("N"));
+        root = PlayerRun.NewRoot();
         Application.dataPath = Path.Combine(root, "Game_Data"); Directory.CreateDirectory(Application.dataPath);
         Application.persistentDataPath = Path.Combine(root, "Persistent"); Directory.CreateDirectory(Application.persistentDataPath);
         SynchronizationContext.SetSynchronizationContext(Host.Context);

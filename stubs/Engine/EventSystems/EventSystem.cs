@@ -14,7 +14,6 @@ namespace UnityEngine.EventSystems
                 if (!s_current) s_current = new GameObject("EventSystem").AddComponent<EventSystem>();
                 return s_current;
             }
-            set => s_current = value;
         }
 
         public GameObject currentSelectedGameObject { get; private set; }
@@ -24,22 +23,15 @@ namespace UnityEngine.EventSystems
         void OnEnable() { s_current = this; }
     }
 
-    public class BaseEventData
+    public class PointerEventData
     {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
-    {
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
         public Vector2 position { get; set; }
         // Every canvas here is a screen-space overlay canvas, which has no camera.
         public Camera pressEventCamera => null;
     }
 
-    public interface IEventSystemHandler { }
-
-    public interface IPointerClickHandler : IEventSystemHandler
+    public interface IPointerClickHandler
     {
         void OnPointerClick(PointerEventData eventData);
     }

@@ -30,27 +30,24 @@ namespace UnityEngine.Networking
         volatile float received;                 // download progress while in flight
         bool published;
 
-        UnityWebRequest(string url, string method, DownloadHandler handler)
+        internal UnityWebRequest(string url, string method, DownloadHandler handler)
         {
             this.url = url; this.method = method; downloadHandler = handler;
         }
 
-        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer());
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandler());
 
         public static UnityWebRequest Post(string uri, WWWForm formData)
         {
-            var request = new UnityWebRequest(uri, "POST", new DownloadHandlerBuffer());
+            var request = new UnityWebRequest(uri, "POST", new DownloadHandler());
             byte[] data = formData.data;
             request.body = data.Length > 0 ? data : null;
             foreach (var h in formData.headers) request.headers[h.Key] = h.Value;
             return request;
         }
 
-        internal static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerTexture());
-
         public DownloadHandler downloadHandler { get; }
         public int timeout { get; set; }         // seconds; 0 = none
-        public bool isDone => Publish();
         public Result result => published ? outcome : Result.InProgress;
         public string error => published ? failure : null;
         public long responseCode => published ? code : 0;
@@ -80,7 +77,7 @@ namespace UnityEngine.Networking
             if (published) return true;
             if (!finished) return false;
             published = true;
-            operation.Complete();
+            operation.Finish();
             return true;
         }
 
@@ -158,13 +155,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; }
         public override bool isDone => webRequest.Publish();
         public override float progress => webRequest.downloadProgress;
-
-        internal void Complete()
-        {
-            base.isDone = true;
-            base.progress = 1f;
-            OnCompleted();
-        }
     }
 
     public class DownloadHandler
@@ -173,8 +163,6 @@ namespace UnityEngine.Networking
         public byte[] data => bytes;
         public string text => Encoding.UTF8.GetString(bytes);
     }
-
-    public class DownloadHandlerBuffer : DownloadHandler { }
 
     public class DownloadHandlerTexture : DownloadHandler
     {
@@ -199,6 +187,6 @@ namespace UnityEngine.Networking
 
     public static class UnityWebRequestTexture
     {
-        public static UnityWebRequest GetTexture(string uri) => UnityWebRequest.GetTexture(uri);
+        public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, "GET", new DownloadHandlerTexture());
     }
 }

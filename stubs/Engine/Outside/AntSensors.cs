@@ -5,15 +5,19 @@
 // steadily on that slope (0 W = not pedalling = standing still).
 using System;
 
-public class ConnexionANT
+// What the three connections share: a scan links the sensor when the player has plugged it in.
+public class AntSensor
 {
     public bool autoStartScan = true;
     bool linked;
-    double slope;                                  // grade in %, last SetTrainerSlope
-    float bikeWeight = 10f, userWeight = 75f;      // kg, last SetTrainerUserConfiguration
-
     public bool connected { get => linked && SimulatedDevices.Plugged; set => linked = value; }
     public void StartScan() => linked = SimulatedDevices.Plugged;
+}
+
+public class ConnexionANT : AntSensor
+{
+    double slope;                                  // grade in %, last SetTrainerSlope
+    float bikeWeight = 10f, userWeight = 75f;      // kg, last SetTrainerUserConfiguration
 
     public int instantaneousPower => connected ? SimulatedDevices.Power : 0;
     public int cadence => connected ? SimulatedDevices.Cadence : 0;
@@ -45,20 +49,6 @@ public class ConnexionANT
     }
 }
 
-public class Connexion_ANT_HR
-{
-    public bool autoStartScan = true;
-    bool linked;
-    public bool connected { get => linked && SimulatedDevices.Plugged; set => linked = value; }
-    public void StartScan() => linked = SimulatedDevices.Plugged;
-    public int heartRate => connected ? SimulatedDevices.HeartRate : 0;
-}
+public class Connexion_ANT_HR : AntSensor { public int heartRate => connected ? SimulatedDevices.HeartRate : 0; }
 
-public class Connexion_ANT_CAD
-{
-    public bool autoStartScan = true;
-    bool linked;
-    public bool connected { get => linked && SimulatedDevices.Plugged; set => linked = value; }
-    public void StartScan() => linked = SimulatedDevices.Plugged;
-    public int cadence => connected ? SimulatedDevices.Cadence : 0;
-}
+public class Connexion_ANT_CAD : AntSensor { public int cadence => connected ? SimulatedDevices.Cadence : 0; }

@@ -1,8 +1,7 @@
 // Stand-in for BleApi, the C# side of the Windows Bluetooth LE plug-in that SmartTrainerBLEManager calls.
 // One simulated smart trainer in range: a device scan finds it, a service scan connects to it and lists its
 // Fitness Machine and Cycling Power services, a subscription to Cycling Power Measurement (2A63) gets a
-// notification of the power set by SimulatedDevices.SetTrainer, and what is sent to it is kept.
-using System;
+// notification of the power set by SimulatedDevices.SetTrainer, and what is sent to it is accepted.
 using System.Collections.Generic;
 
 public static class BleApi
@@ -27,7 +26,6 @@ public static class BleApi
     static readonly Queue<DeviceUpdate> devices = new Queue<DeviceUpdate>();
     static readonly Queue<Service> services = new Queue<Service>();
     static readonly Queue<BLEData> notifications = new Queue<BLEData>();
-    static readonly List<BLEData> received = new List<BLEData>(); // what the trainer was sent
     static bool connected, subscribed;
 
     public static void StartDeviceScan()
@@ -75,15 +73,7 @@ public static class BleApi
         return true;
     }
 
-    public static bool SendData(in BLEData data, bool block)
-    {
-        if (data.deviceId != TrainerId || !connected) return false;
-        var copy = data;
-        copy.buf = new byte[data.size];
-        Array.Copy(data.buf, copy.buf, data.size);
-        received.Add(copy);
-        return true;
-    }
+    public static bool SendData(in BLEData data, bool block) => data.deviceId == TrainerId && connected;
 
     // Cycling Power Measurement: flags (uint16, none set) then instantaneous power (sint16, W), little-endian.
     internal static void NotifyPower(int watts)
@@ -95,7 +85,7 @@ public static class BleApi
 
     internal static void ResetTrainer()
     {
-        devices.Clear(); services.Clear(); notifications.Clear(); received.Clear();
+        devices.Clear(); services.Clear(); notifications.Clear();
         connected = subscribed = false;
     }
 }

@@ -10,7 +10,7 @@ namespace PathCreation
 {
     public enum PathSpace { xyz }
 
-    public enum EndOfPathInstruction { Loop, Reverse, Stop }
+    public enum EndOfPathInstruction { Loop, Stop }
 
     public class BezierPath
     {
@@ -51,15 +51,7 @@ namespace PathCreation
         public Vector3 GetPointAtDistance(float dst, EndOfPathInstruction endOfPathInstruction = EndOfPathInstruction.Loop)
         {
             if (length <= 0) return vertices[0];
-            switch (endOfPathInstruction)
-            {
-                case EndOfPathInstruction.Loop: dst = ((dst % length) + length) % length; break;
-                case EndOfPathInstruction.Stop: dst = Math.Max(0, Math.Min(length, dst)); break;
-                default: // Reverse: back and forth along the path
-                    dst = ((dst % (2 * length)) + 2 * length) % (2 * length);
-                    if (dst > length) dst = 2 * length - dst;
-                    break;
-            }
+            dst = endOfPathInstruction == EndOfPathInstruction.Loop ? ((dst % length) + length) % length : Math.Max(0, Math.Min(length, dst));
             int i = distances.BinarySearch(dst);
             if (i >= 0) return vertices[i];
             i = ~i; // first vertex beyond dst; 1 <= i <= Count-1 since 0 <= dst <= length

@@ -1,6 +1,6 @@
 // Stand-in for the player's devices (no hardware here): the ANT+ USB stick with its FE-C trainer,
 // heart-rate and cadence sensors, and the answers of the native file dialog. Set by the player's
-// `trainer` and `file` commands and by tests (CONTRACTS.md §3).
+// `trainer` and `file` commands and by tests.
 using System.Collections.Generic;
 
 public static class SimulatedDevices

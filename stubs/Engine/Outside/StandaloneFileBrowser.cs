@@ -2,16 +2,10 @@
 // path(s) the player queued (`file PATH` -> SimulatedDevices.QueueFileAnswer), else nothing is selected.
 namespace SFB
 {
+    // The dialog filters nothing: the answer is the queued path.
     public struct ExtensionFilter
     {
-        public string Name;
-        public string[] Extensions;
-
-        public ExtensionFilter(string filterName, params string[] filterExtensions)
-        {
-            Name = filterName;
-            Extensions = filterExtensions;
-        }
+        public ExtensionFilter(string filterName, params string[] filterExtensions) { }
     }
 
     public static class StandaloneFileBrowser

@@ -45,25 +45,24 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        float m_MinValue, m_MaxValue = 1f, m_Value;
+        float m_MaxValue = 1f, m_Value;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         // A new bound clamps the value again, which fires onValueChanged if the value moves.
-        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
         public virtual float value { get => m_Value; set => Set(value); }
 
         void Set(float input)
         {
-            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            float v = Mathf.Clamp(input, 0, m_MaxValue);
             if (m_Value == v) return;
             m_Value = v;
             onValueChanged.Invoke(v);
         }
     }
 
-    // What Dropdown and TMP_Dropdown share (two classes in Unity, one body in this stand-in); each shows the chosen
-    // option in its own kind of label.
+    // What Dropdown and TMP_Dropdown share (two classes in Unity, one body in this stand-in). What a dropdown shows is
+    // read from its value (StandInUI.Shown): there is no label to refresh.
     public abstract class DropdownCore : Selectable
     {
         [Serializable]
@@ -86,7 +85,6 @@ namespace UnityEngine.UI
             {
                 if (value == m_Value || options.Count == 0) return;
                 m_Value = Math.Max(0, Math.Min(value, options.Count - 1));
-                RefreshShownValue();
                 onValueChanged.Invoke(m_Value);
             }
         }
@@ -94,32 +92,22 @@ namespace UnityEngine.UI
         // The chosen option's text ("" without options).
         internal string Chosen => options.Count > 0 ? options[Math.Min(m_Value, options.Count - 1)].text ?? "" : "";
 
-        public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
+        public void ClearOptions() { options.Clear(); m_Value = 0; }
 
-        public void AddOptions(List<string> options)
-        {
-            foreach (var o in options) this.options.Add(new OptionData(o));
-            RefreshShownValue();
-        }
+        public void AddOptions(List<string> options) { foreach (var o in options) this.options.Add(new OptionData(o)); }
 
-        public void RefreshShownValue() => ShowCaption(Chosen);
-
-        protected abstract void ShowCaption(string text);
+        public void RefreshShownValue() { }
     }
 
-    public class Dropdown : DropdownCore
-    {
-        public Text captionText;                // the label showing the chosen option
-        protected override void ShowCaption(string text) { if (captionText) captionText.text = text; }
-    }
+    public class Dropdown : DropdownCore { }
 
-    public class InputField : Selectable
+    // What InputField and TMP_InputField share (two classes in Unity, one body in this stand-in).
+    public abstract class InputFieldCore : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         string m_Text = "";
         public OnChangeEvent onValueChanged { get; set; } = new OnChangeEvent();
-        public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();
+        public OnChangeEvent onEndEdit { get; set; } = new OnChangeEvent();
 
         public string text
         {
@@ -127,4 +115,6 @@ namespace UnityEngine.UI
             set { value = value ?? ""; if (m_Text == value) return; m_Text = value; onValueChanged.Invoke(m_Text); }
         }
     }
+
+    public class InputField : InputFieldCore { }
 }

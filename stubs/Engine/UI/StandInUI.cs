@@ -47,8 +47,7 @@ namespace UnityEngine.UI
         // chosen option, a text's text (raw, with its rich-text tags). Null when it carries none of them.
         public static string Shown(GameObject go)
         {
-            if (go.GetComponent<InputField>() is InputField input) return input.text;
-            if (go.GetComponent<TMP_InputField>() is TMP_InputField tmpInput) return tmpInput.text;
+            if (go.GetComponent<InputFieldCore>() is InputFieldCore input) return input.text;
             if (go.GetComponent<Toggle>() is Toggle toggle) return toggle.isOn ? "on" : "off";
             if (go.GetComponent<Slider>() is Slider slider) return slider.value.ToString(CultureInfo.InvariantCulture);
             if (go.GetComponent<DropdownCore>() is DropdownCore dropdown) return dropdown.Chosen;
@@ -70,8 +69,7 @@ namespace UnityEngine.UI
             EventSystem.current.SetSelectedGameObject(go);
             switch (control)
             {
-                case InputField input: input.text = value; input.onEndEdit.Invoke(input.text); break;
-                case TMP_InputField input: input.text = value; input.onEndEdit.Invoke(input.text); break;
+                case InputFieldCore input: input.text = value; input.onEndEdit.Invoke(input.text); break;
                 case Toggle toggle: toggle.isOn = OnOff(value); break;
                 case Slider slider: slider.value = float.Parse(value, CultureInfo.InvariantCulture); break;
                 case DropdownCore dropdown: dropdown.value = Option(value, dropdown.options.FindIndex(o => o.text == value)); break;
