@@ -233,7 +233,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
         mats_Manche_bot[1] =Material_Yellow;
         mats_Jambe_bot[0]=Material_Yellow;
-        bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
+        bot_Manche.sharedMaterials = mats_Manche_bot;
+        bot_Jambe.sharedMaterials = mats_Jambe_bot;
         Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
         Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
         Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Yellow;
@@ -250,7 +251,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
             mats_Manche_bot[1] =Material_Yellow;
             mats_Jambe_bot[0]=Material_Yellow;
-            bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
+            bot_Manche.sharedMaterials = mats_Manche_bot;
+            bot_Jambe.sharedMaterials = mats_Jambe_bot;
             Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
             Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Yellow;
             Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Yellow;
@@ -296,7 +298,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
         mats_Manche_bot[1] =Material_PD;
         mats_Jambe_bot[0]=Material_PD;
-        bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
+        bot_Manche.sharedMaterials = mats_Manche_bot;
+        bot_Jambe.sharedMaterials = mats_Jambe_bot;
         Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
         Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_PD;
         Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
@@ -312,7 +315,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
             mats_Manche_bot[1] =Material_PD;
             mats_Jambe_bot[0]=Material_PD;
-            bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
+            bot_Manche.sharedMaterials = mats_Manche_bot;
+            bot_Jambe.sharedMaterials = mats_Jambe_bot;
             Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
             Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_PD;
             Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_PD;
@@ -366,7 +370,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
         mats_Manche_bot[1] =Material_Green;
         mats_Jambe_bot[0]=Material_Green;
-        bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
+        bot_Manche.sharedMaterials = mats_Manche_bot;
+        bot_Jambe.sharedMaterials = mats_Jambe_bot;
         Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Green;
         Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Green;
         Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Green;
@@ -382,7 +387,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             Material[] mats_Jambe_bot = bot_Jambe.sharedMaterials;
             mats_Manche_bot[1] =Material_Green;
             mats_Jambe_bot[0]=Material_Green;
-            bot_Manche.sharedMaterials = mats_Manche_bot; bot_Jambe.sharedMaterials = mats_Jambe_bot;
+            bot_Manche.sharedMaterials = mats_Manche_bot;
+            bot_Jambe.sharedMaterials = mats_Jambe_bot;
             Maillot_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Green;
             Casque_Bot.GetComponent<SkinnedMeshRenderer>().material = Material_Green;
             Cuissard_Bot.GetComponent<SkinnedMeshRenderer>().material =Material_Green;

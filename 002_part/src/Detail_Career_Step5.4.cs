@@ -382,10 +382,15 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 
     private void Get_Gain_Aspiration(int i)
     {
+        List_Data_Bots_Peloton[i].gain_Aspiration = (int)Get_Gain_Aspiration(pourcent[List_Data_Bots_Peloton[i].num_segment], List_Data_Bots_Peloton[i].speed * 3.6D);
+    }
+
+    private float Get_Gain_Aspiration(double pente, double vitesse)
+    {
         // On flat or uphill segments the draft saves 20% of the aspiration power.
-        if(pourcent[List_Data_Bots_Peloton[i].num_segment] >= 0d)
+        if(pente >= 0d)
         {
-            List_Data_Bots_Peloton[i].gain_Aspiration = (int)(Power.Get_Power_Aspiration(pourcent[List_Data_Bots_Peloton[i].num_segment], List_Data_Bots_Peloton[i].speed * 3.6D) * 0.20f);
+            return Power.Get_Power_Aspiration(pente, vitesse) * 0.20f;
         }
         else
         {
@@ -393,32 +398,32 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             // shrinks as the descent steepens: 35% down to -1%, then 25, 15, 10 and 5, and 1.5%
             // beyond -5%.
             float pente_moyenne;
-            if ((float)pourcent[List_Data_Bots_Peloton[i].num_segment] >= -5f)
+            if ((float)pente >= -5f)
             {
-                pente_moyenne = (float)pourcent[List_Data_Bots_Peloton[i].num_segment];
+                pente_moyenne = (float)pente;
             }
             else
             {
                 pente_moyenne = -5f;
             }
             float gain;
-            if (pourcent[List_Data_Bots_Peloton[i].num_segment] >= -1d)
+            if (pente >= -1d)
             {
                 gain = 0.35f;
             }
-            else if (pourcent[List_Data_Bots_Peloton[i].num_segment] >= -2d)
+            else if (pente >= -2d)
             {
                 gain = 0.25f;
             }
-            else if (pourcent[List_Data_Bots_Peloton[i].num_segment] >= -3d)
+            else if (pente >= -3d)
             {
                 gain = 0.15f;
             }
-            else if (pourcent[List_Data_Bots_Peloton[i].num_segment] >= -4d)
+            else if (pente >= -4d)
             {
                 gain = 0.1f;
             }
-            else if (pourcent[List_Data_Bots_Peloton[i].num_segment] >= -5d)
+            else if (pente >= -5d)
             {
                 gain = 0.05f;
             }
@@ -426,7 +431,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             {
                 gain = 0.015f;
             }
-            List_Data_Bots_Peloton[i].gain_Aspiration = (int)(Power.Get_Power_Aspiration(pente_moyenne, List_Data_Bots_Peloton[i].speed * 3.6D) * gain);
+            return Power.Get_Power_Aspiration(pente_moyenne, vitesse) * gain;
         }
     }
     /// <summary>
@@ -581,9 +586,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         if (Aspiration == 1)
         {
             double pente = pourcent[num_segment_Cyclist];
-            float part = (pente >= 0d) ? 0.20f : (pente >= -1d) ? 0.35f : (pente >= -2d) ? 0.25f : (pente >= -3d) ? 0.15f : (pente >= -4d) ? 0.1f : (pente >= -5d) ? 0.05f : 0.015f;
             float vitesse = ANTConnectionManager.Instance.fec.speed;
-            float economie = Power.Get_Power_Aspiration(Math.Max(pente, -5d), vitesse) * part;
+            float economie = Get_Gain_Aspiration(pente, vitesse);
             float watts = Power.Calcul_Puissance(pente, vitesse);
             float masse = (float)Power.Masse();
             valeur_a_atteindre_aspiration = Power.Estimer_Vitesse_Puissance((float)pente, watts + economie, masse) - Power.Estimer_Vitesse_Puissance((float)pente, watts, masse);

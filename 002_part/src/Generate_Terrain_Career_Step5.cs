@@ -311,8 +311,13 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 		List_Data_Race_Ballons.Clear();
 		list_Points_Bot.Clear();
 		Detail_Career_Step5.List_Gen_Terrain.Clear();
-		Detail_Career_Step5.supporterPositions.Clear(); Detail_Career_Step5.bushesPositions.Clear(); Detail_Career_Step5.voituresSPositions.Clear(); Detail_Career_Step5.panneauxPositions.Clear(); Detail_Career_Step5.panneauxSPositions.Clear();
-		list_CG.Clear(); encouragementPositions.Clear();
+		Detail_Career_Step5.supporterPositions.Clear();
+		Detail_Career_Step5.bushesPositions.Clear();
+		Detail_Career_Step5.voituresSPositions.Clear();
+		Detail_Career_Step5.panneauxPositions.Clear();
+		Detail_Career_Step5.panneauxSPositions.Clear();
+		list_CG.Clear();
+		encouragementPositions.Clear();
 		// Must run before any waypoint method: it copies the waypoint arrays and resolutions from
 		// Detail_Career_Step5.Parcours that those methods read.
 		Lancer_Chargement();

@@ -1,6 +1,5 @@
 // Stand-in for Unity's object model (Object, GameObject, Component, Transform, MonoBehaviour ...).
 // Not Unity: only what the game's scripts call, with plain behaviour. The frame loop that drives it is in Loop.cs.
-// CONTRACT (skeleton): the UI/TMPro/Events/EventSystems/Networking files build on the members declared here.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -75,7 +75,7 @@ namespace GameServer
 
         List<Dictionary<string, string>> Table(string relative)
         {
-            string[] lines = File.ReadAllLines(P(relative)).Where(l => l.Length > 0).ToArray();
+            string[] lines = File.ReadAllLines(P(relative)).Where(l => l.Length > 0 && l[0] != '#').ToArray();
             string[] head = lines[0].Split('\t');
             return lines.Skip(1).Select(l => l.Split('\t'))
                 .Select(c => head.Select((h, i) => (h, v: i < c.Length ? c[i] : "")).ToDictionary(x => x.h, x => x.v)).ToList();
@@ -83,8 +83,9 @@ namespace GameServer
 
         void WriteTable(string relative, List<Dictionary<string, string>> rows)
         {
-            var head = File.ReadAllLines(P(relative))[0].Split('\t');
-            File.WriteAllLines(P(relative), new[] { string.Join("\t", head) }.Concat(rows.Select(r => string.Join("\t", head.Select(h => r[h])))));
+            var notes = File.ReadAllLines(P(relative)).TakeWhile(l => l.StartsWith("#")).ToList();
+            var head = File.ReadAllLines(P(relative))[notes.Count].Split('\t');
+            File.WriteAllLines(P(relative), notes.Concat(new[] { string.Join("\t", head) }).Concat(rows.Select(r => string.Join("\t", head.Select(h => r[h])))));
         }
 
         /// <summary>The scripts' list format: fields joined by '\n', each record ended by '\t'.</summary>

@@ -17,7 +17,7 @@ public class CareerRaceTests
 
     static object Call(object o, string name, params object[] args)
     {
-        try { return o.GetType().GetMethod(name, All).Invoke(o, args); }
+        try { return o.GetType().GetMethods(All).Single(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(o, args); }
         catch (TargetInvocationException e) { throw e.InnerException; }
     }
     static T Get<T>(object o, string name) => (T)o.GetType().GetField(name, All).GetValue(o);
