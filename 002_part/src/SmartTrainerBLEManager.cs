@@ -206,37 +206,38 @@ public class SmartTrainerBLEManager : MonoBehaviour
 
     public void SubscribeToPower()
     {
-        // Standard cycling power measurement characteristic; it is passed as both service and
-        // characteristic UUID.
+        // Standard cycling power measurement characteristic, in the cycling power service.
         string powerCharacteristicUuid = "00002a63-0000-1000-8000-00805f9b34fb";
-        BleApi.SubscribeCharacteristic(selectedDeviceId, powerCharacteristicUuid, powerCharacteristicUuid, false);
+        BleApi.SubscribeCharacteristic(selectedDeviceId, "00001818-0000-1000-8000-00805f9b34fb", powerCharacteristicUuid, false);
         isSubscribed = true;
         statusText.text = "Abonné aux données de puissance";
     }
 
     public void SendSlope(float slope)
     {
-        // Convertir la pente en type byte
-        byte[] payload = System.BitConverter.GetBytes(slope);
+        // Pente en 0,01 % : op code 0x11 (simulation), vent 0, pente, Crr 0,0040, Cw 0,51 kg/m
+        short grade = (short)System.Math.Round(slope * 100);
+        byte[] payload = { 0x11, 0, 0, (byte)grade, (byte)(grade >> 8), 40, 51 };
 
-        // Envoyer au smart trainer
-        SendData(payload, "slope-characteristic-uuid");
+        // Envoyer au point de contrôle Fitness Machine du smart trainer
+        SendData(payload, "00001826-0000-1000-8000-00805f9b34fb", "00002ad9-0000-1000-8000-00805f9b34fb");
     }
 
     public void SendWeight(float totalWeight)
     {
-        // Convertir le poids en type byte
-        byte[] payload = System.BitConverter.GetBytes(totalWeight); 
+        // Poids en 0,005 kg (uint16)
+        ushort weight = (ushort)System.Math.Round(totalWeight / 0.005f);
+        byte[] payload = { (byte)weight, (byte)(weight >> 8) };
 
-        // Envoyer au smart trainer
-        SendData(payload, "weight-characteristic-uuid");
+        // Envoyer au poids User Data du smart trainer
+        SendData(payload, "0000181c-0000-1000-8000-00805f9b34fb", "00002a98-0000-1000-8000-00805f9b34fb");
     }
 
     /// <summary>
     /// Copies the payload into a fixed 512-byte buffer; payloads longer than 512 bytes make
-    /// Array.Copy throw. The same UUID is used for service and characteristic.
+    /// Array.Copy throw.
     /// </summary>
-    private void SendData(byte[] payload, string characteristicUuid)
+    private void SendData(byte[] payload, string serviceUuid, string characteristicUuid)
     {
         BleApi.BLEData data = new BleApi.BLEData();
         // Préparer les données à envoyer
@@ -245,7 +246,7 @@ public class SmartTrainerBLEManager : MonoBehaviour
         data.size = (short)payload.Length;  // La taille réelle des données à envoyer
 
         data.deviceId = selectedDeviceId;
-        data.serviceUuid = characteristicUuid;
+        data.serviceUuid = serviceUuid;
         data.characteristicUuid = characteristicUuid;  // L'UUID de la caractéristique du trainer
 
         // Copier les données de 'payload' dans le tableau 'buf'

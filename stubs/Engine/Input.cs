@@ -1,5 +1,6 @@
 // Stand-in for Unity's input and immediate-mode GUI (Input, KeyCode, Event, GUI).
-// Not Unity: keys come from the stand-in player's `key` command and last one frame; GUI draws nothing.
+// Not Unity: keys come from the stand-in player's `key` command and last one frame; GUI draws nothing, and a button
+// answers true in the frame the player's `click` names its label.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,7 +64,9 @@ namespace UnityEngine
     public static class GUI
     {
         public delegate void WindowFunction(int id);
-        public static bool Button(Rect position, string text) => false;
+        internal static string pressed;
+        internal static bool taken;
+        public static bool Button(Rect position, string text) => text == pressed && (taken = true);
         public static bool Toggle(Rect position, bool value, string text) => value;
         public static Rect Window(int id, Rect clientRect, WindowFunction func, string text) { func(id); return clientRect; }
         public static void DragWindow(Rect position) { }

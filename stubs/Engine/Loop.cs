@@ -31,6 +31,13 @@ namespace UnityEngine.StandIn
         }
         // Keys pressed together for the next frame (e.g. LeftShift and Tab).
         public static void Press(params KeyCode[] keys) => Input.Press(keys);
+        // A click on the IMGUI button of that label: GUI.Button answers true for it during one frame. False if none was drawn.
+        public static bool ClickGui(string label)
+        {
+            GUI.pressed = label; GUI.taken = false;
+            try { Loop.Frame(); } finally { GUI.pressed = null; }
+            return GUI.taken;
+        }
 
         // Builds a scene as Unity loads one: objects are made with no message sent, then Awake/OnEnable run.
         public static void Load(string scene, Action build)

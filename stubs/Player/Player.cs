@@ -9,6 +9,8 @@
 // In-process entry for tests: StandInPlayer.Player.Run(args, commands, output) -> exit code (0 ok, 1 unknown scene, 2 usage).
 //   call TYPE.METHOD [ARG...]   click NAME [LINK]   set NAME VALUE   key KEY[+KEY...]   wait SECONDS
 //   trainer power W cadence RPM hr BPM   file PATH   show [NAME]   scene   quit        (# starts a comment)
+// call: a scene script's method, else a static class's (BleApi); an array argument is written a,b,c. click: an object,
+// else the IMGUI button of that label.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -128,6 +130,7 @@ namespace StandInPlayer
         {
             if (t == typeof(string)) return s;
             if (t.IsEnum) return Enum.Parse(t, s, true);
+            if (t.IsArray) { var items = s.Split(',').Select(x => Convert(x, t.GetElementType())).ToArray(); var a = Array.CreateInstance(t.GetElementType(), items.Length); Array.Copy(items, a, items.Length); return a; }
             if (t == typeof(bool)) return s == "1" || s.Equals("on", StringComparison.OrdinalIgnoreCase) || s.Equals("true", StringComparison.OrdinalIgnoreCase);
             return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
         }
@@ -196,8 +199,10 @@ namespace StandInPlayer
             string type = w[1].Substring(0, dot), method = w[1].Substring(dot + 1);
             var args = w.Skip(2).ToArray();
             var target = Host.Objects.OrderBy(g => g.activeInHierarchy ? 0 : 1).SelectMany(g => g.GetComponents<MonoBehaviour>()).FirstOrDefault(c => c.GetType().Name == type);
-            if (target == null) { o.WriteLine($"no {type} in the scene"); return; }
-            var m = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+            // else a static class of the game or of a plug-in (BleApi)
+            var statics = target != null ? null : new[] { typeof(Compte).Assembly, typeof(BleApi).Assembly }.Select(a => a.GetType(type)).FirstOrDefault(t => t != null && t.IsAbstract && t.IsSealed);
+            if (target == null && statics == null) { o.WriteLine($"no {type} in the scene"); return; }
+            var m = (target?.GetType() ?? statics).GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
             if (m == null) { o.WriteLine($"{type} has no public method {method} taking {args.Length} argument(s)"); return; }
             var values = m.GetParameters().Select((p, i) => Player.Convert(args[i], p.ParameterType)).ToArray();
@@ -210,7 +215,7 @@ namespace StandInPlayer
         void Click(List<string> w)
         {
             var go = GameObject.Find(w[1]) ?? Player.Find(w[1]);
-            if (go == null) { o.WriteLine($"no {w[1]} in the scene"); return; }
+            if (go == null) { o.WriteLine(Host.ClickGui(w[1]) ? "clicked " + w[1] : $"no {w[1]} in the scene"); return; }   // else an IMGUI button's label
             if (!go.activeInHierarchy) { o.WriteLine($"{w[1]} is not shown"); return; }
             GameObject took;
             if (w.Count > 2)

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -122,5 +124,38 @@ public class PlayerJobsTests
         // (The scene opened without a route from the menu: its ride scripts report that each frame, as in the editor.)
         Assert.Contains("called IntervalDetector.GetIntervals -> [{AveragePower 148.276, StartPower 100, EndPower 300, Duration 29}, "
                    + "{AveragePower 233.333, StartPower 300, EndPower 100, Duration 21}]\n", After(o, "call IntervalDetector.GetIntervals") + "\n");
+    }
+
+    [Fact]
+    public void The_Bluetooth_trainer_is_listed_connected_read_and_sent_slope_and_weight()
+    {
+        var o = Play("BLE_Trainer", "show deviceDropdown", "call SmartTrainerBLEManager.SelectDevice", "trainer power 200 cadence 90 hr 140",
+                     "click Subscribe", "trainer power 250 cadence 90 hr 140", "wait 0.1", "set Slope 5.5", "set Weight 75");
+        Assert.Contains("\"Sim Smart Trainer\"", After(o, "show deviceDropdown"));
+        Assert.Contains("Données reçues: 00-00-C8-00", After(o, "click Subscribe"));   // power measurement: no flags, 200 W
+        Assert.Contains("Données reçues: 00-00-FA-00", After(o, "wait 0.1"));
+        Assert.Contains("BLE trainer: grade 5.5 %", After(o, "set Slope 5.5"));
+        Assert.Contains("BLE trainer: weight 75 kg", After(o, "set Weight 75"));
+    }
+
+    [Fact]
+    public void A_click_on_the_Kickr_button_connects_the_trainer()
+    {
+        var o = Play("BLE_Trainer", "wait 5", "call BleWinrtWrapper.Send 1", "click \"Sim Smart Trainer\"", "call BleWinrtWrapper.Send 1,2,3");
+        Assert.Contains("Périphériques détectés : 1", After(o, "wait 5"));
+        Assert.DoesNotContain("Données envoyées", After(o, "call BleWinrtWrapper.Send 1"));   // nothing connected yet
+        Assert.Contains("clicked Sim Smart Trainer", After(o, "click \"Sim Smart Trainer\""));
+        Assert.Contains("Données envoyées : True", After(o, "call BleWinrtWrapper.Send 1,2,3"));
+    }
+
+    [Fact]
+    public void The_main_menu_hands_the_update_to_updater_bat_in_the_data_folder()
+    {
+        string root = PlayerRun.NewRoot();
+        Directory.CreateDirectory(Path.Combine(root, "Game_Data"));
+        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "updater.bat"), Path.Combine(root, "Game_Data", "updater.bat"));
+        var o = PlayerRun.Play(root, null, "Menu_Connexion", "call UpdateManager.ApplyUpdate");
+        // Found where ApplyUpdate looks; under Mono a batch file cannot start (else the game quits for the Updater).
+        Assert.Matches("Access denied|application quit", After(o, "call UpdateManager.ApplyUpdate"));
     }
 }

@@ -410,46 +410,4 @@ public class WorkoutsResultsTests : IDisposable
         Assert.Same(manager, ANTConnectionManager.Instance);
         Assert.True(second == null);
     }
-
-    [Fact]
-    public void The_Bluetooth_trainer_is_listed_connected_read_and_sent_to()
-    {
-        Launch(false);
-        SimulatedDevices.SetTrainer(200, 90, 140);
-        var ble = new GameObject("BLE").AddComponent<SmartTrainerBLEManager>();
-        ble.deviceDropdown = new GameObject("Devices").AddComponent<TMPro.TMP_Dropdown>();
-        ble.connectButton = new GameObject("Connect").AddComponent<Button>();
-        ble.disconnectButton = new GameObject("Disconnect").AddComponent<Button>();
-        ble.statusText = new GameObject("Status").AddComponent<TMPro.TextMeshProUGUI>();
-        Host.Frame(); Host.Frame();
-        Assert.Equal(new[] { "Sim Smart Trainer" }, ble.deviceDropdown.options.Select(o => o.text));
-        Assert.True(ble.connectButton.interactable);
-        Assert.Equal("Scan terminé", ble.statusText.text);
-        ble.Refresh(); Host.Frame();
-        Assert.Single(ble.deviceDropdown.options);
-
-        ble.SelectDevice(); Host.Frame();
-        Assert.Equal("Services détectés", ble.statusText.text);
-        ble.SubscribeToPower(); Host.Frame();
-        Assert.Contains("Données reçues: 00-00-C8-00", log.ToString());   // power measurement: no flags, 200 W
-        ble.SendSlope(2.5f);
-        Assert.Contains("Envoyé : 00-00-20-40", log.ToString());
-
-        // The native plug-in's wrapper, as the Kickr panel drives it: the list is read 5 s after the scan starts.
-        var go = new GameObject("Kickr"); go.SetActive(false);
-        var wrapper = go.AddComponent<BleWinrtWrapper>();
-        go.AddComponent<KickrManager>().bleWrapper = wrapper;
-        go.SetActive(true);
-        Host.Run(4.9f);
-        Assert.DoesNotContain("Périphériques détectés", log.ToString());
-        Host.Run(0.2f);
-        Assert.Contains("Périphériques détectés : 1", log.ToString());
-        var device = wrapper.GetDevices().Single();
-        Assert.Equal("Sim Smart Trainer", device.Item1);
-        wrapper.Send(new byte[] { 1 });
-        Assert.DoesNotContain("Données envoyées", log.ToString());   // nothing connected yet
-        wrapper.Connect(device.Item2);
-        wrapper.Send(new byte[] { 1, 2, 3 });
-        Assert.Contains("Données envoyées : True", log.ToString());
-    }
 }
