@@ -536,13 +536,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         this.Contenu = "";
         float total_time = 0f;
 
-        // W' is reset before the step walk so each workout starts from a full reserve. Without the
-        // reset, the previous workout's depletion would carry over.
-        if (Compte.MCompte.WPRIME != calculator.CurrentWPrime)
-        {
-            calculator.UpdateInitialWPrime(Compte.MCompte.WPRIME);
-        }
-        calculator.ResetWPrime();
+        Reinitialiser_WPrime();
 
         // Detruire les prefabs précédents
 
@@ -554,151 +548,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         // Parcourir chaque étape du workout
         foreach (var step in workoutFile.WorkoutSteps)
         {
-            // This default of 100% is what shows when FTP, CP or W' is zero and the reserve is not
-            // simulated.
-            float wprimeeffort = 100;
-
-            switch (step)
-            {
-                case Warmup warmup:
-                    data_graph_wkt.Add(new Vector2(total_time, warmup.PowerLow));
-                    total_time += warmup.Duration;
-                    data_graph_wkt.Add(new Vector2(total_time, warmup.PowerHigh));
-                    float avg_power_warmup = (warmup.PowerLow + warmup.PowerHigh) / 2f;
-                    data_char_wkt.Add(new Vector2((float)warmup.Duration, avg_power_warmup));
-                    // UpdateWPrime takes watts, so ZWO ratios are multiplied by FTP first. Every
-                    // one of FTP, CP and W' must be non-zero, and the last one is also the divisor
-                    // on the next line.
-                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                    {
-                        calculator.UpdateWPrime(Compte.MCompte.FTP * avg_power_warmup, warmup.Duration, Compte.MCompte.CP);
-                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                    }
-                    Contenu = $"Ramp (Start) : {Compte.MCompte.FTP * warmup.PowerLow:F1}w - Ramp (End) : {Compte.MCompte.FTP * warmup.PowerHigh:F1}w - {warmup.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
-                    break;
-
-                case Ramp ramp:
-                    // "icu" ramps carry watts, while ZWO ramps carry FTP ratios. The chart shows
-                    // ratios in both cases, so only the icu values are converted.
-                    if (ramp.Type == "icu") // Vérifie si c'est un fichier ICU
-                    {
-                        data_graph_wkt.Add(new Vector2(total_time, ProcessWorkout.ConvertWattsToFtpRatio(ramp.PowerLow, Compte.MCompte.FTP)));
-                        total_time += ramp.Duration;
-                        data_graph_wkt.Add(new Vector2(total_time, ProcessWorkout.ConvertWattsToFtpRatio(ramp.PowerHigh, Compte.MCompte.FTP)));
-                        // This divides by FTP outside the zero check below. Zero FTP would give an
-                        // infinite or NaN chart value.
-                        float avg_power_ramp = (ramp.PowerLow + ramp.PowerHigh) / 2f / Compte.MCompte.FTP;
-                        data_char_wkt.Add(new Vector2((float)ramp.Duration, avg_power_ramp));
-                        if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                        {
-                            calculator.UpdateWPrime((ramp.PowerLow + ramp.PowerHigh) / 2f, ramp.Duration, Compte.MCompte.CP);
-                            wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                        }
-                        Contenu = $"Ramp (Start) : {ramp.PowerLow:F1}w - Ramp (End) : {ramp.PowerHigh:F1}w - {ramp.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
-                    }
-                    else // Sinon, c'est un fichier .zwo
-                    {
-                        data_graph_wkt.Add(new Vector2(total_time, ramp.PowerLow));
-                        total_time += ramp.Duration;
-                        data_graph_wkt.Add(new Vector2(total_time, ramp.PowerHigh));
-                        float avg_power_ramp = (ramp.PowerLow + ramp.PowerHigh) / 2f;
-                        data_char_wkt.Add(new Vector2((float)ramp.Duration, avg_power_ramp));
-                        if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                        {
-                            calculator.UpdateWPrime(Compte.MCompte.FTP * avg_power_ramp, ramp.Duration, Compte.MCompte.CP);
-                            wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                        }
-                        Contenu = $"Ramp (Start) : {Compte.MCompte.FTP * ramp.PowerLow:F1}w - Ramp (End) : {Compte.MCompte.FTP * ramp.PowerHigh:F1}w - {ramp.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
-                    }
-                    break;
-
-                case SteadyState steady:
-                    // A zero Power means the step is a range, so the midpoint of PowerLow and
-                    // PowerHigh stands in for it. For example, 0.8 and 1.0 give 0.9.
-                    float rawPower = steady.Power != 0 ? steady.Power : (steady.PowerLow + steady.PowerHigh) / 2f;
-                    float normalizedPower = steady.Type == "icu"
-                        ? ProcessWorkout.ConvertWattsToFtpRatio(rawPower, Compte.MCompte.FTP)
-                        : rawPower;
-
-                    data_graph_wkt.Add(new Vector2(total_time, normalizedPower));
-                    total_time += steady.Duration;
-                    data_graph_wkt.Add(new Vector2(total_time, normalizedPower));
-                    data_char_wkt.Add(new Vector2(steady.Duration, steady.Type == "icu" ? rawPower / Compte.MCompte.FTP : rawPower));
-                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                    {
-                        float power = steady.Type == "icu" ? rawPower : Compte.MCompte.FTP * rawPower;
-                        calculator.UpdateWPrime(power, steady.Duration, Compte.MCompte.CP);
-                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                    }
-
-                    // The range text shows PowerLow and PowerHigh without FTP scaling, while the
-                    // single-power text scales non-icu values.
-                    Contenu = steady.Power != 0
-            ? $"Work : {(steady.Type == "icu" ? steady.Power : Compte.MCompte.FTP * steady.Power):F1}w - {steady.Duration:F1} sec - w\' = {wprimeeffort:F1}%"
-            : $"Work : {steady.PowerLow:F1}-{steady.PowerHigh:F1}w - {steady.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
-                    break;
-
-
-                case Cooldown cooldown:
-                    // Moyenne entre PowerLow et PowerHigh
-                    float avg_power_cooldown = ((cooldown.PowerHigh + cooldown.PowerLow) / 2);
-
-                    data_graph_wkt.Add(new Vector2(total_time, avg_power_cooldown));
-                    total_time += cooldown.Duration;
-                    data_graph_wkt.Add(new Vector2(total_time, avg_power_cooldown));
-                    data_char_wkt.Add(new Vector2((float)cooldown.Duration, avg_power_cooldown));
-                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                    {
-                        calculator.UpdateWPrime(Compte.MCompte.FTP * avg_power_cooldown, cooldown.Duration, Compte.MCompte.CP);
-                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                    }
-                    Contenu = $"Rec (H) : {Compte.MCompte.FTP * cooldown.PowerHigh:F1}w - Rec (L) : {Compte.MCompte.FTP * cooldown.PowerLow:F1}w - {cooldown.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
-                    break;
-
-                case FreeRide freeRide: // Ajout de FreeRide
-                    // Free ride has no target, so 0.1 only keeps a visible bar on the chart. The
-                    // same 0.1 goes into data_char_wkt and so into the totals.
-                    data_graph_wkt.Add(new Vector2(total_time, 0.1f));
-                    total_time += freeRide.Duration;
-                    data_graph_wkt.Add(new Vector2(total_time, 0.1f));
-                    data_char_wkt.Add(new Vector2((float)freeRide.Duration, 0.1f));
-                    Contenu = $"Free Ride for : {freeRide.Duration:F1} sec";
-                    break;
-
-                case IntervalsT interval: // Ajout pour IntervalsT
-                    // Each repeat adds one on segment and one off segment. Repeat 3 adds 6 chart
-                    // pairs and 6 calculator entries, and W' is updated after each segment.
-                    for (int rep = 0; rep < interval.Repeat; rep++)
-                    {
-                        // Effort
-                        data_graph_wkt.Add(new Vector2(total_time, interval.OnPower));
-                        total_time += interval.OnDuration;
-                        data_graph_wkt.Add(new Vector2(total_time, interval.OnPower));
-                        data_char_wkt.Add(new Vector2((float)interval.OnDuration, interval.OnPower));
-                        if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                        {
-                            calculator.UpdateWPrime(Compte.MCompte.FTP * interval.OnPower, interval.OnDuration, Compte.MCompte.CP);
-                            wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                        }
-                        // Récupération
-                        data_graph_wkt.Add(new Vector2(total_time, interval.OffPower));
-                        total_time += interval.OffDuration;
-                        data_graph_wkt.Add(new Vector2(total_time, interval.OffPower));
-                        data_char_wkt.Add(new Vector2((float)interval.OffDuration, interval.OffPower));
-                        if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
-                        {
-                            calculator.UpdateWPrime(Compte.MCompte.FTP * interval.OffPower, interval.OffDuration, Compte.MCompte.CP);
-                            wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
-                        }
-                    }
-                    // Only one row is shown for all repeats, with the W' left after the last off
-                    // segment.
-                    Contenu = $"{Compte.MCompte.FTP * interval.OnPower:F1}w - Off : {Compte.MCompte.FTP * interval.OffPower:F1}w - (On) : {interval.OnDuration:F1} sec, (Off) : {interval.OffDuration:F1} sec - w\' = {wprimeeffort:F1}%";
-                    break;
-
-                default:
-                    break;
-            }
+            Calculer_Etape(step, data_graph_wkt, data_char_wkt, ref total_time, out float wprimeeffort);
             // Instancie une nouvelle prefab
             GameObject new_panel = Instantiate(panel_Workouts);
             new_panel.GetComponent<Workouts_prefab>().Setup(Contenu, wprimeeffort);
@@ -730,6 +580,174 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
             CalculerTempsParZone(currentWorkout, Compte.MCompte.FTP);
             ShowGraph_w(data_graph_wkt);
         }
+    }
+
+    /// <summary>
+    /// W' is reset before a step walk so each workout starts from a full reserve. Without the
+    /// reset, the previous workout's depletion would carry over.
+    /// </summary>
+    public void Reinitialiser_WPrime()
+    {
+        if (Compte.MCompte.WPRIME != calculator.CurrentWPrime)
+        {
+            calculator.UpdateInitialWPrime(Compte.MCompte.WPRIME);
+        }
+        calculator.ResetWPrime();
+    }
+
+    /// <summary>
+    /// One step of a workout: its chart points, its calculator entries, its row text (returned) and
+    /// the W' left after it in % (wprimeeffort). The workouts list and the workout editor
+    /// (Create_Workouts) show their rows with it.
+    /// </summary>
+    public string Calculer_Etape(WorkoutStep step, List<Vector2> data_graph_wkt, List<Vector2> data_char_wkt, ref float total_time, out float wprimeeffort)
+    {
+        // This default of 100% is what shows when FTP, CP or W' is zero and the reserve is not
+        // simulated.
+        wprimeeffort = 100;
+
+        switch (step)
+        {
+            case Warmup warmup:
+                data_graph_wkt.Add(new Vector2(total_time, warmup.PowerLow));
+                total_time += warmup.Duration;
+                data_graph_wkt.Add(new Vector2(total_time, warmup.PowerHigh));
+                float avg_power_warmup = (warmup.PowerLow + warmup.PowerHigh) / 2f;
+                data_char_wkt.Add(new Vector2((float)warmup.Duration, avg_power_warmup));
+                // UpdateWPrime takes watts, so ZWO ratios are multiplied by FTP first. Every
+                // one of FTP, CP and W' must be non-zero, and the last one is also the divisor
+                // on the next line.
+                if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                {
+                    calculator.UpdateWPrime(Compte.MCompte.FTP * avg_power_warmup, warmup.Duration, Compte.MCompte.CP);
+                    wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                }
+                Contenu = $"Ramp (Start) : {Compte.MCompte.FTP * warmup.PowerLow:F1}w - Ramp (End) : {Compte.MCompte.FTP * warmup.PowerHigh:F1}w - {warmup.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
+                break;
+
+            case Ramp ramp:
+                // "icu" ramps carry watts, while ZWO ramps carry FTP ratios. The chart shows
+                // ratios in both cases, so only the icu values are converted.
+                if (ramp.Type == "icu") // Vérifie si c'est un fichier ICU
+                {
+                    data_graph_wkt.Add(new Vector2(total_time, ProcessWorkout.ConvertWattsToFtpRatio(ramp.PowerLow, Compte.MCompte.FTP)));
+                    total_time += ramp.Duration;
+                    data_graph_wkt.Add(new Vector2(total_time, ProcessWorkout.ConvertWattsToFtpRatio(ramp.PowerHigh, Compte.MCompte.FTP)));
+                    // This divides by FTP outside the zero check below. Zero FTP would give an
+                    // infinite or NaN chart value.
+                    float avg_power_ramp = (ramp.PowerLow + ramp.PowerHigh) / 2f / Compte.MCompte.FTP;
+                    data_char_wkt.Add(new Vector2((float)ramp.Duration, avg_power_ramp));
+                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                    {
+                        calculator.UpdateWPrime((ramp.PowerLow + ramp.PowerHigh) / 2f, ramp.Duration, Compte.MCompte.CP);
+                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                    }
+                    Contenu = $"Ramp (Start) : {ramp.PowerLow:F1}w - Ramp (End) : {ramp.PowerHigh:F1}w - {ramp.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
+                }
+                else // Sinon, c'est un fichier .zwo
+                {
+                    data_graph_wkt.Add(new Vector2(total_time, ramp.PowerLow));
+                    total_time += ramp.Duration;
+                    data_graph_wkt.Add(new Vector2(total_time, ramp.PowerHigh));
+                    float avg_power_ramp = (ramp.PowerLow + ramp.PowerHigh) / 2f;
+                    data_char_wkt.Add(new Vector2((float)ramp.Duration, avg_power_ramp));
+                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                    {
+                        calculator.UpdateWPrime(Compte.MCompte.FTP * avg_power_ramp, ramp.Duration, Compte.MCompte.CP);
+                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                    }
+                    Contenu = $"Ramp (Start) : {Compte.MCompte.FTP * ramp.PowerLow:F1}w - Ramp (End) : {Compte.MCompte.FTP * ramp.PowerHigh:F1}w - {ramp.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
+                }
+                break;
+
+            case SteadyState steady:
+                // A zero Power means the step is a range, so the midpoint of PowerLow and
+                // PowerHigh stands in for it. For example, 0.8 and 1.0 give 0.9.
+                float rawPower = steady.Power != 0 ? steady.Power : (steady.PowerLow + steady.PowerHigh) / 2f;
+                float normalizedPower = steady.Type == "icu"
+                    ? ProcessWorkout.ConvertWattsToFtpRatio(rawPower, Compte.MCompte.FTP)
+                    : rawPower;
+
+                data_graph_wkt.Add(new Vector2(total_time, normalizedPower));
+                total_time += steady.Duration;
+                data_graph_wkt.Add(new Vector2(total_time, normalizedPower));
+                data_char_wkt.Add(new Vector2(steady.Duration, steady.Type == "icu" ? rawPower / Compte.MCompte.FTP : rawPower));
+                if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                {
+                    float power = steady.Type == "icu" ? rawPower : Compte.MCompte.FTP * rawPower;
+                    calculator.UpdateWPrime(power, steady.Duration, Compte.MCompte.CP);
+                    wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                }
+
+                // The range text shows PowerLow and PowerHigh without FTP scaling, while the
+                // single-power text scales non-icu values.
+                Contenu = steady.Power != 0
+        ? $"Work : {(steady.Type == "icu" ? steady.Power : Compte.MCompte.FTP * steady.Power):F1}w - {steady.Duration:F1} sec - w\' = {wprimeeffort:F1}%"
+        : $"Work : {steady.PowerLow:F1}-{steady.PowerHigh:F1}w - {steady.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
+                break;
+
+
+            case Cooldown cooldown:
+                // Moyenne entre PowerLow et PowerHigh
+                float avg_power_cooldown = ((cooldown.PowerHigh + cooldown.PowerLow) / 2);
+
+                data_graph_wkt.Add(new Vector2(total_time, avg_power_cooldown));
+                total_time += cooldown.Duration;
+                data_graph_wkt.Add(new Vector2(total_time, avg_power_cooldown));
+                data_char_wkt.Add(new Vector2((float)cooldown.Duration, avg_power_cooldown));
+                if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                {
+                    calculator.UpdateWPrime(Compte.MCompte.FTP * avg_power_cooldown, cooldown.Duration, Compte.MCompte.CP);
+                    wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                }
+                Contenu = $"Rec (H) : {Compte.MCompte.FTP * cooldown.PowerHigh:F1}w - Rec (L) : {Compte.MCompte.FTP * cooldown.PowerLow:F1}w - {cooldown.Duration:F1} sec - w\' = {wprimeeffort:F1}%";
+                break;
+
+            case FreeRide freeRide: // Ajout de FreeRide
+                // Free ride has no target, so 0.1 only keeps a visible bar on the chart. The
+                // same 0.1 goes into data_char_wkt and so into the totals.
+                data_graph_wkt.Add(new Vector2(total_time, 0.1f));
+                total_time += freeRide.Duration;
+                data_graph_wkt.Add(new Vector2(total_time, 0.1f));
+                data_char_wkt.Add(new Vector2((float)freeRide.Duration, 0.1f));
+                Contenu = $"Free Ride for : {freeRide.Duration:F1} sec";
+                break;
+
+            case IntervalsT interval: // Ajout pour IntervalsT
+                // Each repeat adds one on segment and one off segment. Repeat 3 adds 6 chart
+                // pairs and 6 calculator entries, and W' is updated after each segment.
+                for (int rep = 0; rep < interval.Repeat; rep++)
+                {
+                    // Effort
+                    data_graph_wkt.Add(new Vector2(total_time, interval.OnPower));
+                    total_time += interval.OnDuration;
+                    data_graph_wkt.Add(new Vector2(total_time, interval.OnPower));
+                    data_char_wkt.Add(new Vector2((float)interval.OnDuration, interval.OnPower));
+                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                    {
+                        calculator.UpdateWPrime(Compte.MCompte.FTP * interval.OnPower, interval.OnDuration, Compte.MCompte.CP);
+                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                    }
+                    // Récupération
+                    data_graph_wkt.Add(new Vector2(total_time, interval.OffPower));
+                    total_time += interval.OffDuration;
+                    data_graph_wkt.Add(new Vector2(total_time, interval.OffPower));
+                    data_char_wkt.Add(new Vector2((float)interval.OffDuration, interval.OffPower));
+                    if (Compte.MCompte.FTP != 0 && Compte.MCompte.CP != 0 && Compte.MCompte.WPRIME != 0)
+                    {
+                        calculator.UpdateWPrime(Compte.MCompte.FTP * interval.OffPower, interval.OffDuration, Compte.MCompte.CP);
+                        wprimeeffort = (calculator.CurrentWPrime / Compte.MCompte.WPRIME) * 100;
+                    }
+                }
+                // Only one row is shown for all repeats, with the W' left after the last off
+                // segment.
+                Contenu = $"{Compte.MCompte.FTP * interval.OnPower:F1}w - Off : {Compte.MCompte.FTP * interval.OffPower:F1}w - (On) : {interval.OnDuration:F1} sec, (Off) : {interval.OffDuration:F1} sec - w\' = {wprimeeffort:F1}%";
+                break;
+
+            default:
+                break;
+        }
+        return Contenu;
     }
 
     private void AfficherTempsParZone(float[] tempsParZone)
@@ -815,13 +833,20 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                 case Warmup warmup:
                     stepDuration = warmup.Duration;
                     // Warmup and ramp powers are passed as FTP ratios and scaled inside
-                    // CalculateTimeInZones, whichever file type they came from.
+                    // CalculateTimeInZones; "icu" ramps carry watts, so they are turned into ratios first.
                     CalculateTimeInZones(warmup.PowerLow, warmup.PowerHigh, stepDuration, zonesMin, zonesMax, tempsParZone, ftp);
                     break;
 
                 case Ramp ramp:
                     stepDuration = ramp.Duration;
-                    CalculateTimeInZones(ramp.PowerLow, ramp.PowerHigh, stepDuration, zonesMin, zonesMax, tempsParZone, ftp);
+                    if (ramp.Type == "icu") //icu
+                    {
+                        CalculateTimeInZones(ProcessWorkout.ConvertWattsToFtpRatio(ramp.PowerLow, ftp), ProcessWorkout.ConvertWattsToFtpRatio(ramp.PowerHigh, ftp), stepDuration, zonesMin, zonesMax, tempsParZone, ftp);
+                    }
+                    else
+                    {
+                        CalculateTimeInZones(ramp.PowerLow, ramp.PowerHigh, stepDuration, zonesMin, zonesMax, tempsParZone, ftp);
+                    }
                     break;
 
                 case SteadyState steady:

@@ -189,4 +189,63 @@ public class MainMenuTests
         Assert.Equal(new[] { "Work : 115.0w - 600.0 sec - w' = 100.0%", "230.0w - Off : 115.0w - (On) : 300.0 sec, (Off) : 300.0 sec - w' = 100.0%" }, rows);
         Assert.Equal(10, GameObject.Find("graphContainer_w").transform.Cast<Transform>().Count(t => t.name == "circle"));   // 2 points a segment
     }
+
+    [Fact]
+    public void Workouts_are_written_in_the_editor_a_step_deleted_saved_and_listed_with_their_figures()
+    {
+        // A step: its type (Warmup, Ramp, SteadyState, Cooldown, FreeRide, IntervalsT), duration, powers in % FTP, added.
+        string[] Step(int type, string duration, string power, string end = "", string repeat = "", string offDuration = "", string offPower = "") => new[] {
+            "set dropdown_type_step " + type, "set input_duration_step \"" + duration + "\"", "set input_power_step " + power, "set input_power_end_step \"" + end + "\"",
+            "set input_repeat_step \"" + repeat + "\"", "set input_off_duration_step \"" + offDuration + "\"", "set input_off_power_step \"" + offPower + "\"", "click Add_Step" };
+        string[] totals = { "dropdown_list_zwo", "totaltime", "NP_text", "TSS", "zone1_time", "zone2_time", "zone5_time" };
+        var o = Play("wait 3", "click Create_Workout",
+                     Step(2, "120", "150"), Step(5, "300", "115", "", "3", "120", "50"), Step(2, "", "90"), Step(2, "900", "65"),
+                     "show Workout_Step(Clone)/text", "click Workout_Step(Clone)/button_delete", "wait 0.1", "show Workout_Step(Clone)/text",
+                     "click Save_Workout", "set input_name_workout \"Over Unders\"", "click Save_Workout",
+                     Step(1, "600", "50", "75"), Step(3, "300", "60", "40"), "set input_name_workout \"Ramp Up\"", "click Save_Workout",
+                     "click Close_Create_Workouts", "show panel_Create_Workouts", "click Workouts",
+                     "set dropdown_list_zwo 0", totals.Select(t => "show " + t).ToArray(), "set dropdown_list_zwo 1", totals.Select(t => "show " + t).ToArray());
+
+        // A step without duration and a save without name write nothing. The first row (120 s at 345 W) goes: the
+        // intervals' row is now first, its W' computed afresh.
+        Assert.Equal(new[] { "Work : 345.0w - 120.0 sec - w' = 35.1%", "264.5w - Off : 115.0w - (On) : 300.0 sec, (Off) : 120.0 sec - w' = 78.0%" }, Shown(o, "text"));
+        Assert.Equal("hidden", Shown(o, "panel_Create_Workouts")[0]);
+        Assert.Equal(new[] { "Over Unders", "Ramp Up" }, Directory.GetFiles(Data("Workouts")).Select(Path.GetFileNameWithoutExtension).OrderBy(n => n));
+        var written = new ZwoFileManager().ReadZWOFile(Data("Workouts", "Over Unders.zwo"));
+        Assert.Equal(("ALICE", 2, 0.65f), (written.Author, written.WorkoutSteps.Count, ((SteadyState)written.WorkoutSteps[1]).Power));
+        // Listed and read (FTP 230): 3 x (300 s at 264.5 W, 120 s at 115 W) and 900 s at 149.5 W; a ramp of 600 s from 115 to
+        // 172.5 W and 300 s about 115 W. Each: its time, NP, TSS, and its time in zones 1, 2 and 5.
+        Assert.Equal(new[] { "Over Unders|Ramp Up", "00:36:00|00:15:00", "218|136", "54|9", "00:06:00|00:07:00", "00:15:00|00:08:00", "00:15:00|00:00:00" },
+            totals.Select(t => string.Join("|", Shown(o, t))));
+    }
+
+    [Fact]
+    public void The_calendars_ramp_counts_in_zones_1_and_2()
+    {
+        // Today's planned ride: 600 s from 115 to 172.5 W (FTP 230), 3 x (480 s at 207 W, 180 s at 126.5 W), 120 s at 150 W.
+        var o = Play("wait 3", "click Calendar", "wait 2", "show zone1_time", "show zone2_time", "show zone3_time", "show zone7_time");
+        Assert.Equal(new[] { "00:02:00", "00:19:00", "00:24:00", "00:00:00" }, new[] { "zone1", "zone2", "zone3", "zone7" }.Select(z => Shown(o, z + "_time")[0]));
+    }
+
+    [Fact]
+    public void A_kept_Strava_upload_is_sent_again_at_start_once_the_token_is_repaired()
+    {
+        // A ride whose upload Strava refused, kept; the server's Strava token of alice has expired.
+        Directory.CreateDirectory(Data("Strava")); Directory.CreateDirectory(Data("Data"));
+        File.WriteAllText(Data("Strava", "Training1.gpx"), "<gpx>ride</gpx>");
+        new LoadAndSave().Enregistrer_Data_Connectors(new System.Collections.Generic.List<Serialize_Data_Connectors> { new Serialize_Data_Connectors {
+            NAME_FICHIER = "Training1.gpx", NAME_RACE = "Boucle des Essais", ACTIVITY_NAME = "Obvatro Cycling - Boucle des Essais", DESCRIPTION = "Training mode", DATA_TYPE = "gpx", ACTIVITY_TYPE = "Virtualride" } },
+            Data("Data", "_dc"));
+        string uploads = Path.Combine(root, "Server", "Strava", "Uploads"), tokens = Path.Combine(root, "Server", "Strava", "Tokens.txt");
+
+        Play("wait 3");   // refused again: kept
+        Assert.False(Directory.Exists(uploads));
+        Assert.Contains("Training1.gpx", File.ReadAllText(Data("Data", "_dc")));
+
+        File.WriteAllText(tokens, File.ReadAllText(tokens).Replace("1700000000", "4102444800"));
+        Play("wait 3");
+        Assert.Equal("<gpx>ride</gpx>", File.ReadAllText(Path.Combine(uploads, "1_Training1.gpx")));
+        Assert.Contains("name=Obvatro Cycling - Boucle des Essais", File.ReadAllText(Path.Combine(uploads, "1.txt")));
+        Assert.DoesNotContain("Training1.gpx", File.ReadAllText(Data("Data", "_dc")));
+    }
 }
