@@ -220,11 +220,18 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void The_calendars_ramp_counts_in_zones_1_and_2()
+    public void The_calendar_is_fetched_with_the_accounts_key_and_todays_ride_shown_its_ramp_in_zones_1_and_2()
     {
         // Today's planned ride: 600 s from 115 to 172.5 W (FTP 230), 3 x (480 s at 207 W, 180 s at 126.5 W), 120 s at 150 W.
-        var o = Play("wait 3", "click Calendar", "wait 2", "show zone1_time", "show zone2_time", "show zone3_time", "show zone7_time");
+        var o = Play("wait 3", "click Calendar", "wait 2", "show Auteur", "show totaltime", "show zone1_time", "show zone2_time", "show zone3_time", "show zone7_time");
+        Assert.Contains("Interface mise à jour avec le workout : Sweet spot 3x8", o);
+        Assert.Equal(new[] { "Intervals.icu", "00:45:00" }, new[] { Shown(o, "Auteur")[0], Shown(o, "totaltime")[0] });
         Assert.Equal(new[] { "00:02:00", "00:19:00", "00:24:00", "00:00:00" }, new[] { "zone1", "zone2", "zone3", "zone7" }.Select(z => Shown(o, z + "_time")[0]));
+
+        // An account without an intervals.icu key: the server refuses, no workout is shown.
+        o = PlayerRun.Play(NewRoot(), "bruno", "Menu_Connexion", "wait 3", "click Calendar", "wait 2");
+        Assert.Contains("Erreur applicative : no intervals.icu key for this account", o);
+        Assert.DoesNotContain("Interface mise à jour avec le workout", o);
     }
 
     [Fact]

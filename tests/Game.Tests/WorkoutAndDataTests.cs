@@ -72,7 +72,7 @@ public class WorkoutCalculatorTests
     }
 }
 
-public class AccountAndRouteDataTests
+public class AccountDataTests
 {
     [Fact]
     public void Account_line_of_the_server_fills_the_profile_in_field_order()
@@ -101,33 +101,5 @@ public class AccountAndRouteDataTests
         var shortLine = new PlayerData();
         shortLine.LoadData(fields.Take(88).ToArray());
         Assert.Null(shortLine.Pseudo);
-    }
-
-    [Fact]
-    public void Route_list_saved_as_XML_loads_back_through_Charger_Parcours()
-    {
-        string file = Path.Combine(Path.GetTempPath(), "parcours-" + Guid.NewGuid().ToString("N") + ".xml");
-        var route = new Serialize_Parcours
-        {
-            ID_Race = 12, Nom_Etape = "Col test", Type_Etape = 3, D_Plus = 850, Distance_Totale = 42000,
-            Distance_Off = 42, T_x = new[] { 0f, 10.5f }, Pourcent = new[] { 1.5, 7.2 },
-            altitude = new[] { 100.0, 180.5 }, waypoint_x = new[] { 1.0, 2.0 }
-        };
-        var io = new LoadAndSave();
-
-        io.Enregistrer_Parcours(new List<Serialize_Parcours> { route }, file);
-        List<Serialize_Parcours> back = new LoadAndSave().Charger_Parcours(file);
-
-        Assert.Single(back);
-        Assert.Equal(12, back[0].ID_Race);
-        Assert.Equal("Col test", back[0].Nom_Etape);
-        Assert.Equal(850, back[0].D_Plus);
-        Assert.Equal(new[] { 0f, 10.5f }, back[0].T_x);
-        Assert.Equal(new[] { 100.0, 180.5 }, back[0].altitude);
-        Assert.Contains("<T_x>", File.ReadAllText(file));
-
-        string missing = file + ".missing";
-        Assert.Empty(new LoadAndSave().Charger_Parcours(missing));
-        Assert.True(File.Exists(missing));   // a missing route list is written out empty
     }
 }

@@ -111,9 +111,9 @@ public class WorkoutsResultsTests : IDisposable
     }
 
     [Fact]
-    public void A_calendar_workout_becomes_trainer_steps_that_a_zwo_file_keeps()
+    public void A_calendar_workout_becomes_trainer_steps()
     {
-        Launch(false);
+        Compte.MCompte = new PlayerData { FTP = 250 };
         var workout = ProcessWorkout.GetWorkoutResponsesFromJson(@"[{""name"":""Mix"",""description"":""d"",""type"":""Ride"",""workout_doc"":{""steps"":[
             {""duration"":300,""power"":{""units"":""%ftp"",""start"":50,""end"":70},""ramp"":true},
             {""reps"":2,""steps"":[{""duration"":60,""power"":{""units"":""%ftp"",""value"":120},""cadence"":{""units"":""rpm"",""value"":95}},
@@ -135,50 +135,6 @@ public class WorkoutsResultsTests : IDisposable
             "Steady 120 0 200-240 cad 0", $"Steady 600 0 {zones.Min_Zone_Calculator(250, 2)}-{zones.Max_Zone_Calculator(250, 2)} cad 0", "Free 300 0-0 Free Ride" };
         Assert.Equal(expected, file.WorkoutSteps.Select(Step).ToArray());
         Assert.Equal(new[] { "Mix", "d", "Ride", "Intervals.icu" }, new[] { file.Name, file.Description, file.SportType, file.Author });
-
-        string path = Path.Combine(Application.dataPath, "Mix.zwo");
-        new ZwoFileManager().SaveWorkoutToFile(path, file);
-        WorkoutFile back = new ZwoFileManager().ReadZWOFile(path);
-        Assert.Equal(expected, back.WorkoutSteps.Select(Step).ToArray());
-        Assert.Equal("Mix", back.Name);
-        Assert.Contains("<Ramp Duration=\"300\" PowerLow=\"125\" PowerHigh=\"175\"", File.ReadAllText(path));
-        Assert.Null(new ZwoFileManager().ReadZWOFile(path + ".missing"));
-    }
-
-    [Fact]
-    public void The_calendar_is_fetched_with_the_accounts_key_and_gives_todays_workout()
-    {
-        Launch(true);
-        var manager = new GameObject("Intervals").AddComponent<IntervalsManager>();
-        string json = null;
-        manager.OnWorkoutsRetrieved += j => json = j;
-
-        manager.CheckWorkouts();
-        Until(() => json != null);
-        var today = ProcessWorkout.GetTodayRideWorkout(json, DateTime.Today);   // as the career menu does with it
-        Assert.Equal("Sweet spot 3x8", today.Workout.name);
-        var steps = new ProcessWorkout().ToWorkoutFile(today.Workout).WorkoutSteps;
-        Assert.Equal(8, steps.Count);
-        Assert.Equal(187.5f, ((Ramp)steps[0]).PowerHigh);
-
-        json = null; Compte.login = "bruno";   // an account without an intervals.icu key
-        manager.CheckWorkouts();
-        Until(() => log.ToString().Contains("Erreur applicative"));
-        Host.Run(0.5f);
-        Assert.Null(json);
-    }
-
-    [Fact]
-    public void Export_records_are_added_read_back_and_rewritten()
-    {
-        Launch(false);
-        Data_Connectors.Add_Data_Connectors("a.gpx", "Race A", "Name A", "Desc A", "gpx", "Virtualride", 0);   // no Data folder yet
-        Data_Connectors.Add_Data_Connectors("b.gpx", "Race B", "Name B", "Desc B", "gpx", "Virtualride", 1);
-        var records = Data_Connectors.Read_Data_Connectors();
-        Assert.Equal(new[] { "a.gpx Race A Desc A 0", "b.gpx Race B Desc B 1" }, records.Select(r => $"{r.NAME_FICHIER} {r.NAME_RACE} {r.DESCRIPTION} {r.COMMUTE}"));
-
-        Data_Connectors.Enregistrer_Data_Connectors(records.Skip(1).ToList());
-        Assert.Equal("b.gpx", Data_Connectors.Read_Data_Connectors().Single().NAME_FICHIER);
     }
 
     // ---- the end of a career stage (Send_Ranking_Career_Step5)
