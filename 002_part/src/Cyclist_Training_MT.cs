@@ -142,6 +142,8 @@ public class Cyclist_Training_MT : MonoBehaviour
         if (other.gameObject.tag == "Arrivee")
         {
             Detail_Training_MT.Ligne_F_Passee_Climb_Cyclist = 1;
+            // The finish time is kept as the line is crossed, before the ranking and the upload read it.
+            Detail_Training_MT.Classement_Etape[0] = Timer_Game.timer_game;
 
             Rigidbody rigidbody = GetComponent<Rigidbody>();
             rigidbody.isKinematic = true;

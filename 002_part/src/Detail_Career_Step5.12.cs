@@ -651,37 +651,41 @@ public partial class Detail_Career_Step5 : MonoBehaviour
     }
 
     /// <summary>
-    /// Each second before the finish: the rider's power goes into the averages (Pmoy, WKgmoy) and
-    /// into his last 2, 5, 10 and 20 minutes (CP*_Day), and the account's best powers of the day and
-    /// of all time (1 s, 5 s, 15 s, 30 s, 1, 2, 5, 10, 30 and 60 min) are raised when this ride's
-    /// latest average over that time beats them.
+    /// Each second before the finish: the rider's power goes into the averages (Pmoy, WKgmoy), and the
+    /// account's records are raised from it (Records_CP).
     /// </summary>
     private void CP()
     {
         int watts = (int)ANTConnectionManager.Instance.fec.instantaneousPower;
         Pmoy.Add(watts);
         WKgmoy.Add((float)watts / (float)Compte.MCompte.Poids_Cycliste);
-        CP2_Day[cpt_cp2++ % CP2_Day.Length] = watts;
-        CP5_Day[cpt_cp5++ % CP5_Day.Length] = watts;
-        CP10_Day[cpt_cp10++ % CP10_Day.Length] = watts;
-        CP20_Day[cpt_cp20++ % CP20_Day.Length] = watts;
+        Records_CP(Pmoy);
+    }
+
+    /// <summary>
+    /// The account's best powers of the day and of all time (1 s, 5 s, 15 s, 30 s, 1, 2, 5, 10, 30 and
+    /// 60 min) are raised when the ride's latest average over that time beats them; pmoy holds the
+    /// ride's power, one a second (the training ride's too).
+    /// </summary>
+    internal static void Records_CP(List<int> pmoy)
+    {
         PlayerData compte = Compte.MCompte;
-        Record_CP(ref compte.CP1S_Day, ref compte.CP1S_Max, watts);
-        Record_CP(ref compte.CP5S_Day, ref compte.CP5S_Max, Moyenne_Fin(5));
-        Record_CP(ref compte.CP15S_Day, ref compte.CP15S_Max, Moyenne_Fin(15));
-        Record_CP(ref compte.CP30S_Day, ref compte.CP30S_Max, Moyenne_Fin(30));
-        Record_CP(ref compte.CP1_Day, ref compte.CP1_Max, Moyenne_Fin(60));
-        Record_CP(ref compte.CP2_Day, ref compte.CP2_Max, (cpt_cp2 >= CP2_Day.Length) ? (int)CP2_Day.Average() : 0);
-        Record_CP(ref compte.CP5_Day, ref compte.CP5_Max, (cpt_cp5 >= CP5_Day.Length) ? (int)CP5_Day.Average() : 0);
-        Record_CP(ref compte.CP10_Day, ref compte.CP10_Max, (cpt_cp10 >= CP10_Day.Length) ? (int)CP10_Day.Average() : 0);
-        Record_CP(ref compte.CP30_Day, ref compte.CP30_Max, Moyenne_Fin(1800));
-        Record_CP(ref compte.CP60_Day, ref compte.CP60_Max, Moyenne_Fin(3600));
+        Record_CP(ref compte.CP1S_Day, ref compte.CP1S_Max, Moyenne_Fin(pmoy, 1));
+        Record_CP(ref compte.CP5S_Day, ref compte.CP5S_Max, Moyenne_Fin(pmoy, 5));
+        Record_CP(ref compte.CP15S_Day, ref compte.CP15S_Max, Moyenne_Fin(pmoy, 15));
+        Record_CP(ref compte.CP30S_Day, ref compte.CP30S_Max, Moyenne_Fin(pmoy, 30));
+        Record_CP(ref compte.CP1_Day, ref compte.CP1_Max, Moyenne_Fin(pmoy, 60));
+        Record_CP(ref compte.CP2_Day, ref compte.CP2_Max, Moyenne_Fin(pmoy, 120));
+        Record_CP(ref compte.CP5_Day, ref compte.CP5_Max, Moyenne_Fin(pmoy, 300));
+        Record_CP(ref compte.CP10_Day, ref compte.CP10_Max, Moyenne_Fin(pmoy, 600));
+        Record_CP(ref compte.CP30_Day, ref compte.CP30_Max, Moyenne_Fin(pmoy, 1800));
+        Record_CP(ref compte.CP60_Day, ref compte.CP60_Max, Moyenne_Fin(pmoy, 3600));
     }
 
     // Average of the last n seconds of power, 0 until the ride has lasted that long.
-    private int Moyenne_Fin(int n)
+    private static int Moyenne_Fin(List<int> pmoy, int n)
     {
-        return (Pmoy.Count < n) ? 0 : (int)Pmoy.Skip(Pmoy.Count - n).Average();
+        return (pmoy.Count < n) ? 0 : (int)pmoy.Skip(pmoy.Count - n).Average();
     }
 
     private static void Record_CP(ref int jour, ref int max, int valeur)

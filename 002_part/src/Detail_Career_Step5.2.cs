@@ -305,7 +305,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 					{
 						Detail_Career_Step5.CADmoy.Add(ANTConnectionManager.Instance.cad.cadence);
 					}
-					this.Chargement_Cartes_Terrain();
+					Detail_Career_Step5.Chargement_Cartes_Terrain(Cyclist_Career_Step5.Position_HT, this.Ter, this.Trees, Detail_Career_Step5.Parcours, Detail_Career_Step5.List_Gen_Terrain, Detail_Career_Step5.Copy_Terrain, (int k) => base.StartCoroutine(this.Creation_Carte(k)));
 					this.XYtoUTM((double)Cyclist_Career_Step5.Position_HT.x, (double)Cyclist_Career_Step5.Position_HT.y, (double)Cyclist_Career_Step5.Position_HT.z);
 					Detail_Career_Step5.List_Graph.Add((float)ANTConnectionManager.Instance.fec.instantaneousPower);
 					this.Affichage_Annonces();

@@ -9,9 +9,11 @@ public partial class Detail_Career_Step5 : MonoBehaviour
     /// Loads and frees 1000 x 1000 terrain tiles around the rider. The rider's position and the
     /// eight points 500 units away on x, z and both diagonals form a 3 x 3 sample grid. Any tile
     /// that holds one of the nine samples stays active or gets built, so the tile underfoot and the
-    /// tiles the rider is about to reach are always ready.
+    /// tiles the rider is about to reach are always ready. Creation_Carte(i) builds tile i; the
+    /// training ride uses it with its own tiles and builder.
     /// </summary>
-    void Chargement_Cartes_Terrain()
+    internal static void Chargement_Cartes_Terrain(Vector3 Position_HT, GameObject Ter, GameObject Trees, Serialize_Parcours Parcours,
+        List<Gen_Terrain> List_Gen_Terrain, string[] Copy_Terrain, System.Action<int> Creation_Carte)
     {
         // First pass: keep every existing tile that a sample falls in, and free the others. Bounds
         // are inclusive, so a sample lying exactly on a shared edge keeps both neighbouring tiles.
@@ -22,76 +24,76 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 
             // Rider position itself. Example: rider at (1200, 300) is inside the tile whose origin
             // is (1000, 0).
-            if (Cyclist_Career_Step5.Position_HT.x >= Ter.transform.GetChild(i).position.x
-        && Cyclist_Career_Step5.Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
-        && Cyclist_Career_Step5.Position_HT.z >= Ter.transform.GetChild(i).position.z
-        && Cyclist_Career_Step5.Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000)
+            if (Position_HT.x >= Ter.transform.GetChild(i).position.x
+        && Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
+        && Position_HT.z >= Ter.transform.GetChild(i).position.z
+        && Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
             // Sample 500 units ahead on z. The next seven blocks test the other offsets in the
             // same way.
-            if (Cyclist_Career_Step5.Position_HT.x >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
-                && Cyclist_Career_Step5.Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
+            if (Position_HT.x >= Ter.transform.GetChild(i).position.x
+                && Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
+                && Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.x >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
+            if (Position_HT.x >= Ter.transform.GetChild(i).position.x
+                && Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
+                && Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.z >= Ter.transform.GetChild(i).position.z
-                && Cyclist_Career_Step5.Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000
-                && Cyclist_Career_Step5.Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000)
+            if (Position_HT.z >= Ter.transform.GetChild(i).position.z
+                && Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000
+                && Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
+                && Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.z >= Ter.transform.GetChild(i).position.z
-                && Cyclist_Career_Step5.Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x)
+            if (Position_HT.z >= Ter.transform.GetChild(i).position.z
+                && Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000
+                && Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
+            if (Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
+                && Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
+                && Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
-                && Cyclist_Career_Step5.Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
+            if (Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
+                && Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
+                && Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
+            if (Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x
+                && Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
+                && Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Cyclist_Career_Step5.Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x
-                && Cyclist_Career_Step5.Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
-                && Cyclist_Career_Step5.Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
+            if (Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
+                && Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x
+                && Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
+                && Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
             {
                 Ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
@@ -145,10 +147,10 @@ public partial class Detail_Career_Step5 : MonoBehaviour
         // Tile names are 1-based, so index i becomes "T_" + (i + 1).
         for (int i = 0; i < Parcours.NB_Terrains; i++)
         {
-            if (Cyclist_Career_Step5.Position_HT.x >= Parcours.T_x[i]
-            && Cyclist_Career_Step5.Position_HT.x <= Parcours.T_x[i] + 1000
-            && Cyclist_Career_Step5.Position_HT.z >= Parcours.T_z[i]
-            && Cyclist_Career_Step5.Position_HT.z <= Parcours.T_z[i] + 1000)
+            if (Position_HT.x >= Parcours.T_x[i]
+            && Position_HT.x <= Parcours.T_x[i] + 1000
+            && Position_HT.z >= Parcours.T_z[i]
+            && Position_HT.z <= Parcours.T_z[i] + 1000)
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -162,13 +164,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 {
                     // The build runs as a coroutine over several frames. Until it creates the
                     // terrain object, a later call can still find no child of that name.
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.x >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.x <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z + 500 >= Parcours.T_z[i]
-                && Cyclist_Career_Step5.Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
+            if (Position_HT.x >= Parcours.T_x[i]
+                && Position_HT.x <= Parcours.T_x[i] + 1000
+                && Position_HT.z + 500 >= Parcours.T_z[i]
+                && Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -180,13 +182,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.x >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.x <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 <= Parcours.T_z[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 >= Parcours.T_z[i])
+            if (Position_HT.x >= Parcours.T_x[i]
+                && Position_HT.x <= Parcours.T_x[i] + 1000
+                && Position_HT.z - 500 <= Parcours.T_z[i] + 1000
+                && Position_HT.z - 500 >= Parcours.T_z[i])
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -198,13 +200,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.z >= Parcours.T_z[i]
-                && Cyclist_Career_Step5.Position_HT.z <= Parcours.T_z[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.x + 500 >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.x + 500 <= Parcours.T_x[i] + 1000)
+            if (Position_HT.z >= Parcours.T_z[i]
+                && Position_HT.z <= Parcours.T_z[i] + 1000
+                && Position_HT.x + 500 >= Parcours.T_x[i]
+                && Position_HT.x + 500 <= Parcours.T_x[i] + 1000)
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -216,13 +218,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.z >= Parcours.T_z[i]
-                && Cyclist_Career_Step5.Position_HT.z <= Parcours.T_z[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 >= Parcours.T_x[i])
+            if (Position_HT.z >= Parcours.T_z[i]
+                && Position_HT.z <= Parcours.T_z[i] + 1000
+                && Position_HT.x - 500 <= Parcours.T_x[i] + 1000
+                && Position_HT.x - 500 >= Parcours.T_x[i])
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -234,13 +236,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.x + 500 >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.x + 500 <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 <= Parcours.T_z[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 >= Parcours.T_z[i])
+            if (Position_HT.x + 500 >= Parcours.T_x[i]
+                && Position_HT.x + 500 <= Parcours.T_x[i] + 1000
+                && Position_HT.z - 500 <= Parcours.T_z[i] + 1000
+                && Position_HT.z - 500 >= Parcours.T_z[i])
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -252,13 +254,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.x + 500 >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.x + 500 <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z + 500 >= Parcours.T_z[i]
-                && Cyclist_Career_Step5.Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
+            if (Position_HT.x + 500 >= Parcours.T_x[i]
+                && Position_HT.x + 500 <= Parcours.T_x[i] + 1000
+                && Position_HT.z + 500 >= Parcours.T_z[i]
+                && Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -270,13 +272,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.x - 500 <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.z - 500 <= Parcours.T_z[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.z - 500 >= Parcours.T_z[i])
+            if (Position_HT.x - 500 <= Parcours.T_x[i] + 1000
+                && Position_HT.x - 500 >= Parcours.T_x[i]
+                && Position_HT.z - 500 <= Parcours.T_z[i] + 1000
+                && Position_HT.z - 500 >= Parcours.T_z[i])
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -288,13 +290,13 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
-            if (Cyclist_Career_Step5.Position_HT.x - 500 <= Parcours.T_x[i] + 1000
-                && Cyclist_Career_Step5.Position_HT.x - 500 >= Parcours.T_x[i]
-                && Cyclist_Career_Step5.Position_HT.z + 500 >= Parcours.T_z[i]
-                && Cyclist_Career_Step5.Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
+            if (Position_HT.x - 500 <= Parcours.T_x[i] + 1000
+                && Position_HT.x - 500 >= Parcours.T_x[i]
+                && Position_HT.z + 500 >= Parcours.T_z[i]
+                && Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
             {
                 int existe = 0;
                 for (int j = 0; j < Ter.transform.childCount; j++)
@@ -306,7 +308,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 }
                 if (existe == 0)
                 {
-                    StartCoroutine(Creation_Carte(i));
+                    Creation_Carte(i);
                 }
             }
         }

@@ -9,8 +9,9 @@ using UnityEngine;
 /// <summary>
 /// Training ride controller, the training twin of Detail_Career_Step5: it holds the chosen route and
 /// the rider's state in statics. Each pass of its loop turns the trainer's speed into the rider's speed
-/// and sends the slope under the rider to the trainer; each ride second it records the GPX sample, the
-/// power for the watts graph and the average; at the finish it writes the rider's time in the ranking.
+/// and sends the slope under the rider to the trainer, and sets the bots' speeds; each ride second it
+/// records the GPX sample, the power for the watts graph, the average and the account's records, feeds
+/// the interval detector, and loads the terrain tiles around the rider.
 /// </summary>
 public class Detail_Training_MT : MonoBehaviour
 {
@@ -41,6 +42,13 @@ public class Detail_Training_MT : MonoBehaviour
 
     // Time spent in FTP zones 1 to 7, shown at the end of the ride.
     public TextMeshProUGUI zone1_time, zone2_time, zone3_time, zone4_time, zone5_time, zone6_time, zone7_time;
+
+    // The bots (children named 0..n-1), hidden until they are loaded; the ghost; the rider's interval
+    // detector; the terrain builder.
+    public GameObject Bots;
+    public GhostReplayer Ghost;
+    public IntervalDetector Detecteur;
+    public Generate_Terrain_Training_MT Generateur;
 
     private float Old_Timer_game;
     private DateTime debut;
@@ -78,6 +86,7 @@ public class Detail_Training_MT : MonoBehaviour
             Copy_Terrain[i] = "";
         }
         List_Gen_Terrain.Clear();
+        List_Data_Bots.Clear();
         strava.Clear();
         Pmoy.Clear();
         List_Graph.Clear();
@@ -92,7 +101,47 @@ public class Detail_Training_MT : MonoBehaviour
         // The trainer needs the rider's weight; 70 kg when the account has none.
         ANTConnectionManager.Instance.fec.SetTrainerUserConfiguration(8f, Compte.MCompte.Poids_Cycliste != 0 ? Compte.MCompte.Poids_Cycliste : 70f);
         ANTConnectionManager.Instance.fec.SetTrainerSlope(Parcours.Pourcent[num_segment_Cyclist]);
+        if (Menu_Connexion_MT_Career.statut_bots)
+        {
+            StartCoroutine(Chargement_Bots());
+        }
+        StartCoroutine(Depart_Arrivee());
         StartCoroutine(Boucle_Course(.1f));
+    }
+
+    /// <summary>
+    /// The bots the career loads, one for each child of Bots, from the rider's start and at the
+    /// account's FTP (the career's bots ride at the game's).
+    /// </summary>
+    private IEnumerator Chargement_Bots()
+    {
+        yield return StartCoroutine(Detail_Career_Step5.ChargementDataBots());
+        for (int i = 0; i < Bots.transform.childCount; i++)
+        {
+            Data_Bots bot = Detail_Career_Step5.List_Data_Bots_Peloton[i];
+            bot.distance = distanceTravelled_Cyclist;
+            bot.FTP = Compte.MCompte.FTP;
+            List_Data_Bots.Add(bot);
+        }
+        Bots.SetActive(true);
+    }
+
+    /// <summary>
+    /// At the start (the countdown's end) the ghost sets off, as the recorder starts then; at the
+    /// finish the intervals the detector found go to the log.
+    /// </summary>
+    private IEnumerator Depart_Arrivee()
+    {
+        yield return new WaitUntil(() => CountDownStart.start_game == 1);
+        if (Ghost.gameObject.activeSelf)
+        {
+            Ghost.StartReplay();
+        }
+        yield return new WaitUntil(() => Ligne_F_Passee_Climb_Cyclist == 1);
+        foreach (Interval interval in Detecteur.GetIntervals())
+        {
+            Debug.Log("Interval: " + interval.AveragePower.ToString("F0") + " W, " + interval.Duration + " s");
+        }
     }
 
     private IEnumerator Boucle_Course(float timeToWait)
@@ -105,16 +154,19 @@ public class Detail_Training_MT : MonoBehaviour
                 {
                     // After the finish the trainer is no longer read: the rider rolls to a stop.
                     Vitesse_Cyclist = Mathf.Max(0f, Vitesse_Cyclist - 0.5f);
-                    if (Classement_Etape[0] == 0f)
-                    {
-                        Classement_Etape[0] = Timer_Game.timer_game;
-                    }
                 }
                 else
                 {
                     Vitesse_Cyclist = Mathf.Max(0f, ANTConnectionManager.Instance.fec.speed);
                     // Gradients sent to the trainer are capped at 16 percent, as in the career.
                     ANTConnectionManager.Instance.fec.SetTrainerSlope(Math.Min(Parcours.Pourcent[num_segment_Cyclist], 16.0));
+                }
+                foreach (Data_Bots bot in List_Data_Bots)
+                {
+                    // In m/s, from the bot's power (Z_Bots percent of its FTP) on the slope under it; after
+                    // the finish it brakes, as the career's bots do.
+                    bot.speed = bot.Ligne_F_Passee == 1 ? Mathf.Max(0f, bot.speed - 0.5f)
+                        : Power.Estimer_Vitesse_Puissance((float)Parcours.Pourcent[bot.num_segment], bot.Z_Bots * bot.FTP / 100f, (float)Power.Masse()) / 3.6f;
                 }
 
                 // Once per ride second.
@@ -126,8 +178,15 @@ public class Detail_Training_MT : MonoBehaviour
                     if (Ligne_F_Passee_Climb_Cyclist == 0)
                     {
                         Pmoy.Add(power);
+                        Detail_Career_Step5.Records_CP(Pmoy);
                         Ajout_Point_Strava(Cyclist_Training_MT.Position_HT, power);
+                        if (Menu_Connexion_MT_Career.statut_interval_detector)
+                        {
+                            Detecteur.UpdatePower(power, Compte.MCompte.FTP);
+                        }
                     }
+                    Detail_Career_Step5.Chargement_Cartes_Terrain(Cyclist_Training_MT.Position_HT, Generateur.ter, Generateur.Trees, Parcours, List_Gen_Terrain, Copy_Terrain,
+                        k => Generateur.LoadTerrain(Application.dataPath + "\\Parcours\\" + Parcours.ID_Race + "\\T_" + (k + 1) + ".raw", k + 1));
                 }
             }
             yield return new WaitForSeconds(timeToWait);

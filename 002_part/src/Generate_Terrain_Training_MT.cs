@@ -719,7 +719,7 @@ IEnumerator GenerateTrees(int k)
     /// Builds tile "T_number" from a raw 16-bit heightmap, places it at (T_x, T_z) of that tile,
     /// then scatters its trees and grass.
     /// </summary>
-    void LoadTerrain(string aFileName,int number)
+    internal void LoadTerrain(string aFileName,int number)
     {
         Gen_Terrain Gen_Terrain = new Gen_Terrain();
        

@@ -250,6 +250,21 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             }
         }
     }
+    /// <summary>
+    /// The start button, as the main menu's: the chosen course goes to the ride (from its start, this
+    /// menu choosing no other), the ride is counted and its scene loads.
+    /// </summary>
+    public void Lancer_Partie_Training()
+    {
+        CountDownStart.start_game = 0;
+        Timer_Game.timer_game = 0.0f;
+        Serialize_Parcours parcours = Ser_Parcours.Find(x => x.Nom_Etape == choix);
+        Detail_Training_MT.Charger_Training(parcours);
+        Menu_Connexion_MT_Career.parcours_training = parcours.ID_Race;
+        Menu_Connexion_MT_Career.debut_km_parcours = 1;
+        StartCoroutine(MAJRACE_Training());
+        StartCoroutine(LoadAsync());
+    }
     public void Changer_Type(float value)
     {
         // The slider value is truncated to an int, so a fractional value falls to the lower type.
