@@ -98,10 +98,11 @@ public class RideJobsTests
         // Collines du Lac from km 1: 200 m at -2.2 %, then 600 m at 4.7 %. Then a ride with the toggle turned off.
         var o = Play(PlayerRun.NewRoot(), PlayerRun.DownloadRoutes, "set dropdown_list_races 1", Ride(1),
                      "show Cyclistes/Bots/0", "wait 5", "show Cyclistes/Bots/0", "wait 30", "show Cyclistes/Bots/0", "wait 5", "show Cyclistes/Bots/0",
-                     "show Cyclistes/Bots/4", Quit, "set Toggle_Bots on", "set Toggle_Bots off", "click btn_Start", "wait 5", "show Cyclistes/Bots/0");
+                     "show Cyclistes/Bots/4", Quit, "show Toggle_Bots", "set Toggle_Bots off", "click btn_Start", "wait 5", "show Cyclistes/Bots/0");
         Assert.Single(Regex.Matches(o, "Nombre de bots reçus: 94"));   // the bots the game loads, for the first ride only
         Assert.Equal(new[] { "shown", "shown", "shown", "shown", "hidden" }, PlayerRun.Shown(o, "Cyclistes/Bots/0"));
         Assert.Equal("shown", Shown(o, "Cyclistes/Bots/4"));
+        Assert.Equal("on", Shown(o, "Toggle_Bots"));                 // the menu starts with the bots
         Assert.InRange(Moved(o, "Cyclistes/Bots/0", 0), 45, 70);   // 5 s downhill
         Assert.InRange(Moved(o, "Cyclistes/Bots/0", 2), 15, 30);   // 5 s on the climb
     }
