@@ -71,20 +71,31 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void A_new_career_game_is_picked_from_the_cards_saved_and_raced()
+    public void A_new_career_game_is_picked_from_the_cards_saved_and_its_first_stage_raced_with_the_team_and_the_peloton()
     {
         var o = Play("wait 3", "click New_Game", "wait 1", "show contentParentNewGame/Carte(Clone)/texteTitre", "click contentParentNewGame/Carte(Clone)", "wait 1",
                      "show name_race_career", "show name_race_stage", "show name_race_step1", "show name_race_step2", "show name_race_type",
-                     "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 2", "scene");
+                     "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 12", "scene",
+                     "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 250 cadence 90 hr 140", "wait 6",
+                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text");
         Assert.Equal("Tour des Deux Vallees", Shown(o, "texteTitre")[0]);
         Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "5.1 km", "16 m" },
             new[] { "career", "stage", "step1", "step2", "type", "distance", "elevation" }.Select(n => Shown(o, "name_race_" + n)[0]));
-        Assert.Contains("load scene Gen_Career_Step5", o);
+        Assert.Contains("Nombre de bots reçus: 94", o);
+        Assert.Contains("scene Gen_Career_Step5 loaded", o);
 
         var game = Strategy().LoadCentralFile().Games.Single();
         Assert.Equal(("alice", 1, 201, 1, 2, 2, 5100f, 16f), (game.Login, game.IdCrace, game.IdParcours, game.NumEtape, game.NbStep, game.TypeEtape, game.Distance, game.Elevation));
         var data = Strategy().LoadGame(game.GameFileName);
         Assert.Equal(Enumerable.Repeat(0f, 95), data.GeneralClassification.Select(r => r.Time));
+
+        // The stage: its name, the rider's team-mates, his power and speed, the race clock running from the start.
+        Assert.Equal("Tour des Deux Vallees - Stage 1", Shown(o, "affichage_nom_race")[0]);
+        Assert.NotEqual("", Shown(o, "bot1_name")[0]);
+        Assert.Equal("250", Shown(o, "Power_Text")[0]);
+        Assert.True(float.Parse(Shown(o, "Speed_text")[0], System.Globalization.CultureInfo.InvariantCulture) > 20, o);
+        Assert.Equal("00:00:06", Shown(o, "Timer_Text")[0]);
+        Assert.DoesNotContain("Exception", o);
     }
 
     // Saved games: "done" (alice, finished), "g1" (alice, at the given stage of 2), "g3" (bruno). In the game file

@@ -5,9 +5,9 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// The two rides, started from the main menu as a rider does: a training ride to the finish (its bots, ghost, terrain,
-// records, Strava description and intervals), a career stage's race; and the older training menu's routes, interval
-// presets and start.
+// The training ride, started from the main menu as a rider does: to the finish (its bots, ghost, terrain, records,
+// Strava description and intervals); and the older training menu's routes, interval presets and start.
+// (A career stage's race is started from the main menu's cards in MainMenuTests.)
 public class RideJobsTests
 {
     // The player on a game folder, signed in as alice; the server stand-in's data in root/Server.
@@ -56,24 +56,6 @@ public class RideJobsTests
         var uploads = Path.Combine(root, "Server", "Strava", "Uploads");
         Assert.Contains("@ 300 w", File.ReadAllText(Path.Combine(uploads, "1.txt")));
         Assert.Contains("<power>300</power>", File.ReadAllText(Directory.GetFiles(uploads, "*.gpx").Single()));
-    }
-
-    [Fact]
-    public void A_new_career_game_starts_its_first_stage_with_the_team_and_the_peloton()
-    {
-        string root = PlayerRun.NewRoot();
-        var o = Play(root, "wait 3", "click New_Game", "wait 3", "click contentParentNewGame/Carte(Clone)", "wait 1", "click btnNewGame", "wait 12",
-                     "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 250 cadence 90 hr 140", "wait 6",
-                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text");
-        Assert.Contains("Nombre de bots reçus: 94", o);
-        Assert.Contains("scene Gen_Career_Step5 loaded", o);
-        Assert.True(File.Exists(Path.Combine(root, "Game_Data", "Data", "career_central.xml")));
-        Assert.Equal("Tour des Deux Vallees - Stage 1", Shown(o, "affichage_nom_race"));
-        Assert.NotEqual("", Shown(o, "bot1_name"));                       // the rider's team-mates
-        Assert.Equal("250", Shown(o, "Power_Text"));
-        Assert.True(float.Parse(Shown(o, "Speed_text"), System.Globalization.CultureInfo.InvariantCulture) > 20, o);
-        Assert.Equal("00:00:06", Shown(o, "Timer_Text"));                 // the race clock runs from the start
-        Assert.DoesNotContain("Exception", o);
     }
 
     [Fact]
