@@ -69,9 +69,6 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
             {
                 try
                 {
-                    float[] T_Coureur = new float[95];
-                    int[] G_Coureur = new int[95];
-                    int[] PD_Coureur = new int[95];
                     bool dataValid = true;
                     for (int i = 0; i < 95; i++)
                     {
@@ -180,6 +177,8 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                 RankingSprintJersey.text = "Données non disponibles";
                 RankingMoutainJersey.text = "Données non disponibles";
             }
+            // The riders' names the standings panels show, loaded as the race load loads them.
+            StartCoroutine(Detail_Career_Step5.ChargementDataBots());
             // Zero in any of these fields means the central entry was saved before the stage data
             // was known. In that case the route is fetched by race id. Otherwise the stored race
             // id is used.

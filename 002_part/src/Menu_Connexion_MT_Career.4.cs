@@ -669,7 +669,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         if (Success == 1)
         {
             Compte.MCompte.Pseudo = input_pseudo.text.ToUpper();
-            Compte.MCompte.Poids_Cycliste = int.Parse(input_poids.text);
+            Compte.MCompte.Poids_Cycliste = (int)double.Parse(input_poids.text);
 
             if ((int.Parse(input_ftp.text) > 0) && (int.Parse(input_ftp.text) <= 600))
             {
@@ -717,7 +717,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
         form.AddField("login", Compte.login);
         form.AddField("Tps_attente_depart", tempsdattente.text);
         form.AddField("Pseudo", Compte.MCompte.Pseudo);
-        form.AddField("Poids_Cycliste", input_poids.text);
+        form.AddField("Poids_Cycliste", Compte.MCompte.Poids_Cycliste);
         form.AddField("FTP", Compte.MCompte.FTP);
         form.AddField("CP", Compte.MCompte.CP);
         form.AddField("WPRIME", Compte.MCompte.WPRIME.ToString());

@@ -59,9 +59,9 @@ public class Podium_Coureurs : MonoBehaviour
                 // Ranking type and matches no team case in the switch below.
                 rank.Team = "Team Ht";
             }
-            // Overall time is the carried-over total plus this stage's time, so both arrays must
-            // hold at least 95 entries in the same rider order.
-            rank.Timing = Menu_Connexion_MT_Career.T_Coureur[i] + Detail_Career_Step5.Classement_Etape[i];
+            // Overall time is the total carried over, which already holds this stage's time
+            // (Send_Ranking_Career_Step5 adds it), so the array must hold at least 95 entries.
+            rank.Timing = Menu_Connexion_MT_Career.T_Coureur[i];
             Final_Ranking.Add(rank);
         }
         // OrderBy is a stable sort, so riders with equal times keep their slot order, and bots

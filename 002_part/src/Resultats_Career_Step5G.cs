@@ -38,8 +38,7 @@ public class Resultats_Career_Step5G: MonoBehaviour
                 R.Pseudo =Compte.MCompte.Pseudo;
                 R.Team = "DJEKA TRO";
             }
-            // Only the carried-over totals are used here, without the current stage time that the
-            // podium adds.
+            // The carried-over totals, which already hold the current stage time.
             R.Timing = Menu_Connexion_MT_Career.T_Coureur[i];
             // A total of zero or less is treated as no result and the rider gets no row.
             if(R.Timing>0)

@@ -247,6 +247,7 @@ namespace StandInPlayer
             if (!(go.transform is RectTransform)) parts.Add("at " + go.transform.position);
             if (StandInUI.Shown(go) is string shown) parts.Add($"\"{shown}\"");
             if (go.GetComponent<Graphic>() is Graphic gr) { Color32 c = gr.color; parts.Add($"color #{c.r:X2}{c.g:X2}{c.b:X2}{c.a:X2}"); }
+            if (go.GetComponent<Image>() is Image image && image.sprite != null) parts.Add("sprite " + image.sprite.name);
             parts.AddRange(go.GetComponents<Component>().Where(c => !(c is Transform)).Select(c => c.GetType().Name + (c is Behaviour b && !b.enabled ? " (off)" : "")));
             o.WriteLine($"{Player.PathOf(go)}: {string.Join(", ", parts)}");
         }

@@ -468,4 +468,80 @@ public class CareerRaceTests
             }
             finally { UnityEngine.Networking.HostMap.LocalServer = old; }
     }
+
+    // A saved game after stage 1 of 2 (the player 10 s behind rider 3; rider 7 leads the sprint points, the player the
+    // climbs), its stage 2 cut to 1.1 km downhill in the server's data: the standings panels of the menu, then the stage
+    // raced: the Tab scoreboard, the helicopters at the finish, the three tables from their buttons, Continue to the menu.
+    [Fact]
+    public void A_saved_game_shows_its_standings_and_races_its_stage_with_scoreboard_helicopters_and_tables()
+    {
+        string root = PlayerRun.NewRoot(), career = Path.Combine(root, "Game_Data", "Data", "Career");
+        new GameServer.StandInServer(Path.Combine(root, "Server")).Dispose();
+        string route = Path.Combine(root, "Server", "Routes", "202.txt");
+        File.WriteAllText(route, File.ReadAllText(route).Replace("Plan=150,150 1850,150 1850,1850 150,1850", "Plan=150,150 1250,150")
+            .Replace("Profile=0:320 1700:335 2600:370 4000:465 5100:545", "Profile=0:420 1100:320").Replace("Ballons=1500 0 0 20 0 0 4200", "Ballons=300 0 0 20 0 0 700"));
+        var central = new CareerModeStrategy.CareerCentral();
+        central.Games.Add(new CareerModeStrategy.CareerGame { Id = "g1", Login = "alice", RaceName = "Tour", StageName = "Stage 2", GameFileName = "g1.xml",
+            IdCrace = 2, NumCourse = 1, IdParcours = 202, NumEtape = 2, NbStep = 2, TypeEtape = 4, Distance = 1100, Elevation = 100, PlayerFTP = 230 });
+        var data = new CareerModeStrategy.CareerGameData();
+        for (int i = 1; i <= 95; i++)
+        {
+            data.GeneralClassification.Add(new CareerModeStrategy.RiderTime { Id = i, Time = i == 95 ? 1000 : i == 3 ? 990 : 1100 + i });
+            data.SprintClassification.Add(new CareerModeStrategy.RiderPoints { Id = i, Points = i == 95 ? 20 : i == 7 ? 25 : 0 });
+            data.MountainClassification.Add(new CareerModeStrategy.RiderPoints { Id = i, Points = i == 95 ? 10 : i == 2 ? 5 : 0 });
+        }
+        Directory.CreateDirectory(career);
+        void Save<T>(string path, T o) { using (var f = File.Create(path)) new System.Xml.Serialization.XmlSerializer(typeof(T)).Serialize(f, o); }
+        Save(Path.Combine(career, "..", "career_central.xml"), central);
+        Save(Path.Combine(career, "g1.xml"), data);
+
+        var o = PlayerRun.Play(root, "alice", "Menu_Connexion", "wait 3", "click Load_Game", "click contentParentLoadGame/Carte(Clone)", "wait 2",
+            "click General_Ranking", "click Mountain_Ranking", "click Sprint_Ranking", "show",
+            "click btnLoadGame", "wait 12", "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1000 cadence 90 hr 140", "key Tab", "show",
+            "wait 55", "show Helicopters/1", "show Helicopters/2", "click Canvas/Fin/OK", "wait 1", "click Canvas/Continuer", "wait 1",
+            "click Canvas/Mountain", "wait 0.1", "show", "click Canvas/Sprint", "wait 0.1", "show", "click Canvas/General", "wait 0.1", "show",
+            "click Canvas/Continuer", "wait 1", "scene");
+        string After(string command) => o.Substring(o.IndexOf("> " + command + "\n"));
+        string[] Rows(string section, string path) => PlayerRun.Shown(section, path + "/rank").Zip(PlayerRun.Shown(section, path + "/sname"), (r, n) => r + " " + n)
+            .Zip(PlayerRun.Shown(section, path + "/time"), (r, t) => r + " " + t).Take(2).ToArray();
+
+        // The menu's panels: the save's standings with the riders' names.
+        Assert.Equal(new[] { "#1 Remi Delmas 16m 30.0s", "#2 ALICE +10.0s" }, Rows(o, "scoreParent/Score(Clone)"));
+        Assert.Equal(new[] { "#1 ALICE 10", "#2 Hugo Vidal 5" }, Rows(o, "scoreParent_pd/Score(Clone)"));
+        Assert.Equal(new[] { "#1 Simon Pradel 25", "#2 ALICE 20" }, Rows(o, "scoreParent_g/Score(Clone)"));
+        // Tab in the race: the general scoreboard's rows.
+        Assert.Equal(new[] { "Remi Delmas", "ALICE" }, PlayerRun.Shown(After("key Tab"), "Green_Row(Clone)/botNameText").Take(2));
+        Assert.Equal("10.0s", PlayerRun.Shown(After("key Tab"), "Green_Row(Clone)/ptsText")[1]);
+        // At the finish (x 1250) the helicopters fly on: the second over the leader, the first over the peloton, off the start.
+        float X(string helicopter) => float.Parse(After("show " + helicopter).Split('(')[1].Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
+        Assert.Contains("Helicopters/1: shown", o);
+        Assert.InRange(X("Helicopters/2"), 1200, 1250);
+        Assert.InRange(X("Helicopters/1"), 250, 1250);
+        // The three tables from their buttons (the player took the sprint's 20 points and the climb's 10), then the menu.
+        Assert.Equal("Points", PlayerRun.Shown(After("click Canvas/Mountain"), "Time_pts")[0]);
+        Assert.Equal("#1 ALICE 20", Rows(After("click Canvas/Mountain"), "Canvas/Classement/Score(Clone)")[0]);
+        Assert.Contains("ALICE 40", string.Join("|", Rows(After("click Canvas/Sprint"), "Canvas/Classement/Score(Clone)")));
+        Assert.Equal("Time", PlayerRun.Shown(After("click Canvas/General"), "Time_pts")[0]);
+        Assert.StartsWith("#1 ALICE 17min", Rows(After("click Canvas/General"), "Canvas/Classement/Score(Clone)")[0]);
+        Assert.Equal("scene Menu_Career_Step5", o.TrimEnd().Split('\n').Last());
+        Assert.DoesNotContain("Exception", o);
+    }
+
+    // The options' weight takes a decimal: kept and saved as the account's whole kilograms.
+    [Fact]
+    public void A_decimal_weight_is_kept_and_saved_in_whole_kilograms()
+    {
+        string root = PlayerRun.NewRoot();
+        var o = PlayerRun.Play(root, "bruno", "Menu_Connexion", "wait 3", "set Canvas/Options/input_poids 62.5", "click Canvas/Options/Valider", "wait 1", "show Canvas/Options/input_poids");
+        Assert.Equal("62", PlayerRun.Shown(o, "Canvas/Options/input_poids").Last());
+        Assert.Contains("Poids_Cycliste=62", File.ReadAllLines(Path.Combine(root, "Server", "Accounts", "bruno.txt")));
+    }
+
+    // The main menu's ANT+ icon: red until the trainer answers, then green.
+    [Fact]
+    public void The_main_menu_shows_the_ANT_icon_red_then_green_once_the_trainer_is_plugged()
+    {
+        var o = PlayerRun.Play(PlayerRun.NewRoot(), "alice", "Menu_Connexion", "wait 1", "show Image_ANT", "trainer power 100 cadence 80 hr 120", "wait 2", "show Image_ANT");
+        Assert.Equal(new[] { "sprite ANT_rouge", "sprite ANT_vert" }, o.Split('\n').Where(l => l.StartsWith("Image_ANT: ")).Select(l => l.Split(',')[2].Trim()));
+    }
 }

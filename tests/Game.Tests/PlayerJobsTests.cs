@@ -31,7 +31,7 @@ public class PlayerJobsTests
         var results = Play("Resultats_Career_Step5", "click Continuer", "scene", "key Escape", "scene");
         Assert.Contains("load scene Resultats_Career_Step5_G\nclicked Continuer\nscene Resultats_Career_Step5_G loaded", After(results, "click Continuer"));
         Assert.Equal("scene Resultats_Career_Step5_G", After(results, "scene"));
-        Assert.Contains("load scene Menu_Career_Step5\nscene Menu_Career_Step5 is not part of this program", After(results, "key Escape"));
+        Assert.Contains("load scene Menu_Career_Step5\nscene Menu_Career_Step5 loaded", After(results, "key Escape"));   // the main menu
 
         var escape = Play("Resultats_Career_Step5", "key Escape");
         Assert.Contains("scene Resultats_Career_Step5_G loaded", After(escape, "key Escape"));

@@ -352,9 +352,11 @@ public class WorkoutsResultsTests : IDisposable
     {
         Launch(false, "Resultats_Career_Step5_G", "Podium_Career_Step5");
         Peloton();
-        // A one-stage race: no carried totals, the stage decides (bot 20 of team 75, bot 30 of team 85, then the rider).
-        for (int i = 0; i < 95; i++) Detail_Career_Step5.Classement_Etape[i] = 5000 + i;
-        Detail_Career_Step5.Classement_Etape[30] = 3650; Detail_Career_Step5.Classement_Etape[20] = 3600; Detail_Career_Step5.Classement_Etape[94] = 3700;
+        // Two stages: the rider led stage 1's times (3400 s, bot 20 of team 75 3500, bot 30 of team 85 3650); stage 2 (bot 30
+        // 3600, bot 20 3700, the rider 3900) left the totals, which the race end keeps with the stage in: bot 20, bot 30, the rider.
+        for (int i = 0; i < 95; i++) { Detail_Career_Step5.Classement_Etape[i] = 5000 + i; Menu_Connexion_MT_Career.T_Coureur[i] = 10000 + 2 * i; }
+        Detail_Career_Step5.Classement_Etape[30] = 3600; Detail_Career_Step5.Classement_Etape[20] = 3700; Detail_Career_Step5.Classement_Etape[94] = 3900;
+        Menu_Connexion_MT_Career.T_Coureur[20] = 7200; Menu_Connexion_MT_Career.T_Coureur[30] = 7250; Menu_Connexion_MT_Career.T_Coureur[94] = 7300;
         Load("Resultats_Career_Step5_G");
         Host.Frame();
         var menuButton = GameObject.Find("Canvas/Menu").GetComponent<Button>();
