@@ -471,9 +471,10 @@ public class CareerRaceTests
 
     // A saved game after stage 1 of 2 (the player 10 s behind rider 3; rider 7 leads the sprint points, the player the
     // climbs), its stage 2 cut to 1.1 km downhill in the server's data: the standings panels of the menu, then the stage
-    // raced: the Tab scoreboard, the helicopters at the finish, the three tables from their buttons, Continue to the menu.
+    // raced: the Tab scoreboard, the helicopters at the finish, the game saved as finished and the ride sent to Strava, the
+    // stage's results, the three tables from their buttons, then the podium dressed in the first three kits.
     [Fact]
-    public void A_saved_game_shows_its_standings_and_races_its_stage_with_scoreboard_helicopters_and_tables()
+    public void A_saved_game_shows_its_standings_and_races_its_last_stage_to_the_results_tables_and_podium()
     {
         string root = PlayerRun.NewRoot(), career = Path.Combine(root, "Game_Data", "Data", "Career");
         new GameServer.StandInServer(Path.Combine(root, "Server")).Dispose();
@@ -498,9 +499,9 @@ public class CareerRaceTests
         var o = PlayerRun.Play(root, "alice", "Menu_Connexion", "wait 3", "click Load_Game", "click contentParentLoadGame/Carte(Clone)", "wait 2",
             "click General_Ranking", "click Mountain_Ranking", "click Sprint_Ranking", "show",
             "click btnLoadGame", "wait 12", "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1000 cadence 90 hr 140", "key Tab", "show",
-            "wait 55", "show Helicopters/1", "show Helicopters/2", "click Canvas/Fin/OK", "wait 1", "click Canvas/Continuer", "wait 1",
+            "wait 55", "show Helicopters/1", "show Helicopters/2", "click Canvas/Fin/OK", "wait 3", "show", "click Canvas/Continuer", "wait 1",
             "click Canvas/Mountain", "wait 0.1", "show", "click Canvas/Sprint", "wait 0.1", "show", "click Canvas/General", "wait 0.1", "show",
-            "click Canvas/Continuer", "wait 1", "scene");
+            "click Canvas/Menu", "wait 1", "scene");
         string After(string command) => o.Substring(o.IndexOf("> " + command + "\n"));
         string[] Rows(string section, string path) => PlayerRun.Shown(section, path + "/rank").Zip(PlayerRun.Shown(section, path + "/sname"), (r, n) => r + " " + n)
             .Zip(PlayerRun.Shown(section, path + "/time"), (r, t) => r + " " + t).Take(2).ToArray();
@@ -523,8 +524,86 @@ public class CareerRaceTests
         Assert.Contains("ALICE 40", string.Join("|", Rows(After("click Canvas/Sprint"), "Canvas/Classement/Score(Clone)")));
         Assert.Equal("Time", PlayerRun.Shown(After("click Canvas/General"), "Time_pts")[0]);
         Assert.StartsWith("#1 ALICE 17min", Rows(After("click Canvas/General"), "Canvas/Classement/Score(Clone)")[0]);
-        Assert.Equal("scene Menu_Career_Step5", o.TrimEnd().Split('\n').Last());
         Assert.DoesNotContain("Exception", o);
+        // The stage's results: the winner's time, the others' gaps to him.
+        var stage = Rows(After("click Canvas/Fin/OK"), "Canvas/Classement/Score(Clone)");
+        Assert.Matches(@"^#1 ALICE (\d+min )?\d+s$", stage[0]);
+        Assert.Matches(@"^#2 \S.* \+(\d+min )?\d+\.\ds$", stage[1]);
+        // The game is saved as finished; the ride went to Strava with the expired token refreshed.
+        Assert.True(new GameObject("Career").AddComponent<CareerModeStrategy>().LoadCentralFile().Games.Single().IsCompleted);
+        Assert.Contains("description=Career mode - Tour des Deux Vallees - Stage 2 - ", File.ReadAllText(Path.Combine(root, "Server", "Strava", "Uploads", "1.txt")));
+        // The last stage: the podium, the winner in yellow, the next two in their teams' kits.
+        Assert.Equal("scene Podium_Career_Step5", o.TrimEnd().Split('\n').Last());
+        var podium = UnityEngine.Object.FindObjectOfType<Podium_Coureurs>();
+        Material Kit(int place) => GameObject.Find(place.ToString()).transform.Find("SK_Male_Cyclist_A-Pose/T-Shirt").GetComponent<SkinnedMeshRenderer>().material;
+        Material TeamKit(string row) => (Material)typeof(Podium_Coureurs).GetField("Material_Team" + (Detail_Career_Step5.List_Data_Bots_Peloton.First(b => row.Contains(" " + b.Name + " ")).ID_TEAM - 72)).GetValue(podium);
+        var general = Rows(After("click Canvas/General"), "Canvas/Classement/Score(Clone)");
+        Assert.Same(podium.Material_Yellow, Kit(1));
+        Assert.Same(TeamKit(general[1]), Kit(2));
+    }
+
+    // The general table of a two-stage race's end, as the last stage's end leaves the standings (its times already in the
+    // totals): the Menu button leads to the podium, whose places follow the totals, the last stage counted once. Stage 2:
+    // bot 30 3600 s, bot 20 3700 s, the rider 3900 s; totals with it: bot 20 7200 s, bot 30 7250 s, the rider 7300 s.
+    [Fact]
+    public void The_podium_ranks_the_totals_with_the_last_stage_counted_once_and_goes_back_to_the_menu_after_15_s()
+    {
+        Action lastStageEnd = () =>
+        {
+            Compte.MCompte = new PlayerData { Pseudo = "ALICE" };
+            Menu_Connexion_MT_Career.Num_Etape = 2; Menu_Connexion_MT_Career.NB_STEP = 2;
+            for (int i = 0; i < 95; i++)
+            {
+                if (i < 94) Detail_Career_Step5.List_Data_Bots_Peloton.Add(new Data_Bots { Name = "Bot" + i, Team_Name = "Team" + (73 + i % 18), ID_TEAM = 73 + i % 18 });
+                Detail_Career_Step5.Classement_Etape[i] = 5000 + i; Menu_Connexion_MT_Career.T_Coureur[i] = 10000 + 2 * i;
+            }
+            Detail_Career_Step5.Classement_Etape[30] = 3600; Detail_Career_Step5.Classement_Etape[20] = 3700; Detail_Career_Step5.Classement_Etape[94] = 3900;
+            Menu_Connexion_MT_Career.T_Coureur[20] = 7200; Menu_Connexion_MT_Career.T_Coureur[30] = 7250; Menu_Connexion_MT_Career.T_Coureur[94] = 7300;
+        };
+        Action dressed = () =>
+        {
+            var podium = UnityEngine.Object.FindObjectOfType<Podium_Coureurs>();
+            SkinnedMeshRenderer Part(int place, string part) => GameObject.Find(place.ToString()).transform.Find("SK_Male_Cyclist_A-Pose/" + part).GetComponent<SkinnedMeshRenderer>();
+            // Bot 20 in yellow, bot 30 of team 85 (the 13th) second, the rider third in the scene's own kit.
+            foreach (var (place, kit) in new[] { (1, podium.Material_Yellow), (2, podium.Material_Team13) })
+            {
+                Assert.All(new[] { "T-Shirt", "Helmet", "Shorts" }, p => Assert.Same(kit, Part(place, p).material));
+                Assert.Same(kit, Part(place, "Arms").sharedMaterials[1]);
+                Assert.Equal("Skin", Part(place, "Arms").sharedMaterials[0].name);
+                Assert.Same(kit, Part(place, "Legs").sharedMaterials[0]);
+            }
+            Assert.DoesNotContain(Part(3, "T-Shirt").material, new[] { podium.Material_Yellow, podium.Material_Team13 });
+        };
+        var o = PlayerRun.Play(PlayerRun.NewRoot(), "alice", "Resultats_Career_Step5_G", lastStageEnd, "click Canvas/Menu", "wait 1", "scene", dressed,
+                               "show menu_quit", "key Escape", "show menu_quit", "wait 15.1", "scene");
+        Assert.Contains("scene Podium_Career_Step5\n", o);
+        // Escape asks whether to quit; no answer: back to the menu after 15 s.
+        Assert.Equal(new[] { "hidden", "shown" }, PlayerRun.Shown(o, "Podium/menu_quit"));
+        Assert.Equal("scene Menu_Connexion", o.TrimEnd().Split('\n').Last());
+    }
+
+    // Quitting a new game's first stage with Strava: the stage costs 180 s and 30 points of each jersey, the game stays
+    // at stage 1, and the ride that Strava refuses (the game server believes alice's expired token valid) is kept.
+    [Fact]
+    public void Quitting_a_stage_with_Strava_costs_the_penalty_and_keeps_a_refused_upload_for_later()
+    {
+        string root = PlayerRun.NewRoot(), account = Path.Combine(root, "Server", "Accounts", "alice.txt");
+        new GameServer.StandInServer(Path.Combine(root, "Server")).Dispose();
+        File.WriteAllText(account, File.ReadAllText(account).Replace("StravaExpire=1700000000", "StravaExpire=4102444800"));
+        var o = PlayerRun.Play(root, "alice", "Menu_Connexion", "wait 3", "click New_Game", "wait 1", "click contentParentNewGame/Carte(Clone)", "wait 1",
+            "click btnNewGame", "wait 12", "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 250 cadence 90 hr 140", "wait 3",
+            "key Escape", "click Quitter_OUI", "click Avec_Strava", "wait 3", "scene");
+        Assert.Equal("scene Menu_Connexion", o.TrimEnd().Split('\n').Last());
+
+        var strategy = new GameObject("Career").AddComponent<CareerModeStrategy>();
+        var game = strategy.LoadCentralFile().Games.Single();
+        Assert.Equal((1, 201), (game.NumEtape, game.IdParcours));
+        var data = strategy.LoadGame(game.GameFileName);
+        Assert.Equal((180f, -30, -30), (data.GeneralClassification[94].Time, data.SprintClassification[94].Points, data.MountainClassification[94].Points));
+        var kept = Data_Connectors.Read_Data_Connectors().Single();
+        Assert.True(File.Exists(Path.Combine(root, "Game_Data", "Strava", kept.NAME_FICHIER)));
+        Assert.StartsWith("Career mode - Tour des Deux Vallees - Stage 1 - ", kept.DESCRIPTION);
+        Assert.False(Directory.Exists(Path.Combine(root, "Server", "Strava", "Uploads")));
     }
 
     // The options' weight takes a decimal: kept and saved as the account's whole kilograms.

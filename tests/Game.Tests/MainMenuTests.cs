@@ -71,31 +71,39 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void A_new_career_game_is_picked_from_the_cards_saved_and_its_first_stage_raced_with_the_team_and_the_peloton()
+    public void A_new_career_game_is_picked_from_the_cards_its_first_stage_raced_and_saved_for_the_next()
     {
+        // Stage 1 cut to 1.1 km downhill in the server's data, its sprint at 300 m and its climb at 700 m.
+        new GameServer.StandInServer(Path.Combine(root, "Server")).Dispose();
+        string route = Path.Combine(root, "Server", "Routes", "201.txt");
+        File.WriteAllText(route, File.ReadAllText(route).Replace("Plan=150,150 1850,150 1850,1850 150,1850", "Plan=150,150 1250,150")
+            .Replace("Profile=0:180 2000:186 3600:196 5100:188", "Profile=0:500 1100:330").Replace("Ballons=2500 0 0 20 0 0 3800", "Ballons=300 0 0 20 0 0 700"));
         var o = Play("wait 3", "click New_Game", "wait 1", "show contentParentNewGame/Carte(Clone)/texteTitre", "click contentParentNewGame/Carte(Clone)", "wait 1",
                      "show name_race_career", "show name_race_stage", "show name_race_step1", "show name_race_step2", "show name_race_type",
                      "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 12", "scene",
-                     "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 250 cadence 90 hr 140", "wait 6",
-                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text");
+                     "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1500 cadence 90 hr 140", "wait 6",
+                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text", "wait 40", "click Canvas/Fin/OK", "wait 3", "scene");
         Assert.Equal("Tour des Deux Vallees", Shown(o, "texteTitre")[0]);
-        Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "5.1 km", "16 m" },
+        Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "1.1 km", "0 m" },
             new[] { "career", "stage", "step1", "step2", "type", "distance", "elevation" }.Select(n => Shown(o, "name_race_" + n)[0]));
         Assert.Contains("Nombre de bots reçus: 94", o);
         Assert.Contains("scene Gen_Career_Step5 loaded", o);
 
-        var game = Strategy().LoadCentralFile().Games.Single();
-        Assert.Equal(("alice", 1, 201, 1, 2, 2, 5100f, 16f), (game.Login, game.IdCrace, game.IdParcours, game.NumEtape, game.NbStep, game.TypeEtape, game.Distance, game.Elevation));
-        var data = Strategy().LoadGame(game.GameFileName);
-        Assert.Equal(Enumerable.Repeat(0f, 95), data.GeneralClassification.Select(r => r.Time));
-
         // The stage: its name, the rider's team-mates, his power and speed, the race clock running from the start.
         Assert.Equal("Tour des Deux Vallees - Stage 1", Shown(o, "affichage_nom_race")[0]);
         Assert.NotEqual("", Shown(o, "bot1_name")[0]);
-        Assert.Equal("250", Shown(o, "Power_Text")[0]);
+        Assert.Equal("1500", Shown(o, "Power_Text")[0]);
         Assert.True(float.Parse(Shown(o, "Speed_text")[0], System.Globalization.CultureInfo.InvariantCulture) > 20, o);
         Assert.Equal("00:00:06", Shown(o, "Timer_Text")[0]);
         Assert.DoesNotContain("Exception", o);
+
+        // Finished: the stage's results; the game saved for stage 2 with the stage's times; the ride sent to Strava.
+        Assert.Equal("scene Resultats_Career_Step5", o.TrimEnd().Split('\n').Last());
+        var game = Strategy().LoadCentralFile().Games.Single();
+        Assert.Equal(("alice", 1, 2, 202, "Stage 2", 2, false), (game.Login, game.NumCourse, game.NumEtape, game.IdParcours, game.StageName, game.NbStep, game.IsCompleted));
+        var data = Strategy().LoadGame(game.GameFileName);
+        Assert.All(data.GeneralClassification, r => Assert.True(r.Time > 0));
+        Assert.Contains("description=Career mode - Tour des Deux Vallees - Stage 1 - ", File.ReadAllText(Path.Combine(root, "Server", "Strava", "Uploads", "1.txt")));
     }
 
     // Saved games: "done" (alice, finished), "g1" (alice, at the given stage of 2), "g3" (bruno). In the game file

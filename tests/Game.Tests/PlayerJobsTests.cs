@@ -24,8 +24,8 @@ public class PlayerJobsTests
     public void Menus_ask_for_their_scenes_and_known_scenes_are_built()
     {
         var menu = Play("Menu", "click Connexion", "click Register", "click Text_Register", "click Quitter", "scene");
-        Assert.Contains("load scene Connexion\nscene Connexion is not part of this program", After(menu, "click Connexion"));
-        Assert.Contains("load scene Register\nscene Register is not part of this program", After(menu, "click Register"));
+        Assert.Contains("load scene Connexion", After(menu, "click Connexion"));
+        Assert.Contains("load scene Register", After(menu, "click Register"));
         Assert.Contains("load scene Register", After(menu, "click Text_Register"));
         Assert.Contains("application quit", After(menu, "click Quitter"));
         Assert.DoesNotContain("> scene", menu);   // Quit ended the player

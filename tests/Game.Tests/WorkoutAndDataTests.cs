@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules the menu's workout panel and the account loading rest on.
+// The rules the menu's workout panel (its calculator, the intervals.icu calendar's workouts) and the account loading rest on.
 public class WorkoutCalculatorTests
 {
     // A workout: 10 min at 50 % FTP, 20 min at 100 %, 30 min at 75 % (x = seconds, y = share of FTP).
@@ -69,6 +69,65 @@ public class WorkoutCalculatorTests
         Assert.Equal(int.MaxValue, calc.Max_Zone_Calculator(250, 7));
         Assert.Throws<ArgumentOutOfRangeException>(() => calc.Min_Zone_Calculator(250, 8));
         Assert.Throws<ArgumentOutOfRangeException>(() => calc.Max_Zone_Calculator(250, 0));
+    }
+
+    static string Ride(string name, string date, string updated = "2024-05-01T00:00:00", string type = "Ride") =>
+        $"{{\"name\":\"{name}\",\"type\":\"{type}\",\"start_date_local\":\"{date}\",\"updated\":\"{updated}\"}}";
+
+    [Fact]
+    public void Todays_ride_is_picked_from_the_calendar()
+    {
+        var today = new DateTime(2024, 5, 10);
+        var one = ProcessWorkout.GetTodayRideWorkout("[" + Ride("Run", "2024-05-10T07:00:00", type: "Run") + "," + Ride("Tempo", "2024-05-10T18:30:00") + "]", today);
+        Assert.Equal("Tempo", one.Workout.name);
+        Assert.Null(one.Message);
+
+        var two = ProcessWorkout.GetTodayRideWorkout("[" + Ride("Early", "2024-05-10T06:00:00", "2024-05-09T10:00:00") + ","
+            + Ride("Edited", "2024-05-10T08:00:00", "2024-05-09T12:00:00") + "," + Ride("Old", "2024-05-10T09:00:00", "2024-05-08T10:00:00") + "]", today);
+        Assert.Equal("Edited", two.Workout.name);
+        Assert.Equal("Multiple bike activities found today. 'Edited' selected.", two.Message);
+
+        var next = ProcessWorkout.GetTodayRideWorkout("[" + Ride("Later", "2024-05-12T08:00:00") + "," + Ride("Run", "2024-05-10T08:00:00", type: "Run") + "]", today);
+        Assert.Null(next.Workout);
+        Assert.Equal($"Next bike activity scheduled for {new DateTime(2024, 5, 12).ToShortDateString()}.", next.Message);
+        Assert.Equal("No bike activity scheduled for today. A past activity exists.",
+            ProcessWorkout.GetTodayRideWorkout("[" + Ride("Before", "2024-05-08T08:00:00") + "]", today).Message);
+        Assert.Equal("No bike activity scheduled for today.", ProcessWorkout.GetTodayRideWorkout("[" + Ride("Swim", "2024-05-10T08:00:00", type: "Swim") + "]", today).Message);
+
+        Assert.Null(ProcessWorkout.GetWorkoutResponsesFromJson("{not json"));
+        foreach (var empty in new[] { "[]", "{not json" })
+        {
+            var none = ProcessWorkout.GetTodayRideWorkout(empty, today);
+            Assert.Null(none.Workout);
+            Assert.Equal("No activities found in the calendar.", none.Message);
+        }
+    }
+
+    [Fact]
+    public void A_calendar_workout_becomes_trainer_steps()
+    {
+        Compte.MCompte = new PlayerData { FTP = 250 };
+        var workout = ProcessWorkout.GetWorkoutResponsesFromJson(@"[{""name"":""Mix"",""description"":""d"",""type"":""Ride"",""workout_doc"":{""steps"":[
+            {""duration"":300,""power"":{""units"":""%ftp"",""start"":50,""end"":70},""ramp"":true},
+            {""reps"":2,""steps"":[{""duration"":60,""power"":{""units"":""%ftp"",""value"":120},""cadence"":{""units"":""rpm"",""value"":95}},
+                                   {""duration"":30,""power"":{""units"":""w"",""value"":100}}]},
+            {""duration"":120,""power"":{""units"":""w"",""start"":200,""end"":240}},
+            {""duration"":600,""power"":{""units"":""power_zone"",""value"":2}},
+            {""duration"":300,""freeride"":true},
+            {""duration"":60,""power"":{""units"":""hr"",""value"":80}},
+            {""duration"":60,""text"":""no target""}]}}]")[0];
+
+        WorkoutFile file = new ProcessWorkout().ToWorkoutFile(workout);
+
+        var zones = new WorkoutCalculator(0);
+        string Step(WorkoutStep s) => s is Ramp r ? $"Ramp {r.Duration} {r.PowerLow}-{r.PowerHigh}"
+            : s is SteadyState ss ? $"Steady {ss.Duration} {ss.Power} {ss.PowerLow}-{ss.PowerHigh} cad {ss.Cadence}"
+            : s is FreeRide f ? $"Free {f.Duration} {f.PowerLow}-{f.PowerHigh} {f.TextEvent?.Message}" : s.GetType().Name;
+        string[] expected = {
+            "Ramp 300 125-175", "Steady 60 300 0-0 cad 95", "Steady 30 100 0-0 cad 0", "Steady 60 300 0-0 cad 95", "Steady 30 100 0-0 cad 0",
+            "Steady 120 0 200-240 cad 0", $"Steady 600 0 {zones.Min_Zone_Calculator(250, 2)}-{zones.Max_Zone_Calculator(250, 2)} cad 0", "Free 300 0-0 Free Ride" };
+        Assert.Equal(expected, file.WorkoutSteps.Select(Step).ToArray());
+        Assert.Equal(new[] { "Mix", "d", "Ride", "Intervals.icu" }, new[] { file.Name, file.Description, file.SportType, file.Author });
     }
 }
 
