@@ -11,14 +11,16 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
+        // World position and size (the world scale), read once a physics step (Read).
+        internal Vector3 place, size;
+        internal void Read() { place = transform.position; var s = transform.lossyScale; size = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
         // World volume: a sphere of 0.5 x the largest world scale, or a box of the world scale.
         internal virtual bool Overlaps(Collider o)
         {
-            var a = Box(this); var b = Box(o);
+            var a = new Bounds(place, size); var b = new Bounds(o.place, o.size);
             return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
         }
-        internal static Bounds Box(Collider c) { var s = c.transform.lossyScale; return new Bounds(c.transform.position, new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); }
-        internal float Reach { get { var s = transform.lossyScale; return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); } }
+        internal float Reach => Math.Max(size.x, Math.Max(size.y, size.z));
     }
 
     public class SphereCollider : Collider
@@ -26,9 +28,9 @@ namespace UnityEngine
         internal float WorldRadius => 0.5f * Reach;
         internal override bool Overlaps(Collider o)
         {
-            var p = transform.position;
-            if (o is SphereCollider s) return Vector3.Distance(p, s.transform.position) <= WorldRadius + s.WorldRadius;
-            var b = Box(o); var q = new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
+            var p = place;
+            if (o is SphereCollider s) return Vector3.Distance(p, s.place) <= WorldRadius + s.WorldRadius;
+            var b = new Bounds(o.place, o.size); var q = new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
             return Vector3.Distance(p, q) <= WorldRadius;
         }
     }
@@ -93,7 +95,8 @@ namespace UnityEngine
             Func<float, int> k = v => (int)Math.Floor(v / cell);
             foreach (var c in cols)
             {
-                var p = c.transform.position; float r = c.Reach;
+                c.Read();
+                var p = c.place; float r = c.Reach;
                 for (int x = k(p.x - r); x <= k(p.x + r); x++) for (int z = k(p.z - r); z <= k(p.z + r); z++)
                 {
                     long key = ((long)x << 32) ^ (uint)z;
@@ -107,11 +110,11 @@ namespace UnityEngine
             Func<GameObject, bool> listens = g => g.components.OfType<MonoBehaviour>().Any(m => Messages.Find(m.GetType(), "OnTriggerEnter") != null || Messages.Find(m.GetType(), "OnTriggerExit") != null);
             foreach (var a in body.Keys.Where(c => listens(c.gameObject) || (body[c] != null && listens(body[c].gameObject))))
             {
-                var p = a.transform.position; float r = a.Reach;
+                var p = a.place; float r = a.Reach;
                 for (int x = k(p.x - r); x <= k(p.x + r); x++) for (int z = k(p.z - r); z <= k(p.z + r); z++)
                 foreach (var b in grid.TryGetValue(((long)x << 32) ^ (uint)z, out var l) ? l : new List<Collider>())
                 {
-                    if (b.gameObject == a.gameObject || (body[a] == null && body[b] == null) || !(a.isTrigger || b.isTrigger) || !a.Overlaps(b)) continue;
+                    if (!(a.isTrigger || b.isTrigger) || ReferenceEquals(b.gameObject, a.gameObject) || (body[a] == null && body[b] == null) || !a.Overlaps(b)) continue;
                     now.Add(a.GetInstanceID() < b.GetInstanceID() ? Tuple.Create(a, b) : Tuple.Create(b, a));
                 }
             }
