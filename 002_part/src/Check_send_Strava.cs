@@ -19,22 +19,19 @@ public class Check_send_Strava : MonoBehaviour
         yield return new WaitUntil(() => Data_Obvatro.DataIsLoaded);
 
         Strava_class strava = GetComponent<Strava_class>();
-        List<Serialize_Data_Connectors> envoyes = new List<Serialize_Data_Connectors>();
-        foreach (Serialize_Data_Connectors data in Data_Connectors.Read_Data_Connectors())
+        List<Serialize_Data_Connectors> gardes = Data_Connectors.Read_Data_Connectors();
+        List<Serialize_Data_Connectors> restants = new List<Serialize_Data_Connectors>();
+        foreach (Serialize_Data_Connectors data in gardes)
         {
             int resultat = 0;
             yield return StartCoroutine(strava.Chargement_Token(data.NAME_FICHIER, data.NAME_RACE, r => resultat = r));
-            if (resultat == 1)
+            if (resultat != 1)
             {
-                envoyes.Add(data);
+                restants.Add(data);
             }
         }
-
-        // The file is read again, so that an upload kept meanwhile is not lost.
-        if (envoyes.Count > 0)
+        if (restants.Count < gardes.Count)
         {
-            List<Serialize_Data_Connectors> restants = Data_Connectors.Read_Data_Connectors();
-            restants.RemoveAll(x => envoyes.Exists(e => e.NAME_FICHIER == x.NAME_FICHIER && e.NAME_RACE == x.NAME_RACE));
             Data_Connectors.Enregistrer_Data_Connectors(restants);
         }
     }

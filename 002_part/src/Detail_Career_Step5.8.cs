@@ -12,129 +12,129 @@ public partial class Detail_Career_Step5 : MonoBehaviour
     /// tiles the rider is about to reach are always ready. Creation_Carte(i) builds tile i; the
     /// training ride uses it with its own tiles and builder.
     /// </summary>
-    internal static void Chargement_Cartes_Terrain(Vector3 Position_HT, GameObject Ter, GameObject Trees, Serialize_Parcours Parcours,
-        List<Gen_Terrain> List_Gen_Terrain, string[] Copy_Terrain, System.Action<int> Creation_Carte)
+    internal static void Chargement_Cartes_Terrain(Vector3 position_ht, GameObject ter, GameObject trees, Serialize_Parcours parcours,
+        List<Gen_Terrain> list_gen_terrain, string[] copy_terrain, System.Action<int> creation_carte)
     {
         // First pass: keep every existing tile that a sample falls in, and free the others. Bounds
         // are inclusive, so a sample lying exactly on a shared edge keeps both neighbouring tiles.
-        for (int i = 0; i < Ter.transform.childCount; i++)
+        for (int i = 0; i < ter.transform.childCount; i++)
         {
             string name_trouve = "";
             int vuidefini = 0;
 
             // Rider position itself. Example: rider at (1200, 300) is inside the tile whose origin
             // is (1000, 0).
-            if (Position_HT.x >= Ter.transform.GetChild(i).position.x
-        && Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
-        && Position_HT.z >= Ter.transform.GetChild(i).position.z
-        && Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000)
+            if (position_ht.x >= ter.transform.GetChild(i).position.x
+        && position_ht.x <= ter.transform.GetChild(i).position.x + 1000
+        && position_ht.z >= ter.transform.GetChild(i).position.z
+        && position_ht.z <= ter.transform.GetChild(i).position.z + 1000)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
             // Sample 500 units ahead on z. The next seven blocks test the other offsets in the
             // same way.
-            if (Position_HT.x >= Ter.transform.GetChild(i).position.x
-                && Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
-                && Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
+            if (position_ht.x >= ter.transform.GetChild(i).position.x
+                && position_ht.x <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.z + 500 >= ter.transform.GetChild(i).position.z
+                && position_ht.z + 500 <= ter.transform.GetChild(i).position.z + 1000)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.x >= Ter.transform.GetChild(i).position.x
-                && Position_HT.x <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
-                && Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
+            if (position_ht.x >= ter.transform.GetChild(i).position.x
+                && position_ht.x <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.z - 500 <= ter.transform.GetChild(i).position.z + 1000
+                && position_ht.z - 500 >= ter.transform.GetChild(i).position.z)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.z >= Ter.transform.GetChild(i).position.z
-                && Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000
-                && Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
-                && Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000)
+            if (position_ht.z >= ter.transform.GetChild(i).position.z
+                && position_ht.z <= ter.transform.GetChild(i).position.z + 1000
+                && position_ht.x + 500 >= ter.transform.GetChild(i).position.x
+                && position_ht.x + 500 <= ter.transform.GetChild(i).position.x + 1000)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.z >= Ter.transform.GetChild(i).position.z
-                && Position_HT.z <= Ter.transform.GetChild(i).position.z + 1000
-                && Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x)
+            if (position_ht.z >= ter.transform.GetChild(i).position.z
+                && position_ht.z <= ter.transform.GetChild(i).position.z + 1000
+                && position_ht.x - 500 <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.x - 500 >= ter.transform.GetChild(i).position.x)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
-                && Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
-                && Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
+            if (position_ht.x + 500 >= ter.transform.GetChild(i).position.x
+                && position_ht.x + 500 <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.z - 500 <= ter.transform.GetChild(i).position.z + 1000
+                && position_ht.z - 500 >= ter.transform.GetChild(i).position.z)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.x + 500 >= Ter.transform.GetChild(i).position.x
-                && Position_HT.x + 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
-                && Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
+            if (position_ht.x + 500 >= ter.transform.GetChild(i).position.x
+                && position_ht.x + 500 <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.z + 500 >= ter.transform.GetChild(i).position.z
+                && position_ht.z + 500 <= ter.transform.GetChild(i).position.z + 1000)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x
-                && Position_HT.z - 500 <= Ter.transform.GetChild(i).position.z + 1000
-                && Position_HT.z - 500 >= Ter.transform.GetChild(i).position.z)
+            if (position_ht.x - 500 <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.x - 500 >= ter.transform.GetChild(i).position.x
+                && position_ht.z - 500 <= ter.transform.GetChild(i).position.z + 1000
+                && position_ht.z - 500 >= ter.transform.GetChild(i).position.z)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
-            if (Position_HT.x - 500 <= Ter.transform.GetChild(i).position.x + 1000
-                && Position_HT.x - 500 >= Ter.transform.GetChild(i).position.x
-                && Position_HT.z + 500 >= Ter.transform.GetChild(i).position.z
-                && Position_HT.z + 500 <= Ter.transform.GetChild(i).position.z + 1000)
+            if (position_ht.x - 500 <= ter.transform.GetChild(i).position.x + 1000
+                && position_ht.x - 500 >= ter.transform.GetChild(i).position.x
+                && position_ht.z + 500 >= ter.transform.GetChild(i).position.z
+                && position_ht.z + 500 <= ter.transform.GetChild(i).position.z + 1000)
             {
-                Ter.transform.GetChild(i).gameObject.SetActive(true);
+                ter.transform.GetChild(i).gameObject.SetActive(true);
                 vuidefini = 1;
             }
 
             // A tile is freed only when none of the nine samples touched it during this pass.
-            name_trouve = Ter.transform.GetChild(i).gameObject.name;
+            name_trouve = ter.transform.GetChild(i).gameObject.name;
             if (vuidefini == 0)
             {
-                // A tile with no record in List_Gen_Terrain is left alone. Creation_Carte adds
+                // A tile with no record in list_gen_terrain is left alone. creation_carte adds
                 // that record only after it has placed the grass and the trees, so a tile that is
                 // still being built cannot be destroyed here.
-                if (List_Gen_Terrain.Find(x => x.Name == name_trouve) != null)
+                if (list_gen_terrain.Find(x => x.Name == name_trouve) != null)
                 {
-                    if (List_Gen_Terrain.Find(x => x.Name == name_trouve).Trees == 1 &&
-                       List_Gen_Terrain.Find(x => x.Name == name_trouve).Grass == 1)
+                    if (list_gen_terrain.Find(x => x.Name == name_trouve).Trees == 1 &&
+                       list_gen_terrain.Find(x => x.Name == name_trouve).Grass == 1)
                     {
                         //Destroy trees
-                        if (Trees.transform.Find(name_trouve).gameObject)
+                        if (trees.transform.Find(name_trouve).gameObject)
                         {
                             // Trees sit under a separate parent, in a child with the same name as
                             // the tile, so they have to be destroyed on their own.
-                            Destroy(Trees.transform.Find(name_trouve).gameObject);
+                            Destroy(trees.transform.Find(name_trouve).gameObject);
                         }
                         //Destroy terrain
-                        if (Ter.transform.Find(name_trouve).gameObject)
+                        if (ter.transform.Find(name_trouve).gameObject)
                         {
-                            Destroy(Ter.transform.Find(name_trouve).gameObject);
+                            Destroy(ter.transform.Find(name_trouve).gameObject);
                         }
 
-                        int indexToRemove = List_Gen_Terrain.FindIndex(x => x.Name == name_trouve);
-                        List_Gen_Terrain.RemoveAt(indexToRemove);
+                        int indexToRemove = list_gen_terrain.FindIndex(x => x.Name == name_trouve);
+                        list_gen_terrain.RemoveAt(indexToRemove);
 
-                        // Clearing the name gives the template slot back, so Creation_Carte can
+                        // Clearing the name gives the template slot back, so creation_carte can
                         // reuse its TerrainData for the next tile. There are 12 slots, which
                         // matches the 12 Copy_T templates.
                         for (int j = 0; j < 12; j++)
                         {
-                            if (Copy_Terrain[j] == name_trouve)
+                            if (copy_terrain[j] == name_trouve)
                             {
-                                Copy_Terrain[j] = "";
+                                copy_terrain[j] = "";
                                 break;
                             }
                         }
@@ -143,19 +143,19 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             }
         }
 
-        // Second pass: build each course tile that holds a sample and has no child under Ter yet.
+        // Second pass: build each course tile that holds a sample and has no child under ter yet.
         // Tile names are 1-based, so index i becomes "T_" + (i + 1).
-        for (int i = 0; i < Parcours.NB_Terrains; i++)
+        for (int i = 0; i < parcours.NB_Terrains; i++)
         {
-            if (Position_HT.x >= Parcours.T_x[i]
-            && Position_HT.x <= Parcours.T_x[i] + 1000
-            && Position_HT.z >= Parcours.T_z[i]
-            && Position_HT.z <= Parcours.T_z[i] + 1000)
+            if (position_ht.x >= parcours.T_x[i]
+            && position_ht.x <= parcours.T_x[i] + 1000
+            && position_ht.z >= parcours.T_z[i]
+            && position_ht.z <= parcours.T_z[i] + 1000)
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
@@ -164,151 +164,151 @@ public partial class Detail_Career_Step5 : MonoBehaviour
                 {
                     // The build runs as a coroutine over several frames. Until it creates the
                     // terrain object, a later call can still find no child of that name.
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.x >= Parcours.T_x[i]
-                && Position_HT.x <= Parcours.T_x[i] + 1000
-                && Position_HT.z + 500 >= Parcours.T_z[i]
-                && Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
+            if (position_ht.x >= parcours.T_x[i]
+                && position_ht.x <= parcours.T_x[i] + 1000
+                && position_ht.z + 500 >= parcours.T_z[i]
+                && position_ht.z + 500 <= parcours.T_z[i] + 1000)
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.x >= Parcours.T_x[i]
-                && Position_HT.x <= Parcours.T_x[i] + 1000
-                && Position_HT.z - 500 <= Parcours.T_z[i] + 1000
-                && Position_HT.z - 500 >= Parcours.T_z[i])
+            if (position_ht.x >= parcours.T_x[i]
+                && position_ht.x <= parcours.T_x[i] + 1000
+                && position_ht.z - 500 <= parcours.T_z[i] + 1000
+                && position_ht.z - 500 >= parcours.T_z[i])
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.z >= Parcours.T_z[i]
-                && Position_HT.z <= Parcours.T_z[i] + 1000
-                && Position_HT.x + 500 >= Parcours.T_x[i]
-                && Position_HT.x + 500 <= Parcours.T_x[i] + 1000)
+            if (position_ht.z >= parcours.T_z[i]
+                && position_ht.z <= parcours.T_z[i] + 1000
+                && position_ht.x + 500 >= parcours.T_x[i]
+                && position_ht.x + 500 <= parcours.T_x[i] + 1000)
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.z >= Parcours.T_z[i]
-                && Position_HT.z <= Parcours.T_z[i] + 1000
-                && Position_HT.x - 500 <= Parcours.T_x[i] + 1000
-                && Position_HT.x - 500 >= Parcours.T_x[i])
+            if (position_ht.z >= parcours.T_z[i]
+                && position_ht.z <= parcours.T_z[i] + 1000
+                && position_ht.x - 500 <= parcours.T_x[i] + 1000
+                && position_ht.x - 500 >= parcours.T_x[i])
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.x + 500 >= Parcours.T_x[i]
-                && Position_HT.x + 500 <= Parcours.T_x[i] + 1000
-                && Position_HT.z - 500 <= Parcours.T_z[i] + 1000
-                && Position_HT.z - 500 >= Parcours.T_z[i])
+            if (position_ht.x + 500 >= parcours.T_x[i]
+                && position_ht.x + 500 <= parcours.T_x[i] + 1000
+                && position_ht.z - 500 <= parcours.T_z[i] + 1000
+                && position_ht.z - 500 >= parcours.T_z[i])
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.x + 500 >= Parcours.T_x[i]
-                && Position_HT.x + 500 <= Parcours.T_x[i] + 1000
-                && Position_HT.z + 500 >= Parcours.T_z[i]
-                && Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
+            if (position_ht.x + 500 >= parcours.T_x[i]
+                && position_ht.x + 500 <= parcours.T_x[i] + 1000
+                && position_ht.z + 500 >= parcours.T_z[i]
+                && position_ht.z + 500 <= parcours.T_z[i] + 1000)
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.x - 500 <= Parcours.T_x[i] + 1000
-                && Position_HT.x - 500 >= Parcours.T_x[i]
-                && Position_HT.z - 500 <= Parcours.T_z[i] + 1000
-                && Position_HT.z - 500 >= Parcours.T_z[i])
+            if (position_ht.x - 500 <= parcours.T_x[i] + 1000
+                && position_ht.x - 500 >= parcours.T_x[i]
+                && position_ht.z - 500 <= parcours.T_z[i] + 1000
+                && position_ht.z - 500 >= parcours.T_z[i])
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
-            if (Position_HT.x - 500 <= Parcours.T_x[i] + 1000
-                && Position_HT.x - 500 >= Parcours.T_x[i]
-                && Position_HT.z + 500 >= Parcours.T_z[i]
-                && Position_HT.z + 500 <= Parcours.T_z[i] + 1000)
+            if (position_ht.x - 500 <= parcours.T_x[i] + 1000
+                && position_ht.x - 500 >= parcours.T_x[i]
+                && position_ht.z + 500 >= parcours.T_z[i]
+                && position_ht.z + 500 <= parcours.T_z[i] + 1000)
             {
                 int existe = 0;
-                for (int j = 0; j < Ter.transform.childCount; j++)
+                for (int j = 0; j < ter.transform.childCount; j++)
                 {
-                    if ("T_" + (i + 1).ToString() == Ter.transform.GetChild(j).gameObject.name)
+                    if ("T_" + (i + 1).ToString() == ter.transform.GetChild(j).gameObject.name)
                     {
                         existe = 1;
                     }
                 }
                 if (existe == 0)
                 {
-                    Creation_Carte(i);
+                    creation_carte(i);
                 }
             }
         }

@@ -69,6 +69,9 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
             {
                 try
                 {
+                    float[] T_Coureur = new float[95];
+                    int[] G_Coureur = new int[95];
+                    int[] PD_Coureur = new int[95];
                     bool dataValid = true;
                     for (int i = 0; i < 95; i++)
                     {
@@ -113,6 +116,10 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
 
                     if (dataValid)
                     {
+                        // The standings read are those the menu's panels show.
+                        Menu_Connexion_MT_Career.T_Coureur = T_Coureur;
+                        Menu_Connexion_MT_Career.G_Coureur = G_Coureur;
+                        Menu_Connexion_MT_Career.PD_Coureur = PD_Coureur;
                         // The player is always rider 95, which is the last slot of the tables.
                         int playerId = 95;
                         // Classement général

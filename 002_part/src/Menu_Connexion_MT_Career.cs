@@ -592,7 +592,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
     /// every entry would extract inside the given folder. An empty archive returns true; bytes that
     /// are not a zip make ZipArchive throw.
     /// </summary>
-    private static bool EntreesDansDossier(byte[] data, string dossier)
+    internal static bool EntreesDansDossier(byte[] data, string dossier)
     {
         string racine = Path.GetFullPath(dossier);
         // The trailing separator keeps a sibling folder whose name starts with the same letters,

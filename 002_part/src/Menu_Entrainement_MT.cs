@@ -1,6 +1,8 @@
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.IO;
+using Assets.SimpleZip;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -251,19 +253,64 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         }
     }
     /// <summary>
-    /// The start button, as the main menu's: the chosen course goes to the ride (from its start, this
-    /// menu choosing no other), the ride is counted and its scene loads.
+    /// The start button, as the main menu's: the chosen course and this menu's options go to the ride
+    /// (from its start, this menu choosing no other); a course not yet on disk is downloaded first;
+    /// then the ride is counted and its scene loads. Nothing happens while no course is chosen.
     /// </summary>
     public void Lancer_Partie_Training()
     {
         CountDownStart.start_game = 0;
         Timer_Game.timer_game = 0.0f;
+        if (string.IsNullOrEmpty(choix))
+        {
+            return;
+        }
         Serialize_Parcours parcours = Ser_Parcours.Find(x => x.Nom_Etape == choix);
         Detail_Training_MT.Charger_Training(parcours);
         Menu_Connexion_MT_Career.parcours_training = parcours.ID_Race;
         Menu_Connexion_MT_Career.debut_km_parcours = 1;
-        StartCoroutine(MAJRACE_Training());
-        StartCoroutine(LoadAsync());
+        Menu_Connexion_MT_Career.Nom_Etape = Nom_Etape;
+        Menu_Connexion_MT_Career.statut_bots = statut_bots;
+        Menu_Connexion_MT_Career.statut_watts_graph = statut_watts_graph;
+        if (Directory.Exists(Application.dataPath + "\\Parcours\\" + parcours.ID_Race.ToString()))
+        {
+            StartCoroutine(MAJRACE_Training());
+            StartCoroutine(LoadAsync());
+        }
+        else
+        {
+            Fenetre_Download.SetActive(true);
+            StartCoroutine(Download_Race_ZIP(parcours.ID_Race));
+        }
+    }
+
+    /// <summary>
+    /// Downloads the course's zip into Parcours, showing its progress, and extracts it once the main
+    /// menu's check has found every entry inside Parcours; then the ride is counted and loads.
+    /// </summary>
+    IEnumerator Download_Race_ZIP(int id_race)
+    {
+        using (var uwr = UnityWebRequest.Get("http://downloads.example/DC_PHP/Download/Races_MT/" + id_race.ToString() + ".zip"))
+        {
+            UnityWebRequestAsyncOperation operation = uwr.SendWebRequest();
+            while (!operation.isDone)
+            {
+                downloadDataProgress.text = ((uwr.downloadProgress) * 100).ToString("F1");
+                yield return null;
+            }
+            string a = Application.dataPath;
+            if (!Menu_Connexion_MT_Career.EntreesDansDossier(uwr.downloadHandler.data, a + "\\Parcours\\"))
+            {
+                Debug.LogError("Archive du parcours invalide : une entrée sort du dossier Parcours.");
+                Fenetre_Download.SetActive(false);
+                yield break;
+            }
+            File.WriteAllBytes(a + "\\Parcours\\" + id_race.ToString() + ".zip", uwr.downloadHandler.data);
+            Zip.DecompressArchive(a + "\\Parcours\\" + id_race.ToString() + ".zip", a + "\\Parcours\\", true);
+            File.Delete(a + "\\Parcours\\" + id_race.ToString() + ".zip");
+            StartCoroutine(MAJRACE_Training());
+            StartCoroutine(LoadAsync());
+        }
     }
     public void Changer_Type(float value)
     {

@@ -150,18 +150,30 @@ public class RideJobsTests
         Assert.InRange(intervals[1], 100, 200);
     }
 
+    // A route never ridden (103, 2.4 km) started from the older menu: its zip is downloaded, and the ride goes to its end
+    // with this menu's options: no bots (its toggle off), the ghost saved under the route's own name.
     [Fact]
-    public void The_older_training_menu_starts_a_ride_of_the_route_chosen()
+    public void The_older_training_menu_downloads_the_route_chosen_and_rides_it_with_its_own_options()
     {
         string root = PlayerRun.NewRoot();
-        // The route's tiles come with a first ride from the main menu, left at once.
-        var o = Play(root, PlayerRun.DownloadRoutes, "click btn_Start", "wait 5", Quit,
-                     "click Navigation/Training_Intervals", "wait 3", "show dropdown", "click btn_Start", "wait 5", "show Cyclistes/Cyclist");
-        Assert.Equal("Boucle des Essais", Shown(o, "dropdown"));
-        o = o.Substring(o.IndexOf("scene Menu_Training_MT loaded"));
-        Assert.Contains("scene Gen_Training_MT loaded", o);
-        Assert.Contains("Cyclistes/Cyclist: shown, at (154.00, 200.04, 150.00)", o);   // at the route's start
-        Assert.Contains("MAJRACETRAINING:101=2", File.ReadAllLines(Path.Combine(root, "Server", "Counts.txt")));
+        var o = Play(root, PlayerRun.DownloadRoutes, "click Navigation/Training_Intervals", "wait 3", "set dropdown 1", "show dropdown", "set Toggle_Bots off", "click btn_Start",
+                     "wait 5", "trainer power 0 cadence 0 hr 100", "wait 20", "trainer power 700 cadence 90 hr 140", "wait 10", "show Cyclistes/Bots/0",
+                     "wait 200", "show Canvas/Fin/Classement/Score(Clone)/time");
+        Assert.Equal("Collines du Lac", Shown(o, "dropdown"));
+        Assert.True(File.Exists(Path.Combine(root, "Game_Data", "Parcours", "103", "T_1.raw")));
+        Assert.Contains("Cyclistes/Bots/0: hidden", o);
+        Assert.Matches(@"^\d+min \d+s$", Shown(o, "Canvas/Fin/Classement/Score(Clone)/time"));
+        Assert.True(File.Exists(Path.Combine(root, "Game_Data", "Data", "Ghosts", "CollinesduLac_alice.bin")));
+        Assert.Contains("MAJRACETRAINING:103=1", File.ReadAllLines(Path.Combine(root, "Server", "Counts.txt")));
+        Assert.DoesNotContain("Exception", o);
+    }
+
+    // No route on disk: the older menu lists none, and its start button does nothing.
+    [Fact]
+    public void The_older_training_menu_starts_nothing_while_no_route_is_listed()
+    {
+        var o = Play(PlayerRun.NewRoot(), "wait 3", "click Navigation/Training_Intervals", "wait 3", "click btn_Start", "wait 3", "scene");
+        Assert.Equal("scene Menu_Training_MT", o.TrimEnd().Split('\n').Last());
         Assert.DoesNotContain("Exception", o);
     }
 }
