@@ -11,15 +11,19 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody => gameObject.GetComponentInParent<Rigidbody>();
-        // World position and size (the world scale), read once a physics step (Read).
-        internal Vector3 place, size;
-        internal void Read() { place = transform.position; var s = transform.lossyScale; size = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
-        // World volume: a sphere of 0.5 x the largest world scale, or a box of the world scale.
+        // World position, rotation and size (the world scale), read once a physics step (Read).
+        internal Vector3 place, size; internal Quaternion turn;
+        internal void Read() { place = transform.position; turn = transform.rotation; size = Abs(transform.lossyScale); }
+        static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+        // World volume: a sphere of 0.5 x the largest world scale, or a box of the world scale turned by the world rotation
+        // (a sphere is tested in the box's own frame, two boxes by their bounds as turned, as Unity's Collider.bounds).
+        internal Bounds Turned => new Bounds(place, Abs(turn * new Vector3(size.x, 0, 0)) + Abs(turn * new Vector3(0, size.y, 0)) + Abs(turn * new Vector3(0, 0, size.z)));
         internal virtual bool Overlaps(Collider o)
         {
-            var a = new Bounds(place, size); var b = new Bounds(o.place, o.size);
+            var a = Turned; var b = o.Turned;
             return a.min.x <= b.max.x && b.min.x <= a.max.x && a.min.y <= b.max.y && b.min.y <= a.max.y && a.min.z <= b.max.z && b.min.z <= a.max.z;
         }
+        // Turned any way, a box stays within half its diagonal (< its largest side) of its place.
         internal float Reach => Math.Max(size.x, Math.Max(size.y, size.z));
     }
 
@@ -28,9 +32,9 @@ namespace UnityEngine
         internal float WorldRadius => 0.5f * Reach;
         internal override bool Overlaps(Collider o)
         {
-            var p = place;
-            if (o is SphereCollider s) return Vector3.Distance(p, s.place) <= WorldRadius + s.WorldRadius;
-            var b = new Bounds(o.place, o.size); var q = new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
+            if (o is SphereCollider s) return Vector3.Distance(place, s.place) <= WorldRadius + s.WorldRadius;
+            var p = Quaternion.Inverse(o.turn) * (place - o.place);
+            var b = new Bounds(Vector3.zero, o.size); var q = new Vector3(Mathf.Clamp(p.x, b.min.x, b.max.x), Mathf.Clamp(p.y, b.min.y, b.max.y), Mathf.Clamp(p.z, b.min.z, b.max.z));
             return Vector3.Distance(p, q) <= WorldRadius;
         }
     }
