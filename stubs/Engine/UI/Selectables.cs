@@ -45,16 +45,17 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
-        float m_MaxValue = 1f, m_Value;
+        float m_MinValue, m_MaxValue = 1f, m_Value;
         public SliderEvent onValueChanged { get; set; } = new SliderEvent();
 
         // A new bound clamps the value again, which fires onValueChanged if the value moves.
+        public float minValue { get => m_MinValue; set { m_MinValue = value; Set(m_Value); } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; Set(m_Value); } }
         public virtual float value { get => m_Value; set => Set(value); }
 
         void Set(float input)
         {
-            float v = Mathf.Clamp(input, 0, m_MaxValue);
+            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
             if (m_Value == v) return;
             m_Value = v;
             onValueChanged.Invoke(v);
