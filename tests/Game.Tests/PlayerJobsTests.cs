@@ -130,11 +130,11 @@ public class PlayerJobsTests
     public void The_Bluetooth_trainer_is_listed_connected_read_and_sent_slope_and_weight()
     {
         var o = Play("BLE_Trainer", "show deviceDropdown", "call SmartTrainerBLEManager.SelectDevice", "trainer power 200 cadence 90 hr 140",
-                     "click Subscribe", "trainer power 250 cadence 90 hr 140", "wait 0.1", "set Slope 5.5", "set Weight 75");
+                     "click Subscribe", "trainer power 250 cadence 90 hr 140", "wait 0.1", "set Slope -2.5", "set Weight 75");
         Assert.Contains("\"Sim Smart Trainer\"", After(o, "show deviceDropdown"));
         Assert.Contains("Données reçues: 00-00-C8-00", After(o, "click Subscribe"));   // power measurement: no flags, 200 W
         Assert.Contains("Données reçues: 00-00-FA-00", After(o, "wait 0.1"));
-        Assert.Contains("BLE trainer: grade 5.5 %", After(o, "set Slope 5.5"));
+        Assert.Contains("BLE trainer: grade -2.5 %", After(o, "set Slope -2.5"));   // a descent too
         Assert.Contains("BLE trainer: weight 75 kg", After(o, "set Weight 75"));
     }
 
