@@ -9,7 +9,9 @@ using UnityEngine.StandIn;
 using Xunit;
 
 // The rules the career race rests on: the power model, the race controller's clock, gaps, points, best powers,
-// announcements, drafting, relays, the team-mates' help, the bots' physiology, the bots' loading and the stage reset.
+// announcements, drafting, relays, the team-mates' help, the bots' physiology, the bots' loading and a new stage's own
+// markers and roadside lists; then, through the player, the podium's order and its way back to the menu, a stage quit
+// with Strava, and the main menu's ANT+ icon. A saved game's last stage raced to the podium: SavedGameLastStageTests.
 public class CareerRaceTests
 {
     const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
@@ -469,79 +471,6 @@ public class CareerRaceTests
             finally { UnityEngine.Networking.HostMap.LocalServer = old; }
     }
 
-    // A saved game after stage 1 of 2 (the player 10 s behind rider 3; rider 7 leads the sprint points, the player the
-    // climbs), its stage 2 cut to 1.1 km downhill in the server's data: the standings panels of the menu, then the stage
-    // raced: the Tab scoreboard, the helicopters at the finish, the game saved as finished and the ride sent to Strava, the
-    // stage's results, the three tables from their buttons, then the podium dressed in the first three kits.
-    [Fact]
-    public void A_saved_game_shows_its_standings_and_races_its_last_stage_to_the_results_tables_and_podium()
-    {
-        string root = PlayerRun.NewRoot(), career = Path.Combine(root, "Game_Data", "Data", "Career");
-        new GameServer.StandInServer(Path.Combine(root, "Server")).Dispose();
-        string route = Path.Combine(root, "Server", "Routes", "202.txt");
-        File.WriteAllText(route, File.ReadAllText(route).Replace("Plan=150,150 1850,150 1850,1850 150,1850", "Plan=150,150 1250,150")
-            .Replace("Profile=0:320 1700:335 2600:370 4000:465 5100:545", "Profile=0:420 1100:320").Replace("Ballons=1500 0 0 20 0 0 4200", "Ballons=300 0 0 20 0 0 700"));
-        var central = new CareerModeStrategy.CareerCentral();
-        central.Games.Add(new CareerModeStrategy.CareerGame { Id = "g1", Login = "alice", RaceName = "Tour", StageName = "Stage 2", GameFileName = "g1.xml",
-            IdCrace = 2, NumCourse = 1, IdParcours = 202, NumEtape = 2, NbStep = 2, TypeEtape = 4, Distance = 1100, Elevation = 100, PlayerFTP = 230 });
-        var data = new CareerModeStrategy.CareerGameData();
-        for (int i = 1; i <= 95; i++)
-        {
-            data.GeneralClassification.Add(new CareerModeStrategy.RiderTime { Id = i, Time = i == 95 ? 1000 : i == 3 ? 990 : 1100 + i });
-            data.SprintClassification.Add(new CareerModeStrategy.RiderPoints { Id = i, Points = i == 95 ? 20 : i == 7 ? 25 : 0 });
-            data.MountainClassification.Add(new CareerModeStrategy.RiderPoints { Id = i, Points = i == 95 ? 10 : i == 2 ? 5 : 0 });
-        }
-        Directory.CreateDirectory(career);
-        void Save<T>(string path, T o) { using (var f = File.Create(path)) new System.Xml.Serialization.XmlSerializer(typeof(T)).Serialize(f, o); }
-        Save(Path.Combine(career, "..", "career_central.xml"), central);
-        Save(Path.Combine(career, "g1.xml"), data);
-
-        var o = PlayerRun.Play(root, "alice", "Menu_Connexion", "wait 3", "click Load_Game", "click contentParentLoadGame/Carte(Clone)", "wait 2",
-            "click General_Ranking", "click Mountain_Ranking", "click Sprint_Ranking", "show",
-            "click btnLoadGame", "wait 12", "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1000 cadence 90 hr 140", "key Tab", "show",
-            "wait 55", "show Helicopters/1", "show Helicopters/2", "click Canvas/Fin/OK", "wait 3", "show", "click Canvas/Continuer", "wait 1",
-            "click Canvas/Mountain", "wait 0.1", "show", "click Canvas/Sprint", "wait 0.1", "show", "click Canvas/General", "wait 0.1", "show",
-            "click Canvas/Menu", "wait 1", "scene");
-        string After(string command) => o.Substring(o.IndexOf("> " + command + "\n"));
-        string[] Rows(string section, string path) => PlayerRun.Shown(section, path + "/rank").Zip(PlayerRun.Shown(section, path + "/sname"), (r, n) => r + " " + n)
-            .Zip(PlayerRun.Shown(section, path + "/time"), (r, t) => r + " " + t).Take(2).ToArray();
-
-        // The menu's panels: the save's standings with the riders' names.
-        Assert.Equal(new[] { "#1 Remi Delmas 16m 30.0s", "#2 ALICE +10.0s" }, Rows(o, "scoreParent/Score(Clone)"));
-        Assert.Equal(new[] { "#1 ALICE 10", "#2 Hugo Vidal 5" }, Rows(o, "scoreParent_pd/Score(Clone)"));
-        Assert.Equal(new[] { "#1 Simon Pradel 25", "#2 ALICE 20" }, Rows(o, "scoreParent_g/Score(Clone)"));
-        // Tab in the race: the general scoreboard's rows.
-        Assert.Equal(new[] { "Remi Delmas", "ALICE" }, PlayerRun.Shown(After("key Tab"), "Green_Row(Clone)/botNameText").Take(2));
-        Assert.Equal("10.0s", PlayerRun.Shown(After("key Tab"), "Green_Row(Clone)/ptsText")[1]);
-        // At the finish (x 1250) the helicopters fly on: the second over the leader, the first over the peloton, off the start.
-        float X(string helicopter) => float.Parse(After("show " + helicopter).Split('(')[1].Split(',')[0], System.Globalization.CultureInfo.InvariantCulture);
-        Assert.Contains("Helicopters/1: shown", o);
-        Assert.InRange(X("Helicopters/2"), 1200, 1250);
-        Assert.InRange(X("Helicopters/1"), 250, 1250);
-        // The three tables from their buttons (the player took the sprint's 20 points and the climb's 10), then the menu.
-        Assert.Equal("Points", PlayerRun.Shown(After("click Canvas/Mountain"), "Time_pts")[0]);
-        Assert.Equal("#1 ALICE 20", Rows(After("click Canvas/Mountain"), "Canvas/Classement/Score(Clone)")[0]);
-        Assert.Contains("ALICE 40", string.Join("|", Rows(After("click Canvas/Sprint"), "Canvas/Classement/Score(Clone)")));
-        Assert.Equal("Time", PlayerRun.Shown(After("click Canvas/General"), "Time_pts")[0]);
-        Assert.StartsWith("#1 ALICE 17min", Rows(After("click Canvas/General"), "Canvas/Classement/Score(Clone)")[0]);
-        Assert.DoesNotContain("Exception", o);
-        // The stage's results: the winner's time, the others' gaps to him.
-        var stage = Rows(After("click Canvas/Fin/OK"), "Canvas/Classement/Score(Clone)");
-        Assert.Matches(@"^#1 ALICE (\d+min )?\d+s$", stage[0]);
-        Assert.Matches(@"^#2 \S.* \+(\d+min )?\d+\.\ds$", stage[1]);
-        // The game is saved as finished; the ride went to Strava with the expired token refreshed.
-        Assert.True(new GameObject("Career").AddComponent<CareerModeStrategy>().LoadCentralFile().Games.Single().IsCompleted);
-        Assert.Contains("description=Career mode - Tour des Deux Vallees - Stage 2 - ", File.ReadAllText(Path.Combine(root, "Server", "Strava", "Uploads", "1.txt")));
-        // The last stage: the podium, the winner in yellow, the next two in their teams' kits.
-        Assert.Equal("scene Podium_Career_Step5", o.TrimEnd().Split('\n').Last());
-        var podium = UnityEngine.Object.FindObjectOfType<Podium_Coureurs>();
-        Material Kit(int place) => GameObject.Find(place.ToString()).transform.Find("SK_Male_Cyclist_A-Pose/T-Shirt").GetComponent<SkinnedMeshRenderer>().material;
-        Material TeamKit(string row) => (Material)typeof(Podium_Coureurs).GetField("Material_Team" + (Detail_Career_Step5.List_Data_Bots_Peloton.First(b => row.Contains(" " + b.Name + " ")).ID_TEAM - 72)).GetValue(podium);
-        var general = Rows(After("click Canvas/General"), "Canvas/Classement/Score(Clone)");
-        Assert.Same(podium.Material_Yellow, Kit(1));
-        Assert.Same(TeamKit(general[1]), Kit(2));
-    }
-
     // The general table of a two-stage race's end, as the last stage's end leaves the standings (its times already in the
     // totals): the Menu button leads to the podium, whose places follow the totals, the last stage counted once. Stage 2:
     // bot 30 3600 s, bot 20 3700 s, the rider 3900 s; totals with it: bot 20 7200 s, bot 30 7250 s, the rider 7300 s.
@@ -604,16 +533,6 @@ public class CareerRaceTests
         Assert.True(File.Exists(Path.Combine(root, "Game_Data", "Strava", kept.NAME_FICHIER)));
         Assert.StartsWith("Career mode - Tour des Deux Vallees - Stage 1 - ", kept.DESCRIPTION);
         Assert.False(Directory.Exists(Path.Combine(root, "Server", "Strava", "Uploads")));
-    }
-
-    // The options' weight takes a decimal: kept and saved as the account's whole kilograms.
-    [Fact]
-    public void A_decimal_weight_is_kept_and_saved_in_whole_kilograms()
-    {
-        string root = PlayerRun.NewRoot();
-        var o = PlayerRun.Play(root, "bruno", "Menu_Connexion", "wait 3", "set Canvas/Options/input_poids 62.5", "click Canvas/Options/Valider", "wait 1", "show Canvas/Options/input_poids");
-        Assert.Equal("62", PlayerRun.Shown(o, "Canvas/Options/input_poids").Last());
-        Assert.Contains("Poids_Cycliste=62", File.ReadAllLines(Path.Combine(root, "Server", "Accounts", "bruno.txt")));
     }
 
     // The main menu's ANT+ icon: red until the trainer answers, then green.

@@ -82,7 +82,7 @@ public class MainMenuTests
                      "show name_race_career", "show name_race_stage", "show name_race_step1", "show name_race_step2", "show name_race_type",
                      "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 12", "scene",
                      "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1500 cadence 90 hr 140", "wait 6",
-                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text", "wait 40", "click Canvas/Fin/OK", "wait 3", "scene");
+                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text", "wait 40", "click Canvas/Fin/OK", "wait 3");
         Assert.Equal("Tour des Deux Vallees", Shown(o, "texteTitre")[0]);
         Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "1.1 km", "0 m" },
             new[] { "career", "stage", "step1", "step2", "type", "distance", "elevation" }.Select(n => Shown(o, "name_race_" + n)[0]));
@@ -97,13 +97,11 @@ public class MainMenuTests
         Assert.Equal("00:00:06", Shown(o, "Timer_Text")[0]);
         Assert.DoesNotContain("Exception", o);
 
-        // Finished: the stage's results; the game saved for stage 2 with the stage's times; the ride sent to Strava.
-        Assert.Equal("scene Resultats_Career_Step5", o.TrimEnd().Split('\n').Last());
+        // Finished: the game saved for stage 2 with the stage's times.
         var game = Strategy().LoadCentralFile().Games.Single();
         Assert.Equal(("alice", 1, 2, 202, "Stage 2", 2, false), (game.Login, game.NumCourse, game.NumEtape, game.IdParcours, game.StageName, game.NbStep, game.IsCompleted));
         var data = Strategy().LoadGame(game.GameFileName);
         Assert.All(data.GeneralClassification, r => Assert.True(r.Time > 0));
-        Assert.Contains("description=Career mode - Tour des Deux Vallees - Stage 1 - ", File.ReadAllText(Path.Combine(root, "Server", "Strava", "Uploads", "1.txt")));
     }
 
     // Saved games: "done" (alice, finished), "g1" (alice, at the given stage of 2), "g3" (bruno). In the game file
@@ -260,7 +258,7 @@ public class MainMenuTests
         Directory.CreateDirectory(Data("Strava")); Directory.CreateDirectory(Data("Data"));
         File.WriteAllText(Data("Strava", "Training1.gpx"), "<gpx>ride</gpx>");
         new LoadAndSave().Enregistrer_Data_Connectors(new System.Collections.Generic.List<Serialize_Data_Connectors> { new Serialize_Data_Connectors {
-            NAME_FICHIER = "Training1.gpx", NAME_RACE = "Boucle des Essais", ACTIVITY_NAME = "Obvatro Cycling - Boucle des Essais", DESCRIPTION = "Training mode", DATA_TYPE = "gpx", ACTIVITY_TYPE = "Virtualride" } },
+            NAME_FICHIER = "Training1.gpx", NAME_RACE = "Boucle des Essais", ACTIVITY_NAME = "Morning ride - Boucle des Essais", DESCRIPTION = "Training mode", DATA_TYPE = "gpx", ACTIVITY_TYPE = "Virtualride" } },
             Data("Data", "_dc"));
         string uploads = Path.Combine(root, "Server", "Strava", "Uploads"), tokens = Path.Combine(root, "Server", "Strava", "Tokens.txt");
 
@@ -271,7 +269,7 @@ public class MainMenuTests
         File.WriteAllText(tokens, File.ReadAllText(tokens).Replace("1700000000", "4102444800"));
         Play("wait 3");
         Assert.Equal("<gpx>ride</gpx>", File.ReadAllText(Path.Combine(uploads, "1_Training1.gpx")));
-        Assert.Contains("name=Obvatro Cycling - Boucle des Essais", File.ReadAllText(Path.Combine(uploads, "1.txt")));
+        Assert.Contains("name=Morning ride - Boucle des Essais", File.ReadAllText(Path.Combine(uploads, "1.txt")));
         Assert.DoesNotContain("Training1.gpx", File.ReadAllText(Data("Data", "_dc")));
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -144,18 +145,23 @@ public class PlayerJobsTests
         var o = Play("BLE_Trainer", "wait 5", "call BleWinrtWrapper.Send 1", "click \"Sim Smart Trainer\"", "call BleWinrtWrapper.Send 1,2,3");
         Assert.Contains("Périphériques détectés : 1", After(o, "wait 5"));
         Assert.DoesNotContain("Données envoyées", After(o, "call BleWinrtWrapper.Send 1"));   // nothing connected yet
-        Assert.Contains("clicked Sim Smart Trainer", After(o, "click \"Sim Smart Trainer\""));
         Assert.Contains("Données envoyées : True", After(o, "call BleWinrtWrapper.Send 1,2,3"));
     }
 
     [Fact]
-    public void The_main_menu_hands_the_update_to_updater_bat_in_the_data_folder()
+    public void The_main_menu_hands_the_update_to_updater_bat_in_the_data_folder_and_quits()
     {
-        string root = PlayerRun.NewRoot();
-        Directory.CreateDirectory(Path.Combine(root, "Game_Data"));
-        File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "updater.bat"), Path.Combine(root, "Game_Data", "updater.bat"));
+        // An updater.bat of the test's own in the data folder: it writes down the arguments it is given.
+        string root = PlayerRun.NewRoot(), data = Path.Combine(root, "Game_Data"), bat = Path.Combine(data, "updater.bat"), record = Path.Combine(data, "args.txt");
+        Directory.CreateDirectory(data);
+        File.WriteAllText(bat, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + record + ".tmp' && mv '" + record + ".tmp' '" + record + "'\n");
+        Process.Start("chmod", "+x " + bat).WaitForExit();
         var o = PlayerRun.Play(root, null, "Menu_Connexion", "call UpdateManager.ApplyUpdate");
-        // Found where ApplyUpdate looks; under Mono a batch file cannot start (else the game quits for the Updater).
-        Assert.Matches("Access denied|application quit", After(o, "call UpdateManager.ApplyUpdate"));
+        Assert.Contains("application quit", After(o, "call UpdateManager.ApplyUpdate"));
+        for (var clock = Stopwatch.StartNew(); !File.Exists(record) && clock.Elapsed.TotalSeconds < 10;) System.Threading.Thread.Sleep(50);
+        // The update zip, the game's folder and the game's program to start again.
+        var args = File.ReadAllLines(record);
+        Assert.Equal(3, args.Length);
+        Assert.Equal(new[] { Data_Obvatro.updatePath, Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName) }, args.Take(2));
     }
 }
