@@ -49,12 +49,12 @@ public class AccountOptionsTests
     [Fact]
     public void Valider_saves_the_profile_to_the_account_and_the_server()
     {
-        var o = Play("alice", "wait 5", "set input_pseudo alix", "set input_poids 62.5", "set input_ftp 240", "set input_cp 250",
+        var o = Play("bruno", "wait 5", "set input_pseudo bruce", "set input_poids 62.5", "set input_ftp 240", "set input_cp 250",
                      "set input_wprime 19000", "set TPS_Attente_D_Slider 35", "click Canvas/Options/Valider", "wait 1", ShowProfile);
         Assert.Contains("load scene Menu_Connexion", o);
-        Assert.Equal("ALIX 62 240 250 19000", Profile(o));   // the menu opened again on the saved account, in whole kilograms
+        Assert.Equal("BRUCE 62 240 250 19000", Profile(o));   // the menu opened again on the saved account, in whole kilograms
         Assert.Equal(35, Compte.MCompte.Tps_attente_depart);
-        Assert.Equal("ALIX 62 240 250 19000 35", Stored("alice", "Pseudo", "Poids_Cycliste", "FTP", "CP", "WPRIME", "Tps_attente_depart"));
+        Assert.Equal("BRUCE 62 240 250 19000 35", Stored("bruno", "Pseudo", "Poids_Cycliste", "FTP", "CP", "WPRIME", "Tps_attente_depart"));
     }
 
     [Fact]

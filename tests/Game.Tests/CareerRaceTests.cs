@@ -10,8 +10,8 @@ using Xunit;
 
 // The rules the career race rests on: the power model, the race controller's clock, gaps, points, best powers,
 // announcements, drafting, relays, the team-mates' help, the bots' physiology, the bots' loading and a new stage's own
-// markers and roadside lists; then, through the player, the podium's order and its way back to the menu, a stage quit
-// with Strava, and the main menu's ANT+ icon. A saved game's last stage raced to the podium: SavedGameLastStageTests.
+// markers and roadside lists; then, through the player, the podium's order and its way back to the menu, and a stage quit
+// with Strava. A saved game's last stage raced to the podium: SavedGameLastStageTests.
 public class CareerRaceTests
 {
     const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
@@ -533,13 +533,5 @@ public class CareerRaceTests
         Assert.True(File.Exists(Path.Combine(root, "Game_Data", "Strava", kept.NAME_FICHIER)));
         Assert.StartsWith("Career mode - Tour des Deux Vallees - Stage 1 - ", kept.DESCRIPTION);
         Assert.False(Directory.Exists(Path.Combine(root, "Server", "Strava", "Uploads")));
-    }
-
-    // The main menu's ANT+ icon: red until the trainer answers, then green.
-    [Fact]
-    public void The_main_menu_shows_the_ANT_icon_red_then_green_once_the_trainer_is_plugged()
-    {
-        var o = PlayerRun.Play(PlayerRun.NewRoot(), "alice", "Menu_Connexion", "wait 1", "show Image_ANT", "trainer power 100 cadence 80 hr 120", "wait 2", "show Image_ANT");
-        Assert.Equal(new[] { "sprite ANT_rouge", "sprite ANT_vert" }, o.Split('\n').Where(l => l.StartsWith("Image_ANT: ")).Select(l => l.Split(',')[2].Trim()));
     }
 }

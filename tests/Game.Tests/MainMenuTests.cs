@@ -6,7 +6,7 @@ using Xunit;
 using static CareerModeStrategy;
 using static PlayerRun;
 
-// The main menu through the stand-in player: route picker, subscription gate, career games, workouts panel.
+// The main menu through the stand-in player: route picker, subscription gate, career games, workouts panel, ANT+ icon.
 public class MainMenuTests
 {
     readonly string root = PlayerRun.NewRoot();
@@ -78,18 +78,22 @@ public class MainMenuTests
         string route = Path.Combine(root, "Server", "Routes", "201.txt");
         File.WriteAllText(route, File.ReadAllText(route).Replace("Plan=150,150 1850,150 1850,1850 150,1850", "Plan=150,150 1250,150")
             .Replace("Profile=0:180 2000:186 3600:196 5100:188", "Profile=0:500 1100:330").Replace("Ballons=2500 0 0 20 0 0 3800", "Ballons=300 0 0 20 0 0 700"));
+        int crossed = 0;
         var o = Play("wait 3", "click New_Game", "wait 1", "show contentParentNewGame/Carte(Clone)/texteTitre", "click contentParentNewGame/Carte(Clone)", "wait 1",
                      "show name_race_career", "show name_race_stage", "show name_race_step1", "show name_race_step2", "show name_race_type",
                      "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 12", "scene",
                      "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1500 cadence 90 hr 140", "wait 6",
-                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text", "wait 40", "click Canvas/Fin/OK", "wait 3");
+                     "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text", "wait 40",
+                     (System.Action)(() => crossed = Detail_Career_Step5.List_Data_Bots_Peloton.Count(b => b.Ligne_D_Passee == 1)), "click Canvas/Fin/OK", "wait 3");
         Assert.Equal("Tour des Deux Vallees", Shown(o, "texteTitre")[0]);
         Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "1.1 km", "0 m" },
             new[] { "career", "stage", "step1", "step2", "type", "distance", "elevation" }.Select(n => Shown(o, "name_race_" + n)[0]));
         Assert.Contains("Nombre de bots reçus: 94", o);
         Assert.Contains("scene Gen_Career_Step5 loaded", o);
 
-        // The stage: its name, the rider's team-mates, his power and speed, the race clock running from the start.
+        // The stage: its name, the rider's team-mates, his power and speed, the race clock running from the start; at the
+        // rider's finish every bot has crossed the start line (the grid's front row starts just behind it).
+        Assert.Equal(94, crossed);
         Assert.Equal("Tour des Deux Vallees - Stage 1", Shown(o, "affichage_nom_race")[0]);
         Assert.NotEqual("", Shown(o, "bot1_name")[0]);
         Assert.Equal("1500", Shown(o, "Power_Text")[0]);
@@ -271,5 +275,13 @@ public class MainMenuTests
         Assert.Equal("<gpx>ride</gpx>", File.ReadAllText(Path.Combine(uploads, "1_Training1.gpx")));
         Assert.Contains("name=Morning ride - Boucle des Essais", File.ReadAllText(Path.Combine(uploads, "1.txt")));
         Assert.DoesNotContain("Training1.gpx", File.ReadAllText(Data("Data", "_dc")));
+    }
+
+    // The main menu's ANT+ icon: red until the trainer answers, then green.
+    [Fact]
+    public void The_main_menu_shows_the_ANT_icon_red_then_green_once_the_trainer_is_plugged()
+    {
+        var o = Play("wait 1", "show Image_ANT", "trainer power 100 cadence 80 hr 120", "wait 2", "show Image_ANT");
+        Assert.Equal(new[] { "sprite ANT_rouge", "sprite ANT_vert" }, o.Split('\n').Where(l => l.StartsWith("Image_ANT: ")).Select(l => l.Split(',')[2].Trim()));
     }
 }
