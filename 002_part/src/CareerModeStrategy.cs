@@ -19,6 +19,7 @@ public class CareerModeStrategy : MonoBehaviour
     private static readonly string dataPath = Application.dataPath + "/Data/Career/";
     private static readonly string centralFileName = "career_central.xml";
     private static readonly string centralFilePath = Application.dataPath + "/Data/" + centralFileName;
+    private bool centralLoadFailed;
 
     [XmlRoot("CareerCentral")]
     public class CareerCentral
@@ -119,8 +120,9 @@ public class CareerModeStrategy : MonoBehaviour
     // Lire depuis career_central.xml
     public CareerCentral LoadCentralFile()
     {
-        // A missing or unreadable central file gives an empty list, so a corrupt file is dropped
-        // on the next save.
+        // A missing or unreadable central file gives an empty list; an unreadable file is not
+        // overwritten by the next save.
+        centralLoadFailed = false;
         if (File.Exists(centralFilePath))
         {
             try
@@ -139,6 +141,7 @@ public class CareerModeStrategy : MonoBehaviour
             catch (Exception e)
             {
                 Debug.LogError("Erreur lors du chargement de " + centralFilePath + ": " + e.Message);
+                centralLoadFailed = true;
                 return new CareerCentral { Games = new List<CareerGame>() };
             }
         }
@@ -148,6 +151,10 @@ public class CareerModeStrategy : MonoBehaviour
     // Écrire dans career_central.xml
     private void SaveCentralFile(CareerCentral central)
     {
+        if (centralLoadFailed)
+        {
+            throw new IOException("Chargement de " + centralFilePath + " échoué, sauvegarde annulée.");
+        }
         XmlSerializer serializer = new XmlSerializer(typeof(CareerCentral));
         // FileMode.Create truncates the file, so the whole central list is written again on each
         // save.
