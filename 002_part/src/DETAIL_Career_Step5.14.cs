@@ -82,7 +82,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             // up its team in that list below. The same form with level 1 is sent again.
             using (UnityWebRequest wwwBots = UnityWebRequest.Post(Data_Obvatro.Serveur + Data_Obvatro.PHP_ChargementCareerBots, form))
             {
-                wwwBots.timeout = 2;
+                wwwBots.timeout = 10;
                 yield return wwwBots.SendWebRequest();
 
                 if (wwwBots.result != UnityWebRequest.Result.Success)
