@@ -351,7 +351,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
             }
             // The condition needs exactly one rider already in List_Group_Relai_Peloton.
             // placement_peloton is compared to 1.0f with exact float equality.
-            if (List_Data_Bots_Peloton[i].Forme_Jour < 25f && List_Data_Bots_Peloton[i].placement_peloton == 1.0f && List_Group_Relai_Peloton.Count == 1 && List_Data_TEAMS.Find((Data_Teams x) => x.ID == List_Data_Bots_Peloton[i].ID_TEAM).JERSEY == 1 && List_Data_Bots_Peloton[i].ClassementG != 1 && List_Data_Bots_Peloton[i].role != 1 && List_Data_Bots_Peloton[i].Doit_Prendre_Relais_Peloton == 0 && List_Data_Bots_Peloton[i].Forme_Jour > 25f && List_Data_Bots_Peloton[i].Niveau_Lactique > 50f && List_Data_Bots_Peloton[i].Est_DS_Peloton == 1)
+            if (List_Group_Relai_Peloton.Count == 1 && List_Data_Bots_Peloton[List_Group_Relai_Peloton[0].ID_BOT].Forme_Jour < 25f && List_Data_Bots_Peloton[i].placement_peloton == 1.0f && List_Data_TEAMS.Find((Data_Teams x) => x.ID == List_Data_Bots_Peloton[i].ID_TEAM).JERSEY == 1 && List_Data_Bots_Peloton[i].ClassementG != 1 && List_Data_Bots_Peloton[i].role != 1 && List_Data_Bots_Peloton[i].Doit_Prendre_Relais_Peloton == 0 && List_Data_Bots_Peloton[i].Forme_Jour > 25f && List_Data_Bots_Peloton[i].Niveau_Lactique > 50f && List_Data_Bots_Peloton[i].Est_DS_Peloton == 1)
             {
                 Relai_Peloton temp = new Relai_Peloton();
                 temp.ID_BOT = i;
