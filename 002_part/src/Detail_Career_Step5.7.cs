@@ -190,9 +190,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			int closeBy = 0;
 			foreach (Group_Echap other in List_Group_Echapes)
 			{
-				// Only entries with the same ID_GROUP are compared, and that includes the entry
-				// itself, which is 0 waypoints away.
-				if (item.ID_GROUP != other.ID_GROUP)
+				// Only entries with the same ID_GROUP are compared, and the entry itself is skipped.
+				if (item.ID_GROUP != other.ID_GROUP || item.ID_BOT == other.ID_BOT)
 				{
 					continue;
 				}
@@ -220,8 +219,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 					closeBy = 1;
 				}
 			}
-			// Because of the self comparison, closeBy is always set, so this test passes and the
-			// loop continues before the split code is reached.
+			// The split code is only reached when the rider is far from a group mate and close to
+			// none of them.
 			if (farApart != 1 || closeBy != 0)
 			{
 				continue;
@@ -231,7 +230,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			// renumbered under its old ID.
 			int oldGroup = List_Group_Echapes.Find((Group_Echap x) => x.ID_GROUP == item.ID_GROUP).ID_GROUP;
 			NB_GROUP++;
-			List_Group_Echapes.Find((Group_Echap x) => x.ID_GROUP == item.ID_GROUP).ID_GROUP = NB_GROUP;
+			List_Group_Echapes.Find((Group_Echap x) => x.ID_BOT == item.ID_BOT).ID_GROUP = NB_GROUP;
 			foreach (Group_Echap member in List_Group_Echapes)
 			{
 				List_Group_Echapes.Find((Group_Echap x) => x.ID_BOT == member.ID_BOT).NB_BOTS = List_Group_Echapes.Count((Group_Echap x) => x.ID_GROUP == member.ID_GROUP);
@@ -272,10 +271,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			{
 				if (List_Data_Bots_Peloton[item.ID_BOT].waypoinIndex >= List_Data_Bots_Peloton[other.ID_BOT].waypoinIndex && List_Data_Bots_Peloton[item.ID_BOT].waypoinIndex - List_Data_Bots_Peloton[other.ID_BOT].waypoinIndex <= 7 && item.ID_GROUP != other.ID_GROUP)
 				{
-					// Find returns the first entry with item's group ID, which may be a different
-					// rider than item; only that one entry is moved.
-					Group_Echap merged = List_Group_Echapes.Find((Group_Echap x) => x.ID_GROUP == item.ID_GROUP);
-					merged.ID_GROUP = other.ID_GROUP;
+					// Every entry with item's group ID is moved into other's group.
+					int fromGroup = item.ID_GROUP;
+					List_Group_Echapes.FindAll((Group_Echap x) => x.ID_GROUP == fromGroup).ForEach((Group_Echap x) => x.ID_GROUP = other.ID_GROUP);
 					foreach (Group_Echap member in List_Group_Echapes)
 					{
 						List_Group_Echapes.Find((Group_Echap x) => x.ID_BOT == member.ID_BOT).NB_BOTS = List_Group_Echapes.Count((Group_Echap x) => x.ID_GROUP == member.ID_GROUP);
@@ -298,8 +296,8 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 				{
 					continue;
 				}
-				Group_Echap mergedBehind = List_Group_Echapes.Find((Group_Echap x) => x.ID_GROUP == item.ID_GROUP);
-				mergedBehind.ID_GROUP = other.ID_GROUP;
+				int fromGroupBehind = item.ID_GROUP;
+				List_Group_Echapes.FindAll((Group_Echap x) => x.ID_GROUP == fromGroupBehind).ForEach((Group_Echap x) => x.ID_GROUP = other.ID_GROUP);
 				foreach (Group_Echap member in List_Group_Echapes)
 				{
 					List_Group_Echapes.Find((Group_Echap x) => x.ID_BOT == member.ID_BOT).NB_BOTS = List_Group_Echapes.Count((Group_Echap x) => x.ID_GROUP == member.ID_GROUP);
