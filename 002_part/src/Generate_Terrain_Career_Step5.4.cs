@@ -10,8 +10,8 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 {
     /// <summary>
     /// Places up to 99 supporters and up to 6 supporter cars along the track, starting at waypoint
-    /// 50. Waypoint_CPT must hold at least i + h + 1 entries at each visited i, because the car
-    /// offsets read Waypoint_CPT[i + h] before the bounds check on i + h.
+    /// 50. Waypoint_CPT must cover every index below points_Vect3.Length; the car offsets clamp
+    /// their lookahead i + h to the last waypoint.
     /// </summary>
     private void PlacementPublic_a_deplacer()
     {
@@ -43,6 +43,7 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
                 dist = ((Mathf.Abs(Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x)) / (Mathf.Abs(Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x) + Mathf.Abs(Waypoint_CPT[i].transform.position.z - Waypoint_CPT[i - 1].transform.position.z)) * 100f);
                 dist2 = ((Mathf.Abs(Waypoint_CPT[i].transform.position.z - Waypoint_CPT[i - 1].transform.position.z)) / (Mathf.Abs(Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x) + Mathf.Abs(Waypoint_CPT[i].transform.position.z - Waypoint_CPT[i - 1].transform.position.z)) * 100f);
 
+                int iVoiture = Mathf.Min(i + h, Detail_Career_Step5.points_Vect3.Length - 1);
                 // Offsetting x by the z share and z by the x share moves the point sideways from
                 // the travel direction. Side 1 is built from waypoint i-1 and side 2 from waypoint
                 // i, with opposite signs, so the two sides sit on opposite edges of the road.
@@ -52,44 +53,44 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
                     X1 = (float)Waypoint_CPT[i - 1].transform.position.x + (float)(4.5 * dist2) / 100f;
                     // The car points use 7.5 instead of 4.5, so cars stand further out than
                     // supporters, and they are taken h waypoints ahead of i.
-                    X2Q = (float)Waypoint_CPT[i + h - 1].transform.position.x + (float)(7.5 * dist2) / 100f; //le public doit se trouver un peu plus loin que les supporters ! taille du ref de trajectoire différente 
+                    X2Q = (float)Waypoint_CPT[iVoiture - 1].transform.position.x + (float)(7.5 * dist2) / 100f; //le public doit se trouver un peu plus loin que les supporters ! taille du ref de trajectoire différente 
                 }
                 if (Waypoint_CPT[i].transform.position.z - Waypoint_CPT[i - 1].transform.position.z < 0)
                 {
                     X1 = (float)Waypoint_CPT[i - 1].transform.position.x - (float)(4.5 * dist2) / 100f;
-                    X2Q = (float)Waypoint_CPT[i + h - 1].transform.position.x - (float)(7.5 * dist2) / 100f;
+                    X2Q = (float)Waypoint_CPT[iVoiture - 1].transform.position.x - (float)(7.5 * dist2) / 100f;
                 }
                 if (Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x >= 0)
                 {
                     Z1 = (float)Waypoint_CPT[i - 1].transform.position.z - (float)(4.5 * dist) / 100f;
-                    Z2Q = (float)Waypoint_CPT[i + h - 1].transform.position.z - (float)(7.5 * dist) / 100f;
+                    Z2Q = (float)Waypoint_CPT[iVoiture - 1].transform.position.z - (float)(7.5 * dist) / 100f;
                 }
                 if (Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x < 0)
                 {
                     Z1 = (float)Waypoint_CPT[i - 1].transform.position.z + (float)(4.5 * dist) / 100f;
-                    Z2Q = (float)Waypoint_CPT[i + h - 1].transform.position.z + (float)(7.5 * dist) / 100f;
+                    Z2Q = (float)Waypoint_CPT[iVoiture - 1].transform.position.z + (float)(7.5 * dist) / 100f;
                 }
                 // This repeats the sign tests above, with the opposite sign, for the other side of
                 // the road.
                 if (Waypoint_CPT[i].transform.position.z - Waypoint_CPT[i - 1].transform.position.z >= 0)
                 {
                     X2 = (float)Waypoint_CPT[i].transform.position.x - (float)(4.5 * dist2) / 100f;
-                    XF = (float)Waypoint_CPT[i + h].transform.position.x - (float)(7.5 * dist2) / 100f;
+                    XF = (float)Waypoint_CPT[iVoiture].transform.position.x - (float)(7.5 * dist2) / 100f;
                 }
                 if (Waypoint_CPT[i].transform.position.z - Waypoint_CPT[i - 1].transform.position.z < 0)
                 {
                     X2 = (float)Waypoint_CPT[i].transform.position.x + (float)(4.5 * dist2) / 100f;
-                    XF = (float)Waypoint_CPT[i + h].transform.position.x + (float)(7.5 * dist2) / 100f;
+                    XF = (float)Waypoint_CPT[iVoiture].transform.position.x + (float)(7.5 * dist2) / 100f;
                 }
                 if (Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x >= 0)
                 {
                     Z2 = (float)Waypoint_CPT[i].transform.position.z + (float)(4.5 * dist) / 100f;
-                    ZF = (float)Waypoint_CPT[i + h].transform.position.z + (float)(7.5 * dist) / 100f;
+                    ZF = (float)Waypoint_CPT[iVoiture].transform.position.z + (float)(7.5 * dist) / 100f;
                 }
                 if (Waypoint_CPT[i].transform.position.x - Waypoint_CPT[i - 1].transform.position.x < 0)
                 {
                     Z2 = (float)Waypoint_CPT[i].transform.position.z - (float)(4.5 * dist) / 100f;
-                    ZF = (float)Waypoint_CPT[i + h].transform.position.z - (float)(7.5 * dist) / 100f;
+                    ZF = (float)Waypoint_CPT[iVoiture].transform.position.z - (float)(7.5 * dist) / 100f;
                 }
                 // Height comes from waypoint i alone, so on a slope the side point taken from
                 // waypoint i-1 can sit slightly above or below the ground.
