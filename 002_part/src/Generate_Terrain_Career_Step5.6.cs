@@ -161,7 +161,6 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
         relativePosition = (Detail_Career_Step5.points[1].position) - TV2.transform.position;
         TV2.transform.rotation = Quaternion.LookRotation(relativePosition);
 
-        Truck2.transform.rotation = Quaternion.Euler(0, 0, 0);
         TV2.transform.Rotate(0.0f, 90f, 0.0f, Space.Self);
 
     }
