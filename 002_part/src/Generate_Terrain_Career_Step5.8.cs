@@ -18,14 +18,14 @@ public partial class Generate_Terrain_Career_Step5: MonoBehaviour
         // 45 points before the last one. For example, with 5000 points the cubes land at indices
         // 3950, 4650 and 4955, so the route must be longer than 1050 points.
         Cube_FM.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-1050].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-1050].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-1050].z);
-        Vector3 direction2 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-1049] - Cube_Arrivee.transform.position;
+        Vector3 direction2 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-1049] - Cube_FM.transform.position;
         Cube_FM.transform.rotation = Quaternion.LookRotation(direction2);
 
         Cube_Sprint.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-350].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-350].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-350].z);
-        Vector3 direction3 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-349] - Cube_Arrivee.transform.position;
+        Vector3 direction3 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-349] - Cube_Sprint.transform.position;
         Cube_Sprint.transform.rotation = Quaternion.LookRotation(direction3);
 
-        Cube_Arrivee.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].z);
+        Cube_Arrivee.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].z);
         Vector3 direction4 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-44] - Cube_Arrivee.transform.position;
         Cube_Arrivee.transform.rotation = Quaternion.LookRotation(direction4);
 
@@ -252,11 +252,11 @@ public partial class Generate_Terrain_Career_Step5: MonoBehaviour
             // Si il n'y a aps de GREEN 3 alors on met par défaut le point au 2ème moniment de la montée de fin de parcours
             else
             {
-                Cube_G3.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].z);
+                Cube_G3.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].z);
                 Vector3 direction2 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-44] - Cube_G3.transform.position;
                 Cube_G3.transform.rotation = Quaternion.LookRotation(direction2);
 
-                PlacementBarrieres_Green_PD(Detail_Career_Step5.points.Length-45,3);
+                PlacementBarrieres_Green_PD(Detail_Career_Step5.points_Vect3.Length-45,3);
             }
 
             if(data.PD1_km != 0)
@@ -302,11 +302,11 @@ public partial class Generate_Terrain_Career_Step5: MonoBehaviour
             // Si il n'y a pas de PD 3 place par défaut le sprint à l'avant denière montée de la course
             else
             {
-                Cube_PD3.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points.Length-45].z);
+                Cube_PD3.transform.position = new Vector3((float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].x,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].y,(float)Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-45].z);
                 Vector3 direction3 = Detail_Career_Step5.points_Vect3[Detail_Career_Step5.points_Vect3.Length-44] - Cube_PD3.transform.position;
                 Cube_PD3.transform.rotation = Quaternion.LookRotation(direction3);
 
-                PlacementBarrieres_Green_PD(Detail_Career_Step5.points.Length-45,6);
+                PlacementBarrieres_Green_PD(Detail_Career_Step5.points_Vect3.Length-45,6);
             
             }
 
@@ -314,7 +314,7 @@ public partial class Generate_Terrain_Career_Step5: MonoBehaviour
             // on top of the one at the real G3 position.
             if(data.PD3_km != 0 && data.G3_km != 0)
             {
-                PlacementBarrieres_Green_PD(Detail_Career_Step5.points.Length-45,3);
+                PlacementBarrieres_Green_PD(Detail_Career_Step5.points_Vect3.Length-45,3);
             }
         }
     }
