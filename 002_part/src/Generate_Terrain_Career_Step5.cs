@@ -358,7 +358,7 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 		// Records which tiles have been loaded, so each tile is loaded at most once even when
 		// several of the nine probe points below fall inside it. A loaded tile j is stored at
 		// index j; -1 marks a free slot.
-		int[] InList = new int[10];
+		int[] InList = new int[Detail_Career_Step5.Parcours.NB_Terrains];
 		for (int i = 0; i < InList.Length; i++)
 		{
 			InList[i] = -1; // valeur=> not a terrain
@@ -683,9 +683,9 @@ public partial class Generate_Terrain_Career_Step5 : MonoBehaviour
 			dstTravelled ++;
 		}
 
-		// The array is sized from the 1 unit samples, but it is filled from the children of
-		// Waypoints.
-		Detail_Career_Step5.points = new Transform[list_points.Count];
+		// The array is sized to hold both the 1 unit samples and the children of Waypoints, and it
+		// is filled from the children of Waypoints.
+		Detail_Career_Step5.points = new Transform[Math.Max(list_points.Count, Waypoints.transform.childCount)];
 		for (int mt = 0; mt < Waypoints.transform.childCount; mt++) 
 		{
 			Detail_Career_Step5.points [mt] = Waypoints.transform.GetChild (mt);
