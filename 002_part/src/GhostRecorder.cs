@@ -232,6 +232,10 @@ public class GhostRecorder : MonoBehaviour
                     ghostCollection.Ghosts.Remove(existingGhost);
                 }
 
+                if (File.Exists(ghostFilePath))
+                {
+                    File.Delete(ghostFilePath);
+                }
                 File.Move(tempFilePath, ghostFilePath);
                 Debug.Log("Fichier renommé : " + tempFilePath + " -> " + ghostFilePath);
 
