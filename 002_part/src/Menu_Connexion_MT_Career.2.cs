@@ -853,8 +853,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                     stepDuration = steady.Duration;
 
                     // A non-zero Power is read as watts for "icu" steps and as an FTP ratio
-                    // otherwise. The PowerLow/PowerHigh average is used as it stands, without
-                    // scaling.
+                    // otherwise. The PowerLow/PowerHigh average follows the same rule.
                     if (steady.Power != 0) //zwo
                     {
                         if (steady.Type == "icu") //icu
@@ -868,7 +867,7 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                     }
                     else
                     {
-                        avgPower = (steady.PowerHigh + steady.PowerLow) / 2; //zwo 
+                        avgPower = (steady.PowerHigh + steady.PowerLow) / 2 * (steady.Type == "icu" ? 1 : ftp); //zwo 
                     }
 
                     // Takes the first band whose closed range holds the power. Bands 1 and 2
