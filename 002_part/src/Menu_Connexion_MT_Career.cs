@@ -561,6 +561,12 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                 downloadDataProgress.text = ((uwr.downloadProgress) * 100).ToString("F1");
                 yield return null; // Attend la prochaine frame
             }
+            if (uwr.result != UnityWebRequest.Result.Success)
+            {
+                Debug.LogError("Téléchargement du parcours impossible : " + uwr.error);
+                Fenetre_Download.SetActive(false);
+                yield break;
+            }
             string a = Application.dataPath;
             // The archive is checked in memory before anything is written, so a rejected download
             // leaves no zip file and no extracted files under Parcours.
