@@ -549,9 +549,9 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         if (error1 == 1 && error2 == 1 && error3 == 1 && error4 == 1 && error5 == 1 && error6 == 1 && error7 == 1 && error8 == 1)
         {
             intervals_Statut = 1;
-            for (int j = 0; j < int.Parse(textInputB1_1_RAMPTEST.text); j++)
+            for (int j = 0; j < int.Parse(textInputB1_1_RAMPTEST.text) && k < 1000; j++)
             {
-                for (int x = 0; x < int.Parse(textInputR1_1_RAMPTEST.text); x++)
+                for (int x = 0; x < int.Parse(textInputR1_1_RAMPTEST.text) && k < 998; x++)
                 {
                     time_intervals[k] = int.Parse(textInputT1_1_RAMPTEST.text);
                     watts_intervals[k] = int.Parse(textInputW1_1_RAMPTEST.text);
@@ -574,7 +574,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
                 // block even when nothing is written.
                 if (k < 1000)
                 {
-                    for (int x = 0; x < int.Parse(textInputR1_2_RAMPTEST.text); x++)
+                    for (int x = 0; x < int.Parse(textInputR1_2_RAMPTEST.text) && k < 998; x++)
                     {
                         time_intervals[k] = int.Parse(textInputT1_2_RAMPTEST.text);
                         watts_intervals[k] = int.Parse(textInputW1_2_RAMPTEST.text);
@@ -592,9 +592,9 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         if (error17 == 1 && error18 == 1 && error19 == 1 && error20 == 1 && error21 == 1 && error22 == 1 && error23 == 1 && error24 == 1)
         {
             intervals_Statut = 1;
-            for (int j = 0; j < int.Parse(textInputB1_3_RAMPTEST.text); j++)
+            for (int j = 0; j < int.Parse(textInputB1_3_RAMPTEST.text) && k < 1000; j++)
             {
-                for (int x = 0; x < int.Parse(textInputR1_3_RAMPTEST.text); x++)
+                for (int x = 0; x < int.Parse(textInputR1_3_RAMPTEST.text) && k < 998; x++)
                 {
                     time_intervals[k] = int.Parse(textInputT1_3_RAMPTEST.text);
                     watts_intervals[k] = int.Parse(textInputW1_3_RAMPTEST.text);
@@ -611,9 +611,9 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         if (error25 == 1 && error26 == 1 && error27 == 1 && error28 == 1 && error29 == 1 && error30 == 1 && error31 == 1 && error32 == 1)
         {
             intervals_Statut = 1;
-            for (int j = 0; j < int.Parse(textInputB1_4_RAMPTEST.text); j++)
+            for (int j = 0; j < int.Parse(textInputB1_4_RAMPTEST.text) && k < 1000; j++)
             {
-                for (int x = 0; x < int.Parse(textInputR1_4_RAMPTEST.text); x++)
+                for (int x = 0; x < int.Parse(textInputR1_4_RAMPTEST.text) && k < 998; x++)
                 {
                     time_intervals[k] = int.Parse(textInputT1_4_RAMPTEST.text);
                     watts_intervals[k] = int.Parse(textInputW1_4_RAMPTEST.text);
@@ -630,9 +630,9 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         if (error33 == 1 && error34 == 1 && error35 == 1 && error36 == 1 && error37 == 1 && error38 == 1 && error39 == 1 && error40 == 1)
         {
             intervals_Statut = 1;
-            for (int j = 0; j < int.Parse(textInputB1_5_RAMPTEST.text); j++)
+            for (int j = 0; j < int.Parse(textInputB1_5_RAMPTEST.text) && k < 1000; j++)
             {
-                for (int x = 0; x < int.Parse(textInputR1_5_RAMPTEST.text); x++)
+                for (int x = 0; x < int.Parse(textInputR1_5_RAMPTEST.text) && k < 998; x++)
                 {
                     time_intervals[k] = int.Parse(textInputT1_5_RAMPTEST.text);
                     watts_intervals[k] = int.Parse(textInputW1_5_RAMPTEST.text);
@@ -649,9 +649,9 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         if (error41 == 1 && error42 == 1 && error43 == 1 && error44 == 1 && error45 == 1 && error46 == 1 && error47 == 1 && error48 == 1)
         {
             intervals_Statut = 1;
-            for (int j = 0; j < int.Parse(textInputB1_6_RAMPTEST.text); j++)
+            for (int j = 0; j < int.Parse(textInputB1_6_RAMPTEST.text) && k < 1000; j++)
             {
-                for (int x = 0; x < int.Parse(textInputR1_6_RAMPTEST.text); x++)
+                for (int x = 0; x < int.Parse(textInputR1_6_RAMPTEST.text) && k < 998; x++)
                 {
                     time_intervals[k] = int.Parse(textInputT1_6_RAMPTEST.text);
                     watts_intervals[k] = int.Parse(textInputW1_6_RAMPTEST.text);
