@@ -490,11 +490,11 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             // 30/15/30/15/30/15/120. That gives 14 entries for the row.
             for (int i = 0; i < int.Parse(textInputB1_1_VO2.text); i++)
             {
-                // The 1000 limit is checked only once per round, before its entries are written.
-                // The writes inside the round advance nb_Alim without checking it again.
+                // The 1000 limit is checked once per round, before its entries are written.
+                // The writes inside the round also stop once nb_Alim reaches the limit.
                 if (nb_Alim < 1000)
                 {
-                    for (int i2 = 0; i2 < int.Parse(textInputR1_1_VO2.text); i2++)
+                    for (int i2 = 0; i2 < int.Parse(textInputR1_1_VO2.text) && nb_Alim < 998; i2++)
                     {
                         time_intervals[nb_Alim] = int.Parse(textInputT1_1_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW1_1_VO2.text); nb_Alim++;
                         time_intervals[nb_Alim] = int.Parse(textInputT2_1_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW2_1_VO2.text); nb_Alim++;
@@ -514,7 +514,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nb_Alim < 1000)
                 {
-                    for (int i2 = 0; i2 < int.Parse(textInputR1_2_VO2.text); i2++)
+                    for (int i2 = 0; i2 < int.Parse(textInputR1_2_VO2.text) && nb_Alim < 998; i2++)
                     {
                         time_intervals[nb_Alim] = int.Parse(textInputT1_2_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW1_2_VO2.text); nb_Alim++;
                         time_intervals[nb_Alim] = int.Parse(textInputT2_2_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW2_2_VO2.text); nb_Alim++;
@@ -532,7 +532,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nb_Alim < 1000)
                 {
-                    for (int i2 = 0; i2 < int.Parse(textInputR1_3_VO2.text); i2++)
+                    for (int i2 = 0; i2 < int.Parse(textInputR1_3_VO2.text) && nb_Alim < 998; i2++)
                     {
                         time_intervals[nb_Alim] = int.Parse(textInputT1_3_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW1_3_VO2.text); nb_Alim++;
                         time_intervals[nb_Alim] = int.Parse(textInputT2_3_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW2_3_VO2.text); nb_Alim++;
@@ -550,7 +550,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nb_Alim < 1000)
                 {
-                    for (int i2 = 0; i2 < int.Parse(textInputR1_4_VO2.text); i2++)
+                    for (int i2 = 0; i2 < int.Parse(textInputR1_4_VO2.text) && nb_Alim < 998; i2++)
                     {
                         time_intervals[nb_Alim] = int.Parse(textInputT1_4_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW1_4_VO2.text); nb_Alim++;
                         time_intervals[nb_Alim] = int.Parse(textInputT2_4_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW2_4_VO2.text); nb_Alim++;
@@ -568,7 +568,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nb_Alim < 1000)
                 {
-                    for (int i2 = 0; i2 < int.Parse(textInputR1_5_VO2.text); i2++)
+                    for (int i2 = 0; i2 < int.Parse(textInputR1_5_VO2.text) && nb_Alim < 998; i2++)
                     {
                         time_intervals[nb_Alim] = int.Parse(textInputT1_5_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW1_5_VO2.text); nb_Alim++;
                         time_intervals[nb_Alim] = int.Parse(textInputT2_5_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW2_5_VO2.text); nb_Alim++;
@@ -586,7 +586,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nb_Alim < 1000)
                 {
-                    for (int i2 = 0; i2 < int.Parse(textInputR1_6_VO2.text); i2++)
+                    for (int i2 = 0; i2 < int.Parse(textInputR1_6_VO2.text) && nb_Alim < 998; i2++)
                     {
                         time_intervals[nb_Alim] = int.Parse(textInputT1_6_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW1_6_VO2.text); nb_Alim++;
                         time_intervals[nb_Alim] = int.Parse(textInputT2_6_VO2.text); watts_intervals[nb_Alim] = int.Parse(textInputW2_6_VO2.text); nb_Alim++;
