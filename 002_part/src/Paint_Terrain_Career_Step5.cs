@@ -50,7 +50,7 @@ public class Paint_Terrain_Career_Step5 : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        StartCoroutine(Colorisation());
     }
 
     /// <summary>
