@@ -6,7 +6,7 @@ using UnityEngine;
 /// in the file.
 /// </summary>
 [XmlRoot("Serialize_Data_Climbs", Namespace = "Serialize_Data_Climbs", IsNullable = true)]
-public class Serialize_Data_Climbs : MonoBehaviour
+public class Serialize_Data_Climbs
 {
     [XmlElement("ID_RACE")] public int ID_RACE { get; set; }
     [XmlElement("VERSION")] public int VERSION { get; set; }
