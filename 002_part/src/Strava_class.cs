@@ -68,8 +68,8 @@ public class Strava_class : MonoBehaviour
 
 
     /// <summary>
-    /// Success is judged by the reply containing an "id" key; only HttpRequestException is caught,
-    /// so a missing file throws unhandled.
+    /// Success is judged by the reply containing an "id" key; file read errors, HttpRequestException
+    /// and cancellation are reported as a failure through onComplete.
     /// </summary>
     public async void Upload_file(string Token, Serialize_Data_Connectors data, Action<bool> onComplete)
     {
@@ -79,7 +79,16 @@ public class Strava_class : MonoBehaviour
         httpclient.DefaultRequestHeaders.Add("Authorization", "Bearer " + Token);
 
         MultipartFormDataContent multiContent = new MultipartFormDataContent();
-        multiContent.Add(new ByteArrayContent(File.ReadAllBytes(fileInfo.FullName)), "file", fileInfo.Name);
+        try
+        {
+            multiContent.Add(new ByteArrayContent(File.ReadAllBytes(fileInfo.FullName)), "file", fileInfo.Name);
+        }
+        catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+        {
+            Debug.Log($"Erreur lors de la lecture du fichier : {ex}");
+            onComplete?.Invoke(false);
+            return;
+        }
 
         // Ajout d'autres paramètres dans l'URL (si la commande nécessite type de fichier / data_type)
         var url = $"{Data_Obvatro.StravaApi}uploads?name={data.ACTIVITY_NAME}&description={data.DESCRIPTION}&data_type={data.DATA_TYPE}&activity_type={data.ACTIVITY_TYPE}&commute={data.COMMUTE}";
@@ -101,6 +110,11 @@ public class Strava_class : MonoBehaviour
             }
         }
         catch (HttpRequestException ex)
+        {
+            Debug.Log($"Erreur lors de l'envoi : {ex}");
+            onComplete?.Invoke(false);
+        }
+        catch (OperationCanceledException ex)
         {
             Debug.Log($"Erreur lors de l'envoi : {ex}");
             onComplete?.Invoke(false);
