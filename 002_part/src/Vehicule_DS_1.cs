@@ -77,7 +77,8 @@ public class Vehicule_DS_1 : MonoBehaviour
 
                     {
 
-                        // The gap is the relay bot's waypoint index minus this vehicle's.
+                        // The gap is the relay bot's waypoint index minus this vehicle's; a gap
+                        // below minus half the course is the bot's lap wrapping, counted forward.
                         float ecart = 0;
 
                         int decallage = 0;
@@ -103,6 +104,7 @@ public class Vehicule_DS_1 : MonoBehaviour
                             ecart = Detail_Career_Step5.List_Data_Bots_Peloton[Detail_Career_Step5.num_bot_relai].waypoinIndex - waypoinIndex;
 
                         }
+                        if (ecart < -Detail_Career_Step5.points.Length / 2) ecart += Detail_Career_Step5.points.Length;
 
                         // With no offset the target gap is 33. Below it the speed drops 0.2 per
                         // frame, and above it the speed rises 0.2.
