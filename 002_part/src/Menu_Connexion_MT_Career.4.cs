@@ -224,6 +224,12 @@ public partial class Menu_Connexion_MT_Career : MonoBehaviour
                 downloadDataProgress.text = (uwr.downloadProgress * 100f).ToString("F1");
                 yield return null;
             }
+            if (uwr.result != UnityWebRequest.Result.Success)
+            {
+                Debug.LogError("Téléchargement du parcours impossible : " + uwr.error);
+                Fenetre_Download.SetActive(false);
+                yield break;
+            }
 
             String Path = Application.dataPath;
 

@@ -298,6 +298,12 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
                 downloadDataProgress.text = ((uwr.downloadProgress) * 100).ToString("F1");
                 yield return null;
             }
+            if (uwr.result != UnityWebRequest.Result.Success)
+            {
+                Debug.LogError("Téléchargement du parcours impossible : " + uwr.error);
+                Fenetre_Download.SetActive(false);
+                yield break;
+            }
             string a = Application.dataPath;
             if (!Menu_Connexion_MT_Career.EntreesDansDossier(uwr.downloadHandler.data, a + "\\Parcours\\"))
             {
