@@ -365,11 +365,11 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             // 6.
             for (int ib1 = 0; ib1 < int.Parse(textInputB1_WP.text); ib1++)
             {
-                // The bound is checked only once per block, before its inner repetitions. A block
-                // that starts below 1000 still writes all of its 2*R+1 steps.
+                // The bound is checked once per block, before its inner repetitions, and the
+                // repetitions stop short of it.
                 if (id < 1000)
                 {
-                    for (int ir = 0; ir < int.Parse(textInputR1_WP.text); ir++)
+                    for (int ir = 0; ir < int.Parse(textInputR1_WP.text) && id < 998; ir++)
                     {
                         time_intervals[id] = int.Parse(textInputT1_WP.text);
                         watts_intervals[id] = int.Parse(textInputW1_WP.text);
@@ -400,7 +400,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (id < 1000)
                 {
-                    for (int ir = 0; ir < int.Parse(textInputR1_Exo.text); ir++)
+                    for (int ir = 0; ir < int.Parse(textInputR1_Exo.text) && id < 998; ir++)
                     {
                         time_intervals[id] = int.Parse(textInputT1_Exo.text);
                         watts_intervals[id] = 0;
@@ -424,7 +424,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (id < 1000)
                 {
-                    for (int ir = 0; ir < int.Parse(textInputR1_Recov.text); ir++)
+                    for (int ir = 0; ir < int.Parse(textInputR1_Recov.text) && id < 998; ir++)
                     {
                         time_intervals[id] = int.Parse(textInputT1_Recov.text);
                         watts_intervals[id] = int.Parse(textInputW1_Recov.text);
@@ -642,7 +642,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (id < 1000)
                 {
-                    for (int ir = 0; ir < int.Parse(textInputR1_Z2B.text); ir++)
+                    for (int ir = 0; ir < int.Parse(textInputR1_Z2B.text) && id < 998; ir++)
                     {
                         time_intervals[id] = int.Parse(textInputT1_Z2B.text);
                         watts_intervals[id] = int.Parse(textInputW1_Z2B.text);
@@ -828,7 +828,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (id < 1000)
                 {
-                    for (int ir = 0; ir < int.Parse(textInputR1_Z2H.text); ir++)
+                    for (int ir = 0; ir < int.Parse(textInputR1_Z2H.text) && id < 998; ir++)
                     {
                         time_intervals[id] = int.Parse(textInputT1_Z2H.text);
                         watts_intervals[id] = int.Parse(textInputW1_Z2H.text);
@@ -1023,7 +1023,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (id < 1000)
                 {
-                    for (int ir = 0; ir < int.Parse(textInputR1_Z1.text); ir++)
+                    for (int ir = 0; ir < int.Parse(textInputR1_Z1.text) && id < 998; ir++)
                     {
                         time_intervals[id] = int.Parse(textInputT1_Z1.text);
                         watts_intervals[id] = int.Parse(textInputW1_Z1.text);

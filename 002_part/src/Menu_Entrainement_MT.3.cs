@@ -111,10 +111,10 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             for (int a = 0; a < int.Parse(textInputB1_WP_SST.text); a++)
             {
                 // This check runs once per block, before its pairs are written. The pairs
-                // themselves advance the cursor without a per-entry check.
+                // themselves stop short of the 1000 slots.
                 if (nbreligne <1000)
                 {
-                    for (int r = 0; r < int.Parse(textInputR1_WP_SST.text); r++)
+                    for (int r = 0; r < int.Parse(textInputR1_WP_SST.text) && nbreligne < 998; r++)
                     {
                         time_intervals[nbreligne] = int.Parse(textInputT1_WP_SST.text);
                         watts_intervals[nbreligne] = int.Parse(textInputW1_WP_SST.text);
@@ -141,7 +141,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nbreligne < 1000)
                 {
-                    for (int r = 0; r < int.Parse(textInputR1_Exo_SST.text); r++)
+                    for (int r = 0; r < int.Parse(textInputR1_Exo_SST.text) && nbreligne < 998; r++)
                     {
                         time_intervals[nbreligne] = int.Parse(textInputT1_Exo_SST.text);
                         watts_intervals[nbreligne] = int.Parse(textInputW1_Exo_SST.text);
@@ -167,7 +167,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nbreligne < 1000)
                 {
-                    for (int r = 0; r < int.Parse(textInputR1_Recov_SST.text); r++)
+                    for (int r = 0; r < int.Parse(textInputR1_Recov_SST.text) && nbreligne < 998; r++)
                     {
                         time_intervals[nbreligne] = int.Parse(textInputT1_Recov_SST.text);
                         watts_intervals[nbreligne] = int.Parse(textInputW1_Recov_SST.text);
@@ -380,7 +380,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
                 // Tested once per block, not for each entry written in the pair loop.
                 if (nbreligne < 1000)
                 {
-                    for (int r = 0; r < int.Parse(textInputR1_WP_THRESHOLD.text); r++) //boucle 2
+                    for (int r = 0; r < int.Parse(textInputR1_WP_THRESHOLD.text) && nbreligne < 998; r++) //boucle 2
                     {
                         time_intervals[nbreligne] = int.Parse(textInputT1_WP_THRESHOLD.text);
                         watts_intervals[nbreligne] = int.Parse(textInputW1_WP_THRESHOLD.text);
@@ -405,7 +405,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             for (int a = 0; a < int.Parse(textInputB1_Exo_THRESHOLD.text); a++)
             {
                 if (nbreligne < 1000){
-                    for (int r = 0; r < int.Parse(textInputR1_Exo_THRESHOLD.text); r++)
+                    for (int r = 0; r < int.Parse(textInputR1_Exo_THRESHOLD.text) && nbreligne < 998; r++)
                     {
                         time_intervals[nbreligne] = int.Parse(textInputT1_Exo_THRESHOLD.text);
                         watts_intervals[nbreligne] = int.Parse(textInputW1_Exo_THRESHOLD.text);
@@ -431,7 +431,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (nbreligne < 1000)
                 {
-                    for (int r = 0; r < int.Parse(textInputR1_Recov_THRESHOLD.text); r++)
+                    for (int r = 0; r < int.Parse(textInputR1_Recov_THRESHOLD.text) && nbreligne < 998; r++)
                     {
                         time_intervals[nbreligne] = int.Parse(textInputT1_Recov_THRESHOLD.text);
                         watts_intervals[nbreligne] = int.Parse(textInputW1_Recov_THRESHOLD.text);

@@ -184,7 +184,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
 				{
 					// R1 is re-parsed from the text field on each check of the loop condition. The
 					// field was already validated as a positive integer above.
-					for (int i2 = 0; i2 < int.Parse(textInputR1_WP_LACTATE.text); i2++)
+					for (int i2 = 0; i2 < int.Parse(textInputR1_WP_LACTATE.text) && pointer < 998; i2++)
 					{
 						time_intervals[pointer] = int.Parse(textInputT1_WP_LACTATE.text);
 						watts_intervals[pointer] = int.Parse(textInputW1_WP_LACTATE.text);
@@ -212,7 +212,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
 			{
 				if (pointer < 1000)
 				{
-					for (int i2 = 0; i2 < int.Parse(textInputR1_Exo_LACTATE.text); i2++)
+					for (int i2 = 0; i2 < int.Parse(textInputR1_Exo_LACTATE.text) && pointer < 998; i2++)
 					{
 						time_intervals[pointer] = int.Parse(textInputT1_Exo_LACTATE.text);
 						watts_intervals[pointer] = int.Parse(textInputW1_Exo_LACTATE.text);
@@ -235,7 +235,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
 			{
 				if (pointer < 1000)
 				{
-					for (int i2 = 0; i2 < int.Parse(textInputR1_Recov_LACTATE.text); i2++)
+					for (int i2 = 0; i2 < int.Parse(textInputR1_Recov_LACTATE.text) && pointer < 998; i2++)
 					{
 						time_intervals[pointer] = int.Parse(textInputT1_Recov_LACTATE.text);
 						watts_intervals[pointer] = int.Parse(textInputW1_Recov_LACTATE.text);
@@ -516,7 +516,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
 			{
 				if (pointer < 1000)
 				{
-					for (int i2 = 0; i2 < int.Parse(textInputR1_WP_HIIT.text); i2++)
+					for (int i2 = 0; i2 < int.Parse(textInputR1_WP_HIIT.text) && pointer < 998; i2++)
 					{
 						time_intervals[pointer] = int.Parse(textInputT1_WP_HIIT.text);
 						watts_intervals[pointer] = int.Parse(textInputW1_WP_HIIT.text);
@@ -539,7 +539,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
 			{
 				if (pointer < 1000)
 				{
-					for (int i2 = 0; i2 < int.Parse(textInputR1_Exo_HIIT.text); i2++)
+					for (int i2 = 0; i2 < int.Parse(textInputR1_Exo_HIIT.text) && pointer < 998; i2++)
 					{
 						time_intervals[pointer] = int.Parse(textInputT1_Exo_HIIT.text);
 						watts_intervals[pointer] = int.Parse(textInputW1_Exo_HIIT.text);
@@ -562,7 +562,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
 			{
 				if (pointer < 1000)
 				{
-					for (int i2 = 0; i2 < int.Parse(textInputR1_Recov_HIIT.text); i2++)
+					for (int i2 = 0; i2 < int.Parse(textInputR1_Recov_HIIT.text) && pointer < 998; i2++)
 					{
 						time_intervals[pointer] = int.Parse(textInputT1_Recov_HIIT.text);
 						watts_intervals[pointer] = int.Parse(textInputW1_Recov_HIIT.text);

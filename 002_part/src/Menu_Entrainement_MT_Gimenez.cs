@@ -344,7 +344,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (ID < 1000)
                 {
-                    for (int R = 0; R < int.Parse(textInputR1_WP_GIMENEZ.text); R++)
+                    for (int R = 0; R < int.Parse(textInputR1_WP_GIMENEZ.text) && ID < 998; R++)
                     {
 
                         time_intervals[ID] = int.Parse(textInputT1_WP_GIMENEZ.text);
@@ -368,9 +368,9 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
         if (B1_Exo == 1 && R1_Exo == 1 && T1_Exo == 1 && W1_Exo == 1 && T2_Exo == 1 && W2_Exo == 1 && T3_Exo == 1 && W3_Exo == 1)
         {
             intervals_Statut = 1;
-            for (int B = 0; B < int.Parse(textInputB1_Exo_GIMENEZ.text); B++)
+            for (int B = 0; B < int.Parse(textInputB1_Exo_GIMENEZ.text) && ID < 1000; B++)
             {
-                for (int R = 0; R < int.Parse(textInputR1_Exo_GIMENEZ.text); R++)
+                for (int R = 0; R < int.Parse(textInputR1_Exo_GIMENEZ.text) && ID < 998; R++)
                 {
 
                     time_intervals[ID] = int.Parse(textInputT1_Exo_GIMENEZ.text);
@@ -396,7 +396,7 @@ public partial class Menu_Entrainement_MT : MonoBehaviour
             {
                 if (ID < 1000)
                 {
-                    for (int R = 0; R < int.Parse(textInputR1_Recov_GIMENEZ.text); R++)
+                    for (int R = 0; R < int.Parse(textInputR1_Recov_GIMENEZ.text) && ID < 998; R++)
                     {
 
                         time_intervals[ID] = int.Parse(textInputT1_Recov_GIMENEZ.text);
