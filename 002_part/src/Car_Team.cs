@@ -87,6 +87,7 @@ public class Car_Team : MonoBehaviour
                 }
 
                 diff = Detail_Career_Step5.List_Data_Bots_Peloton[Detail_Career_Step5.num_bot_relai].waypoinIndex - waypoinIndex;
+                if (diff < -Detail_Career_Step5.points.Length / 2) diff += Detail_Career_Step5.points.Length;
      
                 // Speed changes by 0.2 per frame, not scaled by deltaTime, so the catch-up rate
                 // depends on frame rate.

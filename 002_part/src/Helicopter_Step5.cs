@@ -100,6 +100,7 @@ public class Helicopter_Step5 : MonoBehaviour
                         {
                             distance = Detail_Career_Step5.List_Data_Bots_Peloton[Detail_Career_Step5.num_bot_relai].waypoinIndex - waypoinIndex;
                         }
+                        if (distance < -Detail_Career_Step5.points.Length / 2) distance += Detail_Career_Step5.points.Length;
 
 
                         // The target gap is 10 waypoints plus the relay group size. The group size
