@@ -106,6 +106,12 @@ public class MainMenuTests
         Assert.Equal(("alice", 1, 2, 202, "Stage 2", 2, false), (game.Login, game.NumCourse, game.NumEtape, game.IdParcours, game.StageName, game.NbStep, game.IsCompleted));
         var data = Strategy().LoadGame(game.GameFileName);
         Assert.All(data.GeneralClassification, r => Assert.True(r.Time > 0));
+
+        // A central file cut short (a write broken off) is left as it is: a new game is not saved over the games it holds.
+        string central = Data("Data", "career_central.xml"), cut = File.ReadAllText(central).Substring(0, 200);
+        File.WriteAllText(central, cut);
+        Play("wait 3", "click New_Game", "wait 1", "click contentParentNewGame/Carte(Clone)", "wait 1", "click btnNewGame", "wait 3");
+        Assert.Equal(cut, File.ReadAllText(central));
     }
 
     // Saved games: "done" (alice, finished), "g1" (alice, at the given stage of 2), "g3" (bruno). In the game file
@@ -258,10 +264,11 @@ public class MainMenuTests
     [Fact]
     public void A_kept_Strava_upload_is_sent_again_at_start_once_the_token_is_repaired()
     {
-        // A ride whose upload Strava refused, kept; the server's Strava token of alice has expired.
+        // A ride whose upload Strava refused, kept behind one whose file is gone; the server's Strava token of alice has expired.
         Directory.CreateDirectory(Data("Strava")); Directory.CreateDirectory(Data("Data"));
         File.WriteAllText(Data("Strava", "Training1.gpx"), "<gpx>ride</gpx>");
-        new LoadAndSave().Enregistrer_Data_Connectors(new System.Collections.Generic.List<Serialize_Data_Connectors> { new Serialize_Data_Connectors {
+        new LoadAndSave().Enregistrer_Data_Connectors(new System.Collections.Generic.List<Serialize_Data_Connectors> {
+            new Serialize_Data_Connectors { NAME_FICHIER = "Lost.gpx", NAME_RACE = "Boucle des Essais", DATA_TYPE = "gpx" }, new Serialize_Data_Connectors {
             NAME_FICHIER = "Training1.gpx", NAME_RACE = "Boucle des Essais", ACTIVITY_NAME = "Morning ride - Boucle des Essais", DESCRIPTION = "Training mode", DATA_TYPE = "gpx", ACTIVITY_TYPE = "Virtualride" } },
             Data("Data", "_dc"));
         string uploads = Path.Combine(root, "Server", "Strava", "Uploads"), tokens = Path.Combine(root, "Server", "Strava", "Tokens.txt");
@@ -275,6 +282,7 @@ public class MainMenuTests
         Assert.Equal("<gpx>ride</gpx>", File.ReadAllText(Path.Combine(uploads, "1_Training1.gpx")));
         Assert.Contains("name=Morning ride - Boucle des Essais", File.ReadAllText(Path.Combine(uploads, "1.txt")));
         Assert.DoesNotContain("Training1.gpx", File.ReadAllText(Data("Data", "_dc")));
+        Assert.Contains("Lost.gpx", File.ReadAllText(Data("Data", "_dc")));
     }
 
     // The main menu's ANT+ icon: red until the trainer answers, then green.

@@ -35,6 +35,14 @@ public class RideJobsTests
     public void A_training_ride_goes_from_the_menu_to_the_finish_its_ranking_ghost_and_Strava_upload()
     {
         string root = PlayerRun.NewRoot();
+        // The server goes away as the route is fetched: the download window closes and the menu stays.
+        var gone = new GameServer.StandInServer(Path.Combine(root, "Gone"));
+        gone.Dispose();
+        var failed = Play(root, PlayerRun.DownloadRoutes, (Action)(() => UnityEngine.Networking.HostMap.LocalServer = gone.BaseUrl),
+                          "click btn_Start", "wait 2", "show Fenetre_Download", "scene");
+        Assert.Equal("hidden", Shown(failed, "Fenetre_Download"));
+        Assert.EndsWith("scene Menu_Connexion", failed.TrimEnd());
+
         var o = Play(root, PlayerRun.DownloadRoutes,
                      "set Slider_debut_parcours 4",                      // the last 1.1 km of the 5.1 km route
                      "click btn_Start", "wait 5", "scene",
