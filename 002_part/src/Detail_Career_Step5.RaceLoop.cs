@@ -121,25 +121,25 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 								{
 									this.Ajustement_Vitesse_Peloton(j);
 								}
-								// num2 is how many waypoints the rider may lead a bot before the
+								// avance_max_suivi is how many waypoints the rider may lead a bot before the
 								// bot stops tracking them: 3 when Statut_Cyclist_HT is 3,
 								// otherwise 10.
-								int num2 = 0;
+								int avance_max_suivi = 0;
 								if (Detail_Career_Step5.Statut_Cyclist_HT == 3)
 								{
-									num2 = 3;
+									avance_max_suivi = 3;
 								}
 								else
 								{
-									num2 = 10;
+									avance_max_suivi = 10;
 								}
 								if (Detail_Career_Step5.waypoinIndex_Cyclist >= Detail_Career_Step5.List_Data_Bots_Peloton[j].waypoinIndex)
 								{
 									// The bot follows the rider's pace only if the rider is below
-									// 130 percent of FTP and within num2 waypoints. Integer maths:
+									// 130 percent of FTP and within avance_max_suivi waypoints. Integer maths:
 									// with ftp_partie 250, the limit is 325 W. Outside these
 									// limits the bot rides its own pace.
-									if ((int)ANTConnectionManager.Instance.fec.instantaneousPower < 130 * Detail_Career_Step5.ftp_partie / 100 && Detail_Career_Step5.waypoinIndex_Cyclist - Detail_Career_Step5.List_Data_Bots_Peloton[j].waypoinIndex <= num2)
+									if ((int)ANTConnectionManager.Instance.fec.instantaneousPower < 130 * Detail_Career_Step5.ftp_partie / 100 && Detail_Career_Step5.waypoinIndex_Cyclist - Detail_Career_Step5.List_Data_Bots_Peloton[j].waypoinIndex <= avance_max_suivi)
 									{
 										if (Detail_Career_Step5.pourcent[Detail_Career_Step5.List_Data_Bots_Peloton[j].num_segment] >= 0.0)
 										{
@@ -164,9 +164,9 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 											// the rider is at or above the natural descent speed,
 											// or faster than the bot, the bot switches to the HT
 											// adjustment.
-											float num3 = this.Calculer_Vitesse_Naturelle_Descentes(j);
-											float num4 = Detail_Career_Step5.List_Data_Bots_Peloton[j].speed * 3.6f;
-											if (Detail_Career_Step5.Vitesse_Cyclist >= num3 || Detail_Career_Step5.Vitesse_Cyclist > num4)
+											float vitesse_naturelle_descente = this.Calculer_Vitesse_Naturelle_Descentes(j);
+											float vitesse_bot_kmh = Detail_Career_Step5.List_Data_Bots_Peloton[j].speed * 3.6f;
+											if (Detail_Career_Step5.Vitesse_Cyclist >= vitesse_naturelle_descente || Detail_Career_Step5.Vitesse_Cyclist > vitesse_bot_kmh)
 											{
 												this.Ajustement_Vitesse_Peloton_HT(j);
 											}
@@ -306,7 +306,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 						Detail_Career_Step5.CADmoy.Add(ANTConnectionManager.Instance.cad.cadence);
 					}
 					Detail_Career_Step5.Chargement_Cartes_Terrain(Cyclist_Career_Step5.Position_HT, this.Ter, this.Trees, Detail_Career_Step5.Parcours, Detail_Career_Step5.List_Gen_Terrain, Detail_Career_Step5.Copy_Terrain, (int k) => base.StartCoroutine(this.Creation_Carte(k)));
-					this.XYtoUTM((double)Cyclist_Career_Step5.Position_HT.x, (double)Cyclist_Career_Step5.Position_HT.y, (double)Cyclist_Career_Step5.Position_HT.z);
+					this.XYtoUTM(Cyclist_Career_Step5.Position_HT.x, Cyclist_Career_Step5.Position_HT.y, Cyclist_Career_Step5.Position_HT.z);
 					Detail_Career_Step5.List_Graph.Add((float)ANTConnectionManager.Instance.fec.instantaneousPower);
 					this.Affichage_Annonces();
 					if (Detail_Career_Step5.Ligne_F_Passee_Climb_Cyclist == 0)
@@ -319,41 +319,41 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 						// An encouragement position of 0 means a fixed spot 45 points before the
 						// end of the route. Any other value is placed once the rider comes within
 						// anticipation_encouragement of it.
-						float num5 = Generate_Terrain_Career_Step5.encouragementPositions[this.prochainEncouragementIndex];
-						if (num5 == 0f)
+						float position_encouragement = Generate_Terrain_Career_Step5.encouragementPositions[this.prochainEncouragementIndex];
+						if (position_encouragement == 0f)
 						{
 							this.PlacementEncouragements(Detail_Career_Step5.points.Length - 45);
 							this.prochainEncouragementIndex++;
 						}
-						else if ((float)Detail_Career_Step5.waypoinIndex_Cyclist >= num5 - this.anticipation_encouragement)
+						else if (Detail_Career_Step5.waypoinIndex_Cyclist >= position_encouragement - this.anticipation_encouragement)
 						{
-							this.PlacementEncouragements((int)num5);
+							this.PlacementEncouragements((int)position_encouragement);
 							this.prochainEncouragementIndex++;
 						}
 					}
 					// Each sign is placed while the rider is more than 600 waypoints before its
 					// point. The next sign starts once the rider has passed the previous one.
-					if ((float)Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD1_km - 600f)
+					if (Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD1_km - 600f)
 					{
 						this.PlacementPanneaux_Infos_montagne((int)Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD1_km);
 					}
-					if ((float)Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD1_km && (float)Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD2_km - 600f)
+					if (Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD1_km && Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD2_km - 600f)
 					{
 						this.PlacementPanneaux_Infos_montagne((int)Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD2_km);
 					}
-					if ((float)Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD2_km && (float)Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD3_km - 600f)
+					if (Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD2_km && Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD3_km - 600f)
 					{
 						this.PlacementPanneaux_Infos_montagne((int)Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].PD3_km);
 					}
-					if ((float)Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G1_km - 600f)
+					if (Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G1_km - 600f)
 					{
 						this.PlacementPanneaux_Infos_sprint((int)Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G1_km);
 					}
-					if ((float)Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G1_km && (float)Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G2_km - 600f)
+					if (Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G1_km && Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G2_km - 600f)
 					{
 						this.PlacementPanneaux_Infos_sprint((int)Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G2_km);
 					}
-					if ((float)Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G2_km && (float)Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G3_km - 600f)
+					if (Detail_Career_Step5.waypoinIndex_Cyclist >= Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G2_km && Detail_Career_Step5.waypoinIndex_Cyclist < Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G3_km - 600f)
 					{
 						this.PlacementPanneaux_Infos_sprint((int)Generate_Terrain_Career_Step5.List_Data_Race_Ballons[0].G3_km);
 					}
@@ -428,15 +428,15 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 					// slots hold a time.
 					if (Detail_Career_Step5.Ligne_F_Passee_Climb_Cyclist == 1)
 					{
-						int num6 = 1;
+						int tous_classes = 1;
 						for (int l = 0; l < 94; l++)
 						{
 							if (Detail_Career_Step5.Classement_Etape[l] == 0f)
 							{
-								num6 = 0;
+								tous_classes = 0;
 							}
 						}
-						if (num6 == 1)
+						if (tous_classes == 1)
 						{
 							this.Decompte_Timing_Fin();
 						}
@@ -453,7 +453,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			}
 			this.Pente_text.text = Detail_Career_Step5.pourcent[Detail_Career_Step5.num_segment_Cyclist].ToString("F1");
 			// Each field is zero-padded to two digits. TimeSpan.Hours wraps after 24 hours.
-			TimeSpan timeSpan = TimeSpan.FromSeconds((double)Timer_Game.timer_game);
+			TimeSpan timeSpan = TimeSpan.FromSeconds(Timer_Game.timer_game);
 			this.Secondes_Text = timeSpan.Seconds.ToString();
 			if (this.Secondes_Text.Length == 1)
 			{
@@ -484,7 +484,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 			{
 				this.PowerMoy_Text.text = Detail_Career_Step5.Pmoy.Average().ToString("F0");
 			}
-			if (Detail_Career_Step5.WKgmoy.Any<float>() && (double)Detail_Career_Step5.WKgmoy.Average() != 0.0)
+			if (Detail_Career_Step5.WKgmoy.Any() && Detail_Career_Step5.WKgmoy.Average() != 0.0)
 			{
 				this.WKgMoy_Text.text = Detail_Career_Step5.WKgmoy.Average().ToString("F1");
 			}
@@ -623,7 +623,7 @@ public partial class Detail_Career_Step5 : MonoBehaviour
 	/// </summary>
 	private static string Conversion_Time_String(float secondes)
 	{
-		TimeSpan temps = TimeSpan.FromSeconds((double)secondes);
+		TimeSpan temps = TimeSpan.FromSeconds(secondes);
 		return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)temps.TotalHours, temps.Minutes, temps.Seconds);
 	}
 
