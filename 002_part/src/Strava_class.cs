@@ -109,12 +109,7 @@ public class Strava_class : MonoBehaviour
                 onComplete?.Invoke(false);
             }
         }
-        catch (HttpRequestException ex)
-        {
-            Debug.Log($"Erreur lors de l'envoi : {ex}");
-            onComplete?.Invoke(false);
-        }
-        catch (OperationCanceledException ex)
+        catch (Exception ex) when (ex is HttpRequestException || ex is OperationCanceledException)
         {
             Debug.Log($"Erreur lors de l'envoi : {ex}");
             onComplete?.Invoke(false);
