@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -134,9 +135,9 @@ public class PlayerData
         // Assigner les valeurs du tableau aux propriétés de l'objet Player
         int index = 0;
         Abonnement = data[index++];
-        // int.Parse and float.Parse throw on empty or non-numeric text and use the current
-        // culture's decimal separator. A failure partway through leaves the earlier fields already
-        // assigned.
+        // int.Parse and float.Parse throw on empty or non-numeric text; the server writes decimals
+        // with a point, whatever the device's culture. A failure partway through leaves the earlier
+        // fields already assigned.
         Admin = int.Parse(data[index++]);
         Sexe = int.Parse(data[index++]);
         Points = int.Parse(data[index++]);
@@ -146,7 +147,7 @@ public class PlayerData
         Poids_Cycliste = int.Parse(data[index++]);
         FTP = int.Parse(data[index++]);
         CP = int.Parse(data[index++]);
-        WPRIME = float.Parse(data[index++]);
+        WPRIME = float.Parse(data[index++], CultureInfo.InvariantCulture);
         Quality = int.Parse(data[index++]);
         // CP values are whole numbers; CP5_Test sits between CP5_Day and CP10_Max.
         CP1S_Max = int.Parse(data[index++]);
@@ -171,61 +172,61 @@ public class PlayerData
         CP60_Max = int.Parse(data[index++]);
         CP60_Day = int.Parse(data[index++]);
         // From here on every value is parsed as a float.
-        KG1S_Max = float.Parse(data[index++]);
-        KG1S_Day = float.Parse(data[index++]);
-        KG2S_Max = float.Parse(data[index++]);
-        KG2S_Day = float.Parse(data[index++]);
-        KG3S_Max = float.Parse(data[index++]);
-        KG3S_Day = float.Parse(data[index++]);
-        KG4S_Max = float.Parse(data[index++]);
-        KG4S_Day = float.Parse(data[index++]);
-        KG5S_Max = float.Parse(data[index++]);
-        KG5S_Day = float.Parse(data[index++]);
-        KG10S_Max = float.Parse(data[index++]);
-        KG10S_Day = float.Parse(data[index++]);
-        KG15S_Max = float.Parse(data[index++]);
-        KG15S_Day = float.Parse(data[index++]);
-        KG20S_Max = float.Parse(data[index++]);
-        KG20S_Day = float.Parse(data[index++]);
-        KG30S_Max = float.Parse(data[index++]);
-        KG30S_Day = float.Parse(data[index++]);
-        KG40S_Max = float.Parse(data[index++]);
-        KG40S_Day = float.Parse(data[index++]);
-        KG50S_Max = float.Parse(data[index++]);
-        KG50S_Day = float.Parse(data[index++]);
-        KG1_Max = float.Parse(data[index++]);
-        KG1_Day = float.Parse(data[index++]);
-        KG110_Max = float.Parse(data[index++]);
-        KG110_Day = float.Parse(data[index++]);
-        KG120_Max = float.Parse(data[index++]);
-        KG120_Day = float.Parse(data[index++]);
-        KG130_Max = float.Parse(data[index++]);
-        KG130_Day = float.Parse(data[index++]);
-        KG2_Max = float.Parse(data[index++]);
-        KG2_Day = float.Parse(data[index++]);
-        KG230_Max = float.Parse(data[index++]);
-        KG230_Day = float.Parse(data[index++]);
-        KG3_Max = float.Parse(data[index++]);
-        KG3_Day = float.Parse(data[index++]);
-        KG4_Max = float.Parse(data[index++]);
-        KG4_Day = float.Parse(data[index++]);
-        KG5_Max = float.Parse(data[index++]);
-        KG5_Day = float.Parse(data[index++]);
-        KG6_Max = float.Parse(data[index++]);
-        KG6_Day = float.Parse(data[index++]);
-        KG7_Max = float.Parse(data[index++]);
-        KG7_Day = float.Parse(data[index++]);
-        KG8_Max = float.Parse(data[index++]);
-        KG8_Day = float.Parse(data[index++]);
-        KG9_Max = float.Parse(data[index++]);
-        KG9_Day = float.Parse(data[index++]);
-        KG10_Max = float.Parse(data[index++]);
-        KG10_Day = float.Parse(data[index++]);
-        KG20_Max = float.Parse(data[index++]);
-        KG20_Day = float.Parse(data[index++]);
-        KG30_Max = float.Parse(data[index++]);
-        KG30_Day = float.Parse(data[index++]);
-        KG60_Max = float.Parse(data[index++]);
-        KG60_Day = float.Parse(data[index++]);
+        KG1S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG1S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG2S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG2S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG3S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG3S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG4S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG4S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG5S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG5S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG10S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG10S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG15S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG15S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG20S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG20S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG30S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG30S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG40S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG40S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG50S_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG50S_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG1_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG1_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG110_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG110_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG120_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG120_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG130_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG130_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG2_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG2_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG230_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG230_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG3_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG3_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG4_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG4_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG5_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG5_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG6_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG6_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG7_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG7_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG8_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG8_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG9_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG9_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG10_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG10_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG20_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG20_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG30_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG30_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG60_Max = float.Parse(data[index++], CultureInfo.InvariantCulture);
+        KG60_Day = float.Parse(data[index++], CultureInfo.InvariantCulture);
     }
 }

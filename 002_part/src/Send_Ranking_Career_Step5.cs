@@ -130,7 +130,9 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
         Debug.Log($"Fin de la course détectée, launchSimulation={launchSimulation}");
 
         course_terminee = 1;
-        if (Detail_Career_Step5.Distance_Parcourue_Cyclist > 0)
+        // The skip button comes back here after the simulation pop-up, whose opening already
+        // counted the points and the race.
+        if (Detail_Career_Step5.Distance_Parcourue_Cyclist > 0 && !popupDisplayed)
         {
             Compte.MCompte.Points += Detail_Career_Step5.Points_gagnes;
         }
@@ -138,7 +140,10 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
         {
             Compte.MCompte.CP5_Test = Compte.MCompte.CP5_Max;
         }
-        Compte.MCompte.Compteur_Course++;
+        if (!popupDisplayed)
+        {
+            Compte.MCompte.Compteur_Course++;
+        }
 
         if (launchSimulation)
         {
@@ -457,6 +462,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             {
                 Debug.LogError("GameObject désactivé avant la requête réseau !");
                 game.NumEtape--;
+                careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                 IsUpdatingGame = false;
                 yield break;
             }
@@ -482,6 +488,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
                         {
                             Debug.LogError("Réponse du serveur vide.");
                             game.NumEtape--;
+                            careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                             IsUpdatingGame = false;
                             yield break;
                         }
@@ -496,6 +503,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
                         {
                             Debug.LogError($"Échec du chargement de l'étape suivante après {maxRetries} tentatives : {www.error}, Response: {www.downloadHandler.text}");
                             game.NumEtape--;
+                            careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                             IsUpdatingGame = false;
                             yield break;
                         }
@@ -508,6 +516,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             {
                 Debug.LogError("Données de l'étape suivante incomplètes ou non reçues.");
                 game.NumEtape--;
+                careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                 IsUpdatingGame = false;
                 yield break;
             }
@@ -529,6 +538,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             {
                 Debug.LogError($"Erreur lors du parsing des données de l'étape suivante : {e.Message}");
                 game.NumEtape--;
+                careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                 IsUpdatingGame = false;
                 yield break;
             }
@@ -537,6 +547,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             {
                 Debug.LogError("GameObject désactivé avant le chargement du parcours !");
                 game.NumEtape--;
+                careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                 IsUpdatingGame = false;
                 yield break;
             }
@@ -579,6 +590,7 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
             {
                 Debug.LogError($"Échec du chargement du parcours pour ID_PARCOURS={game.IdParcours}");
                 game.NumEtape--;
+                careerStrategy.UpdateGame(Menu_Connexion_MT_Career.currentGameId, game, gameData, isRaceCompleted, game.GameFileName);
                 IsUpdatingGame = false;
                 yield break;
             }
@@ -766,18 +778,18 @@ public class Send_Ranking_Career_Step5 : MonoBehaviour
                 new XAttribute(xsi + "schemaLocation", "http://www.topografix.com/GPX/1/1 http://www.topografix.com/GPX/1/1/gpx.xsd"),
                 new XAttribute("creator", "Obvatro Cycling"),
                 new XAttribute("version", "1.1"),
-                new XElement("trk",
-                    new XElement("name", "Training"),
-                    new XElement("type", 17),
-                    new XElement("trkseg",
+                new XElement(ns + "trk",
+                    new XElement(ns + "name", "Training"),
+                    new XElement(ns + "type", 17),
+                    new XElement(ns + "trkseg",
                         from c in Detail_Career_Step5.strava
-                        select new XElement("trkpt",
+                        select new XElement(ns + "trkpt",
                             new XAttribute("lon", c.longitude),
                             new XAttribute("lat", c.lattitude),
-                            new XElement("ele", c.altitude),
-                            new XElement("time", c.time),
-                            new XElement("extensions",
-                                new XElement("power", c.power),
+                            new XElement(ns + "ele", c.altitude),
+                            new XElement(ns + "time", c.time),
+                            new XElement(ns + "extensions",
+                                new XElement(ns + "power", c.power),
                                 new XElement(ns + "TrackPointExtension",
                                     new XElement(ns + "hr", c.hr),
                                     new XElement(ns + "cad", c.cad)

@@ -47,8 +47,9 @@ public class SmartTrainerBLEManager : MonoBehaviour
                             bool isHomeTrainer = false;
                             BleApi.Service service;
                             // Any service at all marks the device as a trainer; the loop stops at
-                            // the first one.
-                            while (BleApi.PollService(out service, false) == BleApi.ScanStatus.AVAILABLE)
+                            // the first one. The service scan runs in the background, so the poll
+                            // waits for its first answer.
+                            while (BleApi.PollService(out service, true) == BleApi.ScanStatus.AVAILABLE)
                             {
                                 Debug.Log("serviceRes.uuid : "+service.uuid + " "+res.name); // UUID de TOUS les services !!!!!
                                 isHomeTrainer = true;

@@ -70,21 +70,28 @@ public class MainMenuTests
         }
     }
 
-    [Fact]
-    public void A_new_career_game_is_picked_from_the_cards_its_first_stage_raced_and_saved_for_the_next()
+    // Stage 1 cut to 1.1 km downhill in the server's data, its sprint at 300 m and its climb at 700 m.
+    void CutStageOne()
     {
-        // Stage 1 cut to 1.1 km downhill in the server's data, its sprint at 300 m and its climb at 700 m.
         new GameServer.StandInServer(Path.Combine(root, "Server")).Dispose();
         string route = Path.Combine(root, "Server", "Routes", "201.txt");
         File.WriteAllText(route, File.ReadAllText(route).Replace("Plan=150,150 1850,150 1850,1850 150,1850", "Plan=150,150 1250,150")
             .Replace("Profile=0:180 2000:186 3600:196 5100:188", "Profile=0:500 1100:330").Replace("Ballons=2500 0 0 20 0 0 3800", "Ballons=300 0 0 20 0 0 700"));
-        int crossed = 0;
-        var o = Play("wait 3", "click New_Game", "wait 1", "show contentParentNewGame/Carte(Clone)/texteTitre", "click contentParentNewGame/Carte(Clone)", "wait 1",
+    }
+
+    [Fact]
+    public void A_new_career_game_is_picked_from_the_cards_its_first_stage_raced_and_saved_for_the_next()
+    {
+        CutStageOne();
+        int crossed = 0, races = 0, points = 0;
+        var o = Play("wait 3", (System.Action)(() => (races, points) = (Compte.MCompte.Compteur_Course, Compte.MCompte.Points)),
+                     "click New_Game", "wait 1", "show contentParentNewGame/Carte(Clone)/texteTitre", "click contentParentNewGame/Carte(Clone)", "wait 1",
                      "show name_race_career", "show name_race_stage", "show name_race_step1", "show name_race_step2", "show name_race_type",
                      "show name_race_distance", "show name_race_elevation", "click btnNewGame", "wait 12", "scene",
                      "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1500 cadence 90 hr 140", "wait 6",
                      "show affichage_nom_race", "show bot1_name", "show Speed_text", "show Timer_Text", "show Power_Text", "wait 40",
-                     (System.Action)(() => crossed = Detail_Career_Step5.List_Data_Bots_Peloton.Count(b => b.Ligne_D_Passee == 1)), "click Canvas/Fin/OK", "wait 3");
+                     (System.Action)(() => crossed = Detail_Career_Step5.List_Data_Bots_Peloton.Count(b => b.Ligne_D_Passee == 1)), "click Canvas/Fin/OK", "wait 3",
+                     (System.Action)(() => (races, points) = (Compte.MCompte.Compteur_Course - races, Compte.MCompte.Points - points - Detail_Career_Step5.Points_gagnes)));
         Assert.Equal("Tour des Deux Vallees", Shown(o, "texteTitre")[0]);
         Assert.Equal(new[] { "Tour des Deux Vallees", "Stage 1", "1", "2", "Flat road", "1.1 km", "0 m" },
             new[] { "career", "stage", "step1", "step2", "type", "distance", "elevation" }.Select(n => Shown(o, "name_race_" + n)[0]));
@@ -100,6 +107,10 @@ public class MainMenuTests
         Assert.True(float.Parse(Shown(o, "Speed_text")[0], System.Globalization.CultureInfo.InvariantCulture) > 20, o);
         Assert.Equal("00:00:06", Shown(o, "Timer_Text")[0]);
         Assert.DoesNotContain("Exception", o);
+        // The race and its points are counted once, though the rider skipped the simulation that the finish opened;
+        // the ride is kept as a GPX track.
+        Assert.Equal((1, 0), (races, points));
+        Assert.NotEmpty(GpxPoints(Directory.GetFiles(Data("Strava"), "*.gpx").Single()));
 
         // Finished: the game saved for stage 2 with the stage's times.
         var game = Strategy().LoadCentralFile().Games.Single();
@@ -112,6 +123,21 @@ public class MainMenuTests
         File.WriteAllText(central, cut);
         Play("wait 3", "click New_Game", "wait 1", "click contentParentNewGame/Carte(Clone)", "wait 1", "click btnNewGame", "wait 3");
         Assert.Equal(cut, File.ReadAllText(central));
+    }
+
+    [Fact]
+    public void A_stage_finished_while_the_server_is_away_leaves_the_game_at_that_stage()
+    {
+        CutStageOne();
+        SaveGames(1);
+        var gone = new GameServer.StandInServer(Path.Combine(root, "Gone"));
+        gone.Dispose();
+        Play("wait 3", "click Load_Game", "click contentParentLoadGame/Carte(Clone)", "wait 1", "click btnLoadGame", "wait 12",
+             "trainer power 0 cadence 0 hr 100", "wait 8", "trainer power 1500 cadence 90 hr 140", "wait 46",
+             (System.Action)(() => UnityEngine.Networking.HostMap.LocalServer = gone.BaseUrl), "click Canvas/Fin/OK", "wait 5");
+        // The next stage could not be fetched: the game stays at stage 1, to be raced again.
+        var game = Strategy().LoadCentralFile().Games.Single(g => g.Id == "g1");
+        Assert.Equal((1, 201, "Stage 1"), (game.NumEtape, game.IdParcours, game.StageName));
     }
 
     // Saved games: "done" (alice, finished), "g1" (alice, at the given stage of 2), "g3" (bruno). In the game file

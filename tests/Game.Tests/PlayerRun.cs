@@ -36,6 +36,10 @@ static class PlayerRun
         }
     }
 
+    // The track points of a GPX file that a GPX 1.1 reader finds.
+    public static IEnumerable<System.Xml.Linq.XElement> GpxPoints(string path) =>
+        System.Xml.Linq.XDocument.Load(path).Descendants(System.Xml.Linq.XName.Get("trkpt", "http://www.topografix.com/GPX/1/1"));
+
     // What each "show NAME" printed, in order: the quoted text, else shown/hidden.
     public static string[] Shown(string output, string name) => output.Split('\n').Where(l => l.StartsWith(name + ": ") || l.Contains("/" + name + ": "))
         .Select(l => l.Contains('"') ? l.Split('"')[1] : l.Split(':')[1].Split(',')[0].Trim()).ToArray();

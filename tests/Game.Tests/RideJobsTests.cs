@@ -63,7 +63,9 @@ public class RideJobsTests
         Assert.Contains("MAJRACE_END_TRAINING:101=1", counts);
         var uploads = Path.Combine(root, "Server", "Strava", "Uploads");
         Assert.Contains("@ 300 w", File.ReadAllText(Path.Combine(uploads, "1.txt")));
-        Assert.Contains("<power>300</power>", File.ReadAllText(Directory.GetFiles(uploads, "*.gpx").Single()));
+        string gpx = Directory.GetFiles(uploads, "*.gpx").Single();
+        Assert.Contains("<power>300</power>", File.ReadAllText(gpx));
+        Assert.NotEmpty(PlayerRun.GpxPoints(gpx));
     }
 
     [Fact]
@@ -122,6 +124,7 @@ public class RideJobsTests
     {
         string root = PlayerRun.NewRoot();
         Play(root, PlayerRun.DownloadRoutes, Ride(4), "trainer power 800 cadence 100 hr 170", "wait 20", Quit);
+        Assert.NotEmpty(PlayerRun.GpxPoints(Directory.GetFiles(Path.Combine(root, "Game_Data", "Strava"), "*.gpx").Single()));   // the ride quit, kept
         var account = File.ReadAllLines(Path.Combine(root, "Server", "Accounts", "alice.txt"));
         // alice's 1 s, 5 s and 15 s records were 780, 720 and 610 W; 30 s is out of reach.
         foreach (var record in new[] { "CP1S_Max=800", "CP5S_Max=800", "CP15S_Max=800", "CP15S_Day=800", "CP30S_Max=480", "CP30S_Day=0" })

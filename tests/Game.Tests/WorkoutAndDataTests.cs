@@ -140,10 +140,14 @@ public class AccountDataTests
         // Quality, 21 CP values, then 56 W/kg values.
         var fields = new List<string> { "", "0", "1", "120", "40", "5", "RIDER", "72", "260", "250", "18500", "2" };
         fields.AddRange(Enumerable.Range(1, 21).Select(i => (300 + i).ToString()));
-        fields.AddRange(Enumerable.Range(1, 56).Select(i => (i / 10f).ToString()));
+        fields.AddRange(Enumerable.Range(1, 56).Select(i => (i / 10f).ToString(System.Globalization.CultureInfo.InvariantCulture)));
         var player = new PlayerData();
 
-        player.LoadData(fields.ToArray());
+        // The server writes decimals with a point; the device here writes them with a comma.
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("fr-FR");
+        try { player.LoadData(fields.ToArray()); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 
         Assert.Equal("", player.Abonnement);
         Assert.Equal("RIDER", player.Pseudo);
